@@ -1,0 +1,10 @@
+using System;
+
+static class Program
+{
+	[STAThread]
+	static void Main()
+	{
+		throw new NotImplementedException();
+	}
+}
