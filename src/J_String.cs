@@ -1,40 +1,66 @@
 using System;
+using System.Text;
 
 public class J_String
 {
+	public static readonly Encoding m_enc = J_String.getEnc();
+	private sbyte[] m_sba = new sbyte[0];
+	
+	private static Encoding getEnc()
+	{
+		try
+		{
+			return Encoding.GetEncoding(932);
+		}
+		catch (Exception)
+		{
+			return Encoding.GetEncoding(28591);
+		}
+	}
+	
 	public J_String() { }
 	public J_String(J_String s)
 	{
-		throw new NotImplementedException();
+		this.m_sba = s.getBytes();
 	}
 	
 	public J_String(sbyte[] a, int off, int len)
 	{
-		throw new NotImplementedException();
+		this.m_sba = new sbyte[len];
+		Array.Copy(a, off, this.m_sba, 0, len);
 	}
 	
 	public unsafe J_String(sbyte* s)
 	{
-		throw new NotImplementedException();
+		this.op_Assign(s);
 	}
 	
 	public J_String(string s)
 	{
-		throw new NotImplementedException();
+		this.m_sba = (sbyte[])(Array)J_String.m_enc.GetBytes(s);
 	}
 	
 	public unsafe void op_Assign(sbyte* s)
 	{
-		throw new NotImplementedException();
+		int n = 0;
+		while (s != null && s[n] != 0)
+		{
+			n++;
+		}
+		this.m_sba = new sbyte[n];
+		for (int i = 0; i < n; i++)
+		{
+			this.m_sba[i] = s[i];
+		}
 	}
 	
 	public sbyte[] getBytes()
 	{
-		throw new NotImplementedException();
+		return (sbyte[])this.m_sba.Clone();
 	}
 	
 	public override string ToString()
 	{
-		throw new NotImplementedException();
+		return J_String.m_enc.GetString((byte[])(Array)this.m_sba);
 	}
 }
