@@ -6,26 +6,38 @@ public static class Signal
 	
 	public static void resize(int n)
 	{
-		throw new NotImplementedException();
+		int o = size();
+		Array.Resize(ref m_st, n);
+		for (int s = o; s < n; s++)
+		{
+			m_st[s] = -1;
+		}
 	}
 	
 	public static int size()
 	{
-		throw new NotImplementedException();
+		return m_st.Length;
 	}
 	
 	public static byte isValid(int s)
 	{
-		throw new NotImplementedException();
+		return (byte)(m_st[s] >= 0 ? 1 : 0);
 	}
 	
 	public static int add()
 	{
-		throw new NotImplementedException();
+		int s = Array.FindIndex(m_st, v => v < 0);
+		if (s < 0)
+		{
+			s = size();
+			resize(s + 1);
+		}
+		m_st[s] = 5;
+		return s;
 	}
 	
 	public static void erase(int s)
 	{
-		throw new NotImplementedException();
+		m_st[s] = -1;
 	}
 }
