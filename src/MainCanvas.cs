@@ -630,7 +630,7 @@ partial class MainCanvas : Canvas
 			int num = Train.getRY(ti, 0) / 100;
 			int num2 = Train.getRX(ti, 0) / 100;
 			int mapIdx = this.getMapIdx(num, num2);
-			if (mapIdx < 0)
+			if (mapIdx < 0 || this.getMapTyp(num, num2) != 4)
 			{
 				this.m_bPutTrainStC = 0;
 			}
@@ -1632,7 +1632,7 @@ partial class MainCanvas : Canvas
 			}
 			else
 			{
-				TUWnd.swapTextColor(iWnd, this.m_iYesNoY + 3);
+				TUWnd.swapTextColor(iWnd, this.m_iYesNoY + num);
 				TUWnd.setTextFC(this.m_iWndYesNo, 1 - TUWnd2.m_ia2Pos[this.m_iWndYesNo], 16777215);
 				if (bSub != 0)
 				{
@@ -1795,7 +1795,7 @@ partial class MainCanvas : Canvas
 		}
 		else
 		{
-			result = (int)Form.m_st[this.getMapIdx(my, mx)];
+			result = (int)(mapTyp == 4 ? Form.m_st : StBuild.m_st)[this.getMapIdx(my, mx)];
 		}
 		return result;
 	}
@@ -5291,7 +5291,7 @@ partial class MainCanvas : Canvas
 	
 	public int searchPointIndex()
 	{
-		int result = Bunki.searchIndex((int)this.m_sdwa[13], (int)this.m_sdwa[14]);
+		int result = Bunki.searchIndex((int)this.m_sdwa[13] / 100, (int)this.m_sdwa[14] / 100);
 		return result;
 	}
 	
