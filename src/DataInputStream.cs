@@ -1,35 +1,54 @@
 using System;
+using System.IO;
 
 public class DataInputStream : InputStream
 {
-	public DataInputStream(InputStream i) : base((System.IO.Stream)null)
+	public DataInputStream(InputStream i) : base(i.m_st)
 	{
-		throw new NotImplementedException();
 	}
 	
-	public DataInputStream(System.IO.Stream s) : base(s) { }
+	public DataInputStream(Stream s) : base(s) { }
+	
 	public sbyte readByte()
 	{
-		throw new NotImplementedException();
+		int v = this.read();
+		if (v < 0)
+		{
+			throw new EndOfStreamException();
+		}
+		return (sbyte)v;
+	}
+	
+	private long readN(int n)
+	{
+		long v = 0;
+		for (int i = 0; i < n; i++)
+		{
+			v = v << 8 | (byte)this.readByte();
+		}
+		return v;
 	}
 	
 	public short readShort()
 	{
-		throw new NotImplementedException();
+		return (short)this.readN(2);
 	}
 	
 	public int readInt()
 	{
-		throw new NotImplementedException();
+		return (int)this.readN(4);
 	}
 	
 	public long readLong()
 	{
-		throw new NotImplementedException();
+		return this.readN(8);
 	}
 	
 	public void readFully(sbyte[] b)
 	{
-		throw new NotImplementedException();
+		if (this.read(b, 0, b.Length) < b.Length)
+		{
+			throw new EndOfStreamException();
+		}
 	}
 }

@@ -2,43 +2,53 @@ using System;
 
 public class DataOutputStream
 {
+	private System.IO.Stream m_st;
+	
 	public DataOutputStream(System.IO.Stream s)
 	{
-		throw new NotImplementedException();
+		this.m_st = s;
 	}
 	
 	public void writeByte(int v)
 	{
-		throw new NotImplementedException();
+		this.m_st.WriteByte((byte)v);
+	}
+	
+	private void writeN(long v, int n)
+	{
+		for (int i = n - 1; i >= 0; i--)
+		{
+			this.m_st.WriteByte((byte)(v >> i * 8));
+		}
 	}
 	
 	public void writeShort(int v)
 	{
-		throw new NotImplementedException();
+		this.writeN(v, 2);
 	}
 	
 	public void writeInt(int v)
 	{
-		throw new NotImplementedException();
+		this.writeN(v, 4);
 	}
 	
 	public void writeLong(long v)
 	{
-		throw new NotImplementedException();
+		this.writeN(v, 8);
 	}
 	
 	public void write(sbyte[] b, int off, int len)
 	{
-		throw new NotImplementedException();
+		this.m_st.Write((byte[])(Array)b, off, len);
 	}
 	
 	public void flush()
 	{
-		throw new NotImplementedException();
+		this.m_st.Flush();
 	}
 	
 	public void close()
 	{
-		throw new NotImplementedException();
+		this.m_st.Close();
 	}
 }

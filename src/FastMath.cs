@@ -2,19 +2,18 @@ using System;
 
 public static class FastMath
 {
-	
 	public static float sin(int deg)
 	{
-		throw new NotImplementedException();
+		return (float)Math.Sin(deg % 360 * Math.PI / 180);
 	}
 	
 	public static float cos(int deg)
 	{
-		throw new NotImplementedException();
+		return (float)Math.Cos(deg % 360 * Math.PI / 180);
 	}
 	
 	public static float sqrt(int v)
 	{
-		throw new NotImplementedException();
+		return (float)Math.Sqrt(v);
 	}
 }

@@ -6,9 +6,11 @@ public static class Module1
 {
 	public static unsafe void* g_hRC;
 	
+	private static readonly System.Diagnostics.Stopwatch m_sw = System.Diagnostics.Stopwatch.StartNew();
+	
 	public static uint timeGetTime()
 	{
-		throw new NotImplementedException();
+		return (uint)m_sw.ElapsedMilliseconds;
 	}
 	
 	public static unsafe int wglMakeCurrent(HDC__* dc, void* rc)
