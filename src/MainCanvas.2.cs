@@ -1,89 +1,1058 @@
 using System;
 
-partial class MainCanvas
+public partial class MainCanvas
 {
 	public void setFund()
 	{
-		throw new NotImplementedException();
-	}
-	
-	public Primitive createPrimitive(int t, int p)
-	{
-		throw new NotImplementedException();
+		if (this.m_iWndFund > 0)
+		{
+			TUWnd.setString(this.m_iWndFund, 0, this.money(this.m_la[1]));
+			TUWnd.setTextFC(this.m_iWndFund, 0, this.m_la[1] < 0L ? 0xFF0000 : 0xFFFFFF);
+		}
 	}
 	
 	public int putDT()
 	{
-		throw new NotImplementedException();
+		Calendar c = Calendar.getInstance();
+		c.setTimeInMillis(this.m_la[0]);
+		int y = c.get(4), mo = c.get(5), d = c.get(6), h = c.get(7);
+		if (this.m_iWndDate > 0)
+		{
+			J_String s = null;
+			this.getTimeString_main(ref s, c);
+			TUWnd.setString(this.m_iWndDate, 0, s);
+		}
+		this.set(this.m_iWndTime, 0, h + ":" + c.get(8).ToString("00"));
+		int r = 0;
+		if (this.m_iBeforeYear != 0)
+		{
+			if (y != this.m_iBeforeYear || mo != this.m_iBeforeMonth || d != this.m_iBeforeDay)
+			{
+				this.m_sdwa[0] = this.m_sdwa[6] = 0;
+				Array.Clear(Train.m_IncomeD, 0, Train.m_IncomeD.Length);
+			}
+			if (y != this.m_iBeforeYear || mo != this.m_iBeforeMonth)
+			{
+				this.set(this.m_iWndAccount, 0, "In " + this.money(this.m_sdwa[1]));
+				this.set(this.m_iWndAccount, 1, "Out " + this.money(this.m_sdwa[7]));
+				this.set(this.m_iWndAccount, 2, "Net " + this.money(this.m_sdwa[1] - this.m_sdwa[7]));
+				this.m_sdwa[1] = this.m_sdwa[7] = 0;
+				Array.Clear(Train.m_IncomeM, 0, Train.m_IncomeM.Length);
+				Station.renewMonth();
+				this.m_bAccount = 1;
+				r = 1;
+			}
+			if (mo != this.m_iBeforeMonth && mo == 4)
+			{
+				this.m_sdwa[2] = this.m_sdwa[8] = 0;
+				Array.Clear(Train.m_IncomeY, 0, Train.m_IncomeY.Length);
+			}
+		}
+		if (this.m_la[0] >= 165542400000L && this.m_sba[2] == 0)
+		{
+			this.m_sba[2] = 1;
+			r = 1;
+		}
+		this.m_iBeforeYear = y;
+		this.m_iBeforeMonth = mo;
+		this.m_iBeforeDay = d;
+		this.m_iBeforeHour = h;
+		return r;
 	}
 	
 	public void createTimeString(ref J_String a, int y, int mo, int d, int h)
 	{
-		throw new NotImplementedException();
+		a = new J_String(y + "/" + mo + "/" + d + " " + h + ":00");
 	}
 	
 	public void createTimeString(ref J_String a, int y, int mo, int d)
 	{
-		throw new NotImplementedException();
+		a = new J_String(y + "/" + mo + "/" + d);
 	}
 	
 	public void createTimeString(ref J_String a, int y, int mo)
 	{
-		throw new NotImplementedException();
-	}
-	
-	public void putDiaData(sbyte[] data, int off)
-	{
-		throw new NotImplementedException();
+		a = new J_String(y + "/" + mo);
 	}
 	
 	public void putCoordinateR()
 	{
-		throw new NotImplementedException();
+		int w = this.m_iWndCoordinateR;
+		if (w > 0)
+		{
+			this.set(w, 0, "Y" + this.m_sdwa[13] / 100 + " X" + this.m_sdwa[14] / 100 + " Z" + this.m_sdwa[12]);
+			this.pos(w, this.getWidth() - this.tw(w) - 2, 2);
+			TUWnd2.put(w);
+		}
 	}
 	
+	// number keys 1/3 and the wheel zoom, 4/6 turn the 3D view, 5 changes the view
 	public void checkFunctionKey()
 	{
-		throw new NotImplementedException();
+		if (this.m_swa[0] == 0)
+		{
+			return;
+		}
+		int b = this.m_iBlockSize, a = this.m_swa[3];
+		if ((this.m_iMouseWheel > 0 || (MainCanvas.m_sbaKey[10] & 1) != 0) && this.m_swa[2] > 1)
+		{
+			this.renewBlockSize(-1);
+		}
+		if (this.m_iMouseWheel < 0 || (MainCanvas.m_sbaKey[12] & 1) != 0)
+		{
+			this.renewBlockSize(1);
+			if (this.m_iBlockSize == b)
+			{
+				this.renewBlockSize(-1);
+			}
+		}
+		if (MainCanvas.m_sbaKey[13] > 0)
+		{
+			this.m_swa[3] = (short)((a + 357) % 360);
+		}
+		if (MainCanvas.m_sbaKey[15] > 0)
+		{
+			this.m_swa[3] = (short)((a + 3) % 360);
+		}
+		if (MainCanvas.m_sbaKey[14] == 1)
+		{
+			this.change3D();
+		}
+		this.m_iMouseWheel = 0;
+		if (b != this.m_iBlockSize || a != this.m_swa[3])
+		{
+			this.repaint();
+		}
 	}
 	
-	public void putMap3D()
+	// ---- the start and its dispatch: states < 13 are the title, >= 13 the game ----
+	public const int S_TITLE = 0, S_SIZE = 1, S_SCALE = 2, S_TSLOT = 3, S_LOGIN = 4;
+	public const int S_MAP = 13, S_CMD = 14, S_RAIL = 15, S_SLOPE = 16, S_ST = 17, S_TLIST = 18, S_TCMD = 19, S_SIG = 20, S_LAND = 21, S_FUNC = 22, S_SLOT = 23, S_DISP = 24, S_FONT = 25, S_ETC = 26, S_BAL = 27, S_BUY = 28, S_SELL = 29, S_CURR = 30, S_CURM = 31, S_ARROW = 32, S_DIA = 33;
+	// jobs (m_iCmdNow) run with the rail cursor (S_CURR) or the mesh cursor (S_CURM)
+	public const int J_LAY = 0, J_ELEV = 1, J_REM = 2, J_REME = 3, J_PDIA = 4, J_STB = 5, J_STR = 6, J_FOB = 7, J_FOR = 8, J_STI = 9, J_FDIA = 10, J_SIGS = 11, J_SIGE = 12, J_BUY = 13, J_SELL = 14, J_PLACE = 15;
+	public const int RAILJOBS = 0x9F83;
+	// game ms per real ms, chosen at the start and kept in m_sba[17]
+	public static int[] m_iaScale = { 60, 300, 1800 };
+	// open windows: pairs of state and window
+	public int[] m_iaStk = new int[16];
+	public int m_iStk;
+	public int m_iMapSize;
+	
+	public J_String money(long v)
 	{
-		throw new NotImplementedException();
+		return new J_String("$" + v.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture));
 	}
 	
-	public byte saveGame(int n, int s)
+	public void set(int w, int row, string s)
 	{
-		throw new NotImplementedException();
+		TUWnd.setString(w, row, new J_String(s));
 	}
 	
-	public int takeTrain_main(int by, int bx, int l, int t)
+	public void pos(int w, int x, int y)
 	{
-		throw new NotImplementedException();
+		TUWnd.m_iaX[w] = x;
+		TUWnd.m_iaY[w] = y;
 	}
 	
-	public J_String getStationName(int my, int mx)
+	// width of a window from its first row
+	public int tw(int w)
 	{
-		throw new NotImplementedException();
+		int fs = this.getFontSize();
+		return TUW_Text.m_sa[TUWnd.getText(w, 0)].getBytes().Length * fs / 2 + 2 * Math.Max(2, fs / 4);
 	}
 	
-	public void putTrainRS(int n)
+	public int mk(string s)
 	{
-		throw new NotImplementedException();
+		int w = TUWnd.add(0, 0, 0, 0, 0x203050);
+		foreach (string r in s.Split('|'))
+		{
+			TUWnd.addText(w, new J_String(r));
+		}
+		return w;
 	}
 	
-	public void putTrainList()
+	public void msg(string s)
 	{
-		throw new NotImplementedException();
+		this.putMsg(new J_String(s), 3000);
+		this.repaint();
 	}
 	
-	public void putStationState(int iWnd)
+	public byte pay(long c)
 	{
-		throw new NotImplementedException();
+		if (this.m_la[1] >= c)
+		{
+			return 1;
+		}
+		this.msg("No fund");
+		return 0;
 	}
 	
-	public void putFormState(int iWnd)
+	public void start()
 	{
-		throw new NotImplementedException();
+		TUWnd2.m_tug = this.m_tug;
+		this.m_iWndTitleBG = TUWnd.add(0, 0, 0, 0, 0x102040);
+		TUWnd.addText(this.m_iWndTitleBG, new J_String("R A I L W A Y"), 0, 0);
+		this.m_iWndTitleMenu = this.mk("New game|Load|Log in");
+		this.m_iWndTitleChoMapSize = this.mk("Small 128|Medium 256|Large 384");
+		this.m_iWndTitleChoTimeScale = this.mk("1 min/s|5 min/s|30 min/s");
+		this.m_iWndTitleSonotaA = this.mk("Slot 1|Slot 2|Auto");
+		this.m_iWndTitleLogin = this.mk("|");
+		this.m_iWndYesNo = this.mk("Yes|No");
+		this.m_iWndCmd = this.mk("Rail|Station|Train|Signal|Land|Function");
+		this.m_iWndCRail = this.mk("Lay|Elevated|Remove|Remove elevated|Point diagram");
+		this.m_iWndCRKFusetsu = this.mk("Level|Up|Down");
+		this.m_iWndCStation = this.mk("Build station|Remove station|Build platform|Remove platform|Station info|Platform diagram");
+		this.m_iWndTrainList = this.mk("|||||||");
+		this.m_iWndTrainCmd = this.mk("Buy|Sell|Place|Follow");
+		this.m_iWndBuyTrain = this.mk("|||");
+		this.m_iWndCSignal = this.mk("Set|Erase");
+		this.m_iWndCTochi = this.mk("Buy|Sell");
+		this.m_iWndCFunc = this.mk("Save|Load|Upload|View|Balance|Display|Font|Other");
+		this.m_iWndCFCPut = this.mk("||");
+		this.m_iWndCFCFont = this.mk("Large|Medium|Small");
+		this.m_iWndCFCEtc = this.mk("|");
+		this.m_iWndAssets = this.mk("|||||");
+		this.m_iWndIncome = this.mk("|||");
+		this.m_iWndAccount = this.mk("||");
+		this.m_iWndDate = this.mk("");
+		this.m_iWndTime = this.mk("");
+		this.m_iWndFund = this.mk("");
+		this.m_iWndMsg = this.mk("");
+		this.m_iWndCost = this.mk("");
+		this.m_iWndCoordinateR = this.mk("");
+		this.m_iWndDiaM = this.mk("0|2|4|6|8|10|12|12|14|16|18|20|22|24");
+		this.m_iWndDiaTime = this.mk("");
+		this.m_iWndPointCmd = this.mk("Straight|Turn");
+		this.m_iWndFormCmd = this.mk("Wait|Turn back|Dep 30s|Dep 5min|Pass");
+		this.m_iWndStationName = this.mk("");
+		this.m_iWndStationState = this.mk("|||");
+		this.m_iWndStationCmd = this.mk("OK: diagram");
+		this.m_iWndStationNameS = this.mk("");
+		this.m_iWndFormState = this.mk("||");
+		this.m_iWndTrainStateC = this.mk("");
+		this.m_iTrainIdx = -1;
+		this.m_iFY = -1;
+		this.menu(S_TITLE, this.m_iWndTitleMenu);
+	}
+	
+	public void open(int st, int w)
+	{
+		this.m_iaStk[this.m_iStk++] = st;
+		this.m_iaStk[this.m_iStk++] = w;
+		this.m_iState = st;
+		this.repaint();
+	}
+	
+	public void menu(int st, int w)
+	{
+		TUWnd2.setPos(w, 0);
+		this.open(st, w);
+	}
+	
+	public void back()
+	{
+		this.m_iStk -= 2;
+		this.m_iState = this.m_iStk > 0 ? this.m_iaStk[this.m_iStk - 2] : S_MAP;
+		this.repaint();
+	}
+	
+	public void toMap()
+	{
+		this.m_iStk = 0;
+		this.m_iState = S_MAP;
+		this.m_bCursorR = 0;
+		this.m_iFY = -1;
+		this.m_iaRailList = null;
+		this.repaint();
+	}
+	
+	public void job(int j)
+	{
+		this.toMap();
+		this.m_iCmdNow = j;
+		this.m_iFT = j == J_ELEV ? 10 : j == J_FOB ? 300 : j == J_FOR ? 301 : 0;
+		this.m_bCursorR = RAILJOBS >> j & 1;
+		this.m_iState = this.m_bCursorR != 0 ? S_CURR : S_CURM;
+	}
+	
+	public void newGame(int n, int s)
+	{
+		Station.resize(0);
+		StBuild.resize(0);
+		FoBuild.resize(0);
+		Form.resize(0);
+		Train_rs.resize(0);
+		Train.resize(0);
+		Antenna.resize(0);
+		Rail.resize(0);
+		Building.resize(0);
+		Heisoku.resize(0);
+		Signal.resize(0);
+		Road.resize(0);
+		Bunki.init(256);
+		Block.init(0);
+		this.m_sba[17] = (sbyte)s;
+		this.m_sba[4] = 1;
+		this.m_sba[9] = 1;
+		this.m_sba[11] = 1;
+		for (int i = 0; i < 47; i++)
+		{
+			this.BuyTrainClr[i] = 0xFF6600;
+		}
+		this.setMapSize(n, n);
+		this.createMap();
+		this.setRYXfromAYX();
+		this.m_sdwa[15] = this.m_sdwa[13];
+		this.m_sdwa[16] = this.m_sdwa[14];
+		this.m_swa[2] = 5;
+		this.renewBlockSize(0);
+		this.m_la[0] = 7776000000L;
+		this.m_iBeforeYear = 0;
+		this.putDT();
+		this.setFund(1000000L);
+		this.m_lSaveDT = this.m_la[0];
+		this.toMap();
+	}
+	
+	// z of a rail through the R point (y,x), -1 if none
+	public int railZ(int y, int x)
+	{
+		int[] m = Sub.RtoM(y, x);
+		for (int i = 0; i < m.Length; i += 2)
+		{
+			foreach (int k in Rail.getAllM(m[i], m[i + 1], 0, 32767))
+			{
+				int z = Rail.getZ(k, y, x);
+				int[] a = Rail.getAll_RZYX(z, y, x);
+				if (a != null && Array.IndexOf(a, k) >= 0)
+				{
+					return z;
+				}
+			}
+		}
+		return -1;
+	}
+	
+	public override void tick(int ms)
+	{
+		if (this.m_iMsgWait > 0 && (this.m_iMsgWait -= ms) <= 0)
+		{
+			this.m_iMsgWait = 0;
+			this.repaint();
+		}
+		byte c = (byte)(MainCanvas.m_sbaKey[4] == 1 || MainCanvas.m_sbaKey[5] == 1 || this.isMouseClickL() != 0 || this.m_iMouseR == 1 ? 1 : 0);
+		if (this.m_iState >= S_MAP && this.m_bAccount != 0)
+		{
+			if (c != 0)
+			{
+				this.m_bAccount = 0;
+				this.repaint();
+			}
+			return;
+		}
+		int r, l;
+		switch (this.m_iState)
+		{
+		case S_MAP:
+			r = this.checkCursorKeyM(ms);
+			this.setRYXfromAYX();
+			if (r > 0)
+			{
+				this.menu(S_CMD, this.m_iWndCmd);
+			}
+			else if (r < 0)
+			{
+				this.m_bTrainLock = 0;
+			}
+			break;
+		case S_CURR:
+			this.tickR(ms);
+			break;
+		case S_CURM:
+			this.tickM(ms);
+			break;
+		case S_ARROW:
+			r = this.checkArrowKey();
+			if (r == 0)
+			{
+				r = this.isMouseClickL() != 0 ? 1 : -this.m_iMouseR;
+			}
+			if (r < 0)
+			{
+				this.m_iState = S_CURR;
+			}
+			else if (r > 0 && Train.arrange(this.m_iTrainS + this.m_iTrainC, this.m_sdwa[12], this.m_sdwa[13], this.m_sdwa[14], this.m_iArrowY, this.m_iArrowX) == 0)
+			{
+				this.msg("Can't place");
+			}
+			else if (r > 0)
+			{
+				this.toMap();
+			}
+			break;
+		case S_DIA:
+			this.tickDia();
+			break;
+		case S_TLIST:
+			l = this.m_iWndTrainList;
+			TUWnd2.m_ia2Pos[l] = this.m_iTrainC;
+			if (this.m_bMouseMove != 0 && TUWnd2.cmdSet(l, this.m_iMouseY, this.m_iMouseX) != 0)
+			{
+				this.m_iTrainC = TUWnd2.m_ia2Pos[l];
+				this.repaint();
+			}
+			r = this.checkTrainListKey();
+			if (r > 0 || this.isMouseClickL() != 0)
+			{
+				this.m_bMouseClick = 1;
+				this.menu(S_TCMD, this.m_iWndTrainCmd);
+			}
+			else if (r < 0 || this.m_iMouseR == 1)
+			{
+				this.back();
+			}
+			break;
+		case S_BUY:
+		case S_SELL:
+			this.tickYesNo();
+			break;
+		case S_LOGIN:
+			this.tickLogin();
+			break;
+		case S_BAL:
+			if (c != 0)
+			{
+				this.back();
+			}
+			break;
+		default:
+			r = this.checkWndKey(this.m_iaStk[this.m_iStk - 1]);
+			if (r < 0 && this.m_iState != S_TITLE)
+			{
+				this.back();
+			}
+			else if (r > 0)
+			{
+				this.choose(r - 1);
+			}
+			break;
+		}
+		if (this.m_iState >= S_MAP && this.m_bAccount == 0)
+		{
+			this.nextFrame(ms * MainCanvas.m_iaScale[this.m_sba[17]]);
+		}
+	}
+	
+	public void choose(int i)
+	{
+		switch (this.m_iState)
+		{
+		case S_TITLE:
+			if (i == 0)
+			{
+				this.menu(S_SIZE, this.m_iWndTitleChoMapSize);
+			}
+			else if (i == 1)
+			{
+				this.menu(S_TSLOT, this.m_iWndTitleSonotaA);
+			}
+			else
+			{
+				this.open(S_LOGIN, this.m_iWndTitleLogin);
+				this.startWndYesNo();
+			}
+			break;
+		case S_SIZE:
+			this.m_iMapSize = 128 * (i + 1);
+			this.menu(S_SCALE, this.m_iWndTitleChoTimeScale);
+			break;
+		case S_SCALE:
+			this.newGame(this.m_iMapSize, i);
+			break;
+		case S_TSLOT:
+		case S_SLOT:
+			if (this.m_iState == S_SLOT && this.m_iSubCmdPos == 0)
+			{
+				this.msg(this.saveGame(i, 0) != 0 ? "Saved" : "Save failed");
+			}
+			else if (this.loadGame(i) == 0)
+			{
+				this.msg("Load failed");
+				break;
+			}
+			else
+			{
+				this.m_bTrainLock = 0;
+				this.m_iTrainIdx = -1;
+			}
+			this.toMap();
+			break;
+		case S_CMD:
+			this.menu(new int[] { S_RAIL, S_ST, S_TLIST, S_SIG, S_LAND, S_FUNC }[i], new int[] { this.m_iWndCRail, this.m_iWndCStation, this.m_iWndTrainList, this.m_iWndCSignal, this.m_iWndCTochi, this.m_iWndCFunc }[i]);
+			if (i == 2)
+			{
+				this.putTrainList();
+				TUWnd2.setPos(this.m_iWndTrainList, this.m_iTrainC);
+			}
+			break;
+		case S_RAIL:
+			this.m_iCmdPrm = 32767;
+			if (i == 1)
+			{
+				this.menu(S_SLOPE, this.m_iWndCRKFusetsu);
+			}
+			else
+			{
+				this.job(i);
+			}
+			break;
+		case S_SLOPE:
+			this.m_iCmdPrm = new int[] { 0, 2, -2 }[i];
+			this.job(J_ELEV);
+			break;
+		case S_ST:
+			this.job(J_STB + i);
+			break;
+		case S_SIG:
+			this.job(J_SIGS + i);
+			break;
+		case S_LAND:
+			this.job(J_BUY + i);
+			break;
+		case S_TCMD:
+			this.trainCmd(i, this.m_iTrainS + this.m_iTrainC);
+			break;
+		case S_FUNC:
+			if (i < 2)
+			{
+				this.m_iSubCmdPos = i;
+				this.menu(S_SLOT, this.m_iWndTitleSonotaA);
+			}
+			else if (i == 2)
+			{
+				this.msg(this.m_bLogin == 0 ? "Log in first" : this.saveGame(2, 1) != 0 ? "Uploaded" : "Upload failed");
+			}
+			else if (i == 3)
+			{
+				this.change3D();
+				this.toMap();
+			}
+			else if (i == 4)
+			{
+				this.open(S_BAL, this.m_iWndAssets);
+			}
+			else
+			{
+				this.menu(S_DISP + i - 5, new int[] { this.m_iWndCFCPut, this.m_iWndCFCFont, this.m_iWndCFCEtc }[i - 5]);
+			}
+			break;
+		case S_DISP:
+			this.m_sba[new int[] { 9, 11, 12 }[i]] ^= 1;
+			break;
+		case S_FONT:
+			this.m_sba[15] = (sbyte)i;
+			this.m_tug.setFont(this.getDJFont());
+			break;
+		case S_ETC:
+			this.m_sba[i == 0 ? 6 : 2] ^= 1;
+			break;
+		}
+		this.repaint();
+	}
+	
+	public void trainCmd(int i, int n)
+	{
+		int u = n < Train.size() && Train.m_n[n] >= 0 ? 1 : 0;
+		if (i == 0)
+		{
+			if (u != 0)
+			{
+				this.msg("In use");
+				return;
+			}
+			this.m_bBuyTrain = 1;
+			this.startWndYesNo();
+			this.open(S_BUY, this.m_iWndBuyTrain);
+		}
+		else if (u == 0)
+		{
+			this.msg("No train");
+		}
+		else if (i == 1)
+		{
+			this.startWndYesNo();
+			this.open(S_SELL, this.m_iWndYesNo);
+		}
+		else if (i == 2)
+		{
+			if (Train.isArrange(n) != 0)
+			{
+				this.msg("Placed already");
+			}
+			else
+			{
+				this.job(J_PLACE);
+			}
+		}
+		else if (Train.isArrange(n) == 0)
+		{
+			this.msg("Not placed");
+		}
+		else
+		{
+			this.m_bTrainLock = this.m_bTrainLock != 0 && this.m_iTrainIdx == n ? 0 : 1;
+			this.m_iTrainIdx = n;
+			this.toMap();
+		}
+	}
+	
+	public void tickYesNo()
+	{
+		byte b = (byte)(this.m_iState == S_BUY ? 1 : 0);
+		int r = this.checkYesNoKey(b != 0 ? this.m_iWndBuyTrain : 0, b);
+		if (r == 0)
+		{
+			return;
+		}
+		if (r == 1 && b == 0)
+		{
+			this.sellTrain(this.m_iTrainS + this.m_iTrainC);
+		}
+		if (r == 1 && b != 0 && this.pay(this.getCostTrain(this.m_iBuyTrain, this.m_iBuyTrainCom + 1)) != 0 && this.buyTrain() == 0)
+		{
+			this.msg("No fund");
+		}
+		this.m_bBuyTrain = 0;
+		this.back();
+		this.putTrainList();
+	}
+	
+	public void tickLogin()
+	{
+		if (MainCanvas.m_b2IME == 3)
+		{
+			this.setSByteA(this.m_iSubCmdPos == 0 ? this.LoginID : this.LoginPass, MainCanvas.m_sIME);
+			MainCanvas.m_b2IME = 0;
+			this.repaint();
+		}
+		int y = this.m_iYesNoY;
+		byte c = (byte)(MainCanvas.m_sbaKey[4] == 1 || this.isMouseClickL() != 0 ? 1 : 0);
+		int r = this.checkYesNoKey(this.m_iWndTitleLogin, 1);
+		if (y < 0 && c != 0)
+		{
+			// a row was chosen: ask the host for its text
+			TUWnd.setTextFC(this.m_iWndYesNo, 0, 0xFFFFFF);
+			TUWnd.setTextFC(this.m_iWndYesNo, 1, 0xFFFFFF);
+			this.startWndYesNo();
+			this.m_iSubCmdPos = y + 2;
+			this.imeOn(this.toString(y == -2 ? this.LoginID : this.LoginPass));
+		}
+		else if (r == 1)
+		{
+			this.msg(this.login() != 0 ? "Logged in" : "Login failed");
+			this.back();
+		}
+		else if (r != 0)
+		{
+			this.back();
+		}
+	}
+	
+	public void tickR(int ms)
+	{
+		int r = this.checkCursorKeyR(ms), j = this.m_iCmdNow;
+		int y = this.m_sdwa[13], x = this.m_sdwa[14], z = this.railZ(y, x);
+		if (this.m_iFY != -1 && j == J_FOB)
+		{
+			this.renewCostForm();
+		}
+		if (this.m_iFY != -1 && j == J_FOR)
+		{
+			this.renewCostRForm();
+		}
+		if (r < 0 && this.m_iFY != -1)
+		{
+			this.m_iFY = -1;
+		}
+		else if (r < 0)
+		{
+			this.toMap();
+		}
+		if (r <= 0)
+		{
+			return;
+		}
+		if (j <= J_ELEV || j == J_FOB || j == J_FOR)
+		{
+			if (this.m_iFY == -1)
+			{
+				if (z < 0 && j > J_ELEV)
+				{
+					this.msg("No rail");
+					return;
+				}
+				this.m_iFZ = Math.Max(z, 0);
+				this.m_iFY = y;
+				this.m_iFX = x;
+				this.m_sqwCost = -1L;
+			}
+			else if (j <= J_ELEV)
+			{
+				this.extendRail(0);
+				if (this.m_sqwCost == 0L)
+				{
+					this.msg("Can't lay");
+				}
+				else if (this.pay(this.m_sqwCost) != 0)
+				{
+					this.constructRail();
+				}
+			}
+			else if (this.m_sqwCost == -1L)
+			{
+				this.msg(j == J_FOB ? "Not on one rail" : "No platform");
+			}
+			else if (j == J_FOR)
+			{
+				this.removeFoBuild();
+				this.m_iFY = -1;
+			}
+			else
+			{
+				if (this.pay(this.m_sqwCost) != 0 && this.constructFoBuild() < 0)
+				{
+					this.msg("Can't build");
+				}
+				this.m_iFY = -1;
+			}
+		}
+		else if (z < 0)
+		{
+			this.msg("No rail");
+		}
+		else if (j == J_SIGS)
+		{
+			if (this.pay(1000L) != 0)
+			{
+				this.setSignal(z, y, x);
+			}
+		}
+		else if (j == J_SIGE)
+		{
+			this.eraseSignal(z, y, x);
+		}
+		else if (j == J_PLACE)
+		{
+			int[] a = Rail.getAllDVYX(z, y, x);
+			this.m_iFZ = this.m_sdwa[12] = z;
+			this.m_iArrowR = -1;
+			this.m_iArrowY = a[0];
+			this.m_iArrowX = a[1];
+			this.m_iState = S_ARROW;
+		}
+		else if ((this.m_iIdx = this.searchFormIndex()) < 0)
+		{
+			this.msg("No platform");
+		}
+		else
+		{
+			this.openDia(1);
+		}
+		this.repaint();
+	}
+	
+	public void tickM(int ms)
+	{
+		int r = this.checkCursorKeyM(ms), j = this.m_iCmdNow;
+		this.setRYXfromAYX();
+		int my = this.m_swa[4], mx = this.m_swa[5], t = this.getMapTyp(my, mx);
+		if (j == J_REM || j == J_REME)
+		{
+			this.m_iaRailList = this.getRailListM(j == J_REM ? 0 : 1, j == J_REM ? 0 : 32767, (byte)(this.m_iFY != -1 ? 1 : 0));
+		}
+		if (r < 0 && this.m_iFY != -1)
+		{
+			this.m_iFY = -1;
+		}
+		else if (r < 0)
+		{
+			this.toMap();
+		}
+		if (r <= 0)
+		{
+			return;
+		}
+		if (j == J_PDIA)
+		{
+			if (this.searchPointIndex() < 0)
+			{
+				this.msg("No point");
+			}
+			else
+			{
+				this.openDia(0);
+			}
+		}
+		else if (j == J_STB)
+		{
+			if (t == 4 || t == 8)
+			{
+				this.msg("Not here");
+			}
+			else if (this.pay(StBuild.getCost() + this.getLandValue_myx(my, mx)) != 0 && this.constructStation() < 0)
+			{
+				this.msg("Can't build");
+			}
+		}
+		else if (j == J_STR)
+		{
+			if (t != 8)
+			{
+				this.msg("No station");
+			}
+			else
+			{
+				this.removeStBuild();
+			}
+		}
+		else if (this.m_iFY == -1)
+		{
+			this.m_iFY = my;
+			this.m_iFX = mx;
+		}
+		else
+		{
+			if (j == J_BUY)
+			{
+				this.selectRegion(this.m_iFY, this.m_iFX, my, mx, -1);
+				if (this.pay(this.m_sqwCost) != 0)
+				{
+					this.buyTochi();
+				}
+			}
+			if (j == J_SELL)
+			{
+				this.sellTochi();
+			}
+			if (j < J_PDIA)
+			{
+				this.removeRail((byte)(j - J_REM), (byte)1);
+				this.m_iaRailList = null;
+			}
+			this.m_iFY = -1;
+		}
+		this.repaint();
+	}
+	
+	public void openDia(int p)
+	{
+		this.m_iDia = p;
+		this.m_bPointCmd = 1 - p;
+		this.m_bFormCmd = p;
+		this.renewDiaPos();
+		this.m_iDiaPF = -1;
+		this.m_iDiaPS = 1;
+		TUWnd2.setPos(p == 0 ? this.m_iWndPointCmd : this.m_iWndFormCmd, 0);
+		this.m_iState = S_DIA;
+	}
+	
+	public void tickDia()
+	{
+		int r = this.checkDiaKey(this.m_iDia == 0 ? this.m_iWndPointCmd : this.m_iWndFormCmd);
+		if (r < 0)
+		{
+			this.m_bPointCmd = this.m_bFormCmd = 0;
+			this.m_iState = this.m_bCursorR != 0 ? S_CURR : S_CURM;
+		}
+		else if (r > 0 && this.m_iDia == 0)
+		{
+			this.setABit(Bunki.m_sbaDia, this.searchPointIndex() * 144 + this.m_iDiaPos, r - 1);
+		}
+		else if (r > 0)
+		{
+			// a platform must keep one departure a day (the wait loop of advanceTrain needs it)
+			int o = this.m_iIdx * 144, n = 0;
+			for (int i = 0; i < 144; i++)
+			{
+				n += i != this.m_iDiaPos && Form.m_DD[o + i] >= 2 ? 1 : 0;
+			}
+			if (r < 3 && n == 0)
+			{
+				this.msg("Need a departure");
+				return;
+			}
+			Form.m_DD[o + this.m_iDiaPos] = (sbyte)(r - 1);
+		}
+		if (r > 0)
+		{
+			this.m_iDiaPos = (this.m_iDiaPos + 1) % 144;
+		}
+	}
+	
+	// texts of the windows that show settings and figures
+	public void labels()
+	{
+		string[] o = { " off", " on" };
+		this.set(this.m_iWndCFCPut, 0, "Names" + o[this.m_sba[9] & 1]);
+		this.set(this.m_iWndCFCPut, 1, "Grid" + o[this.m_sba[11] & 1]);
+		this.set(this.m_iWndCFCPut, 2, "Blocks" + o[this.m_sba[12] & 1]);
+		this.set(this.m_iWndCFCEtc, 0, "Autosave" + o[this.m_sba[6] & 1]);
+		this.set(this.m_iWndCFCEtc, 1, "Pause" + o[this.m_sba[2] > 0 ? 1 : 0]);
+		int t = this.m_iBuyTrain, n = this.m_iBuyTrainCom + 1;
+		string s = "Colour";
+		for (int k = 0; k < 3; k++)
+		{
+			s += (this.m_iBuyTrainClr == k + 1 ? " >" : " ") + "RGB"[k] + this.getByteFromInt(this.BuyTrainClr[t], 2 - k);
+		}
+		this.set(this.m_iWndBuyTrain, 0, "Type " + t);
+		this.set(this.m_iWndBuyTrain, 1, "Cars " + n);
+		this.set(this.m_iWndBuyTrain, 2, s);
+		this.set(this.m_iWndBuyTrain, 3, "Cost " + this.money(this.getCostTrain(t, n)));
+		this.set(this.m_iWndTitleLogin, 0, "ID " + this.toString(this.LoginID));
+		this.set(this.m_iWndTitleLogin, 1, "Pass " + new string('*', this.m_strlen(this.LoginPass)));
+		string[] a = { "Fund ", "Assets ", "Trains ", "Stations ", "Land ", "Rails " };
+		for (int k = 0; k < 6; k++)
+		{
+			this.set(this.m_iWndAssets, k, a[k] + this.money(k == 0 ? this.m_la[1] : k == 1 ? this.getAssets() : this.m_la[k + 1]));
+		}
+		a = new string[] { "In/Out", "Day ", "Month ", "Year " };
+		for (int k = 1; k < 4; k++)
+		{
+			a[k] += this.money(this.m_sdwa[k - 1]) + " / " + this.money(this.m_sdwa[k + 5]);
+		}
+		for (int k = 0; k < 4; k++)
+		{
+			this.set(this.m_iWndIncome, k, a[k]);
+		}
+	}
+	
+	public override void paint(Graphics g)
+	{
+		int fs = this.getFontSize(), m = Math.Max(2, fs / 4), h = fs + 2 * m, W = this.getWidth(), H = this.getHeight();
+		int ox = this.m_iState < S_MAP ? W / 3 : 4, oy = this.m_iState < S_MAP ? H / 3 : 4;
+		this.labels();
+		if (this.m_iState < S_MAP)
+		{
+			int b = this.m_iWndTitleBG;
+			this.pos(b, 0, 0);
+			TUWnd.m_iaW[b] = W;
+			TUWnd.m_iaH[b] = H;
+			TUWnd.setTextX(b, 0, W / 2 - 13 * fs / 4);
+			TUWnd.setTextY(b, 0, H / 6);
+			TUWnd2.put(b);
+		}
+		else
+		{
+			if (this.m_bTrainLock != 0 && Train.isArrange(this.m_iTrainIdx) == 0)
+			{
+				this.m_bTrainLock = 0;
+			}
+			this.putMap(g);
+			if (this.m_bCursorR != 0)
+			{
+				this.putCursorR(g);
+			}
+			else
+			{
+				if (this.m_sba[5] == 0)
+				{
+					int x = this.getSXfromMX(this.m_swa[5]), y = this.getPYfromMY(this.m_swa[4]) - this.m_iBlockSize;
+					this.m_tug.setColor(0xFFFFFF);
+					g.drawRect(x, y, this.m_iBlockSize, this.m_iBlockSize);
+					this.m_tug.setColor(0);
+					g.drawRect(x + 1, y + 1, this.m_iBlockSize - 2, this.m_iBlockSize - 2);
+				}
+				this.putCoordinateR();
+			}
+			if (this.m_iState == S_CURM && this.m_iFY != -1)
+			{
+				this.selectRegion(this.m_iFY, this.m_iFX, this.m_swa[4], this.m_swa[5], this.m_iCmdNow == J_BUY ? -1 : this.m_iCmdNow == J_SELL ? -2 : -10);
+			}
+			if (this.m_iState == S_ARROW)
+			{
+				this.drawArrow();
+			}
+			if (this.m_iState == S_CURR && this.m_iCmdNow == J_STI)
+			{
+				this.pos(this.m_iWndStationName, 4, 4);
+				this.pos(this.m_iWndStationState, 4, 8 + h);
+				this.pos(this.m_iWndStationCmd, 4, 12 + h + 4 * fs + 2 * m);
+				this.putStation();
+			}
+			if (this.m_iState == S_DIA)
+			{
+				int d = this.m_iWndDiaM, dy = this.m_iDiaSizeY, c = this.m_iDia == 0 ? this.m_iWndPointCmd : this.m_iWndFormCmd;
+				this.pos(d, this.m_iDiaSizeX, 4);
+				TUWnd.m_iaW[d] = this.m_iDiaSizeX * 77;
+				TUWnd.m_iaH[d] = fs + 16 * dy;
+				for (int i = 0; i < 14; i++)
+				{
+					TUWnd.setTextY(d, i, i / 7 * 10 * dy + 1);
+				}
+				this.pos(c, this.m_iDiaSizeX, 8 + fs + 16 * dy);
+				this.pos(this.m_iWndStationNameS, this.m_iDiaSizeX + 6 * fs, 8 + fs + 16 * dy);
+				this.pos(this.m_iWndFormState, this.m_iDiaSizeX + 6 * fs, 12 + h + fs + 16 * dy);
+				if (this.m_iDia == 0)
+				{
+					this.putPointDia();
+				}
+				else
+				{
+					this.putFormDia();
+				}
+				this.set(this.m_iWndDiaTime, 0, this.m_iDiaPos / 6 + ":" + this.m_iDiaPos % 6 + "0");
+				this.pos(this.m_iWndDiaTime, W - this.tw(this.m_iWndDiaTime) - 4, 8 + fs + 16 * dy);
+				TUWnd2.put(this.m_iWndDiaTime);
+			}
+			if (this.m_bTrainLock != 0 && this.m_bPutTrainStC != 0)
+			{
+				TUWnd2.put(this.m_iWndTrainStateC);
+			}
+		}
+		for (int i = 1; i < this.m_iStk; i += 2)
+		{
+			int w = this.m_iaStk[i], x = ox + i / 2 * fs * 2, y = oy + i / 2 * fs * 3 / 2;
+			this.pos(w, x, y);
+			TUWnd2.put(w);
+			if (i < this.m_iStk - 1)
+			{
+				continue;
+			}
+			// below the top window: the figures of the balance or the Yes/No of a dialog
+			y += TUWnd.getTextCount(w) * fs + 2 * m + 4;
+			w = this.m_iState == S_BAL ? this.m_iWndIncome : this.m_iState == S_BUY || this.m_iState == S_LOGIN ? this.m_iWndYesNo : 0;
+			this.pos(w, x, y);
+			TUWnd2.put(w);
+			if (this.m_iState == S_BUY)
+			{
+				this.m_tug.setColor(this.BuyTrainClr[this.m_iBuyTrain]);
+				g.fillRect(x + 3 * fs, y + m, 2 * fs, 2 * fs);
+			}
+		}
+		if (this.m_iState >= S_MAP)
+		{
+			this.pos(this.m_iWndDate, 2, H - h - 2);
+			this.pos(this.m_iWndTime, 6 + this.tw(this.m_iWndDate), H - h - 2);
+			this.pos(this.m_iWndFund, W - this.tw(this.m_iWndFund) - 2, H - h - 2);
+			TUWnd2.put(this.m_iWndDate);
+			TUWnd2.put(this.m_iWndTime);
+			TUWnd2.put(this.m_iWndFund);
+			if (this.m_iFY != -1 && this.m_iState >= S_CURR)
+			{
+				this.set(this.m_iWndCost, 0, this.m_sqwCost < 0L ? "Cost -" : "Cost " + this.money(this.m_sqwCost));
+				this.pos(this.m_iWndCost, W - this.tw(this.m_iWndCost) - 2, H - 2 * h - 4);
+				TUWnd2.put(this.m_iWndCost);
+			}
+			if (this.m_bAccount != 0)
+			{
+				this.pos(this.m_iWndAccount, W / 3, H / 3);
+				TUWnd2.put(this.m_iWndAccount);
+			}
+		}
+		if (this.m_iMsgWait > 0)
+		{
+			this.pos(this.m_iWndMsg, 2, H - 2 * h - 4);
+			TUWnd2.put(this.m_iWndMsg);
+		}
 	}
 }
