@@ -37,7 +37,9 @@ public class J_String
 	
 	public J_String(string s)
 	{
-		this.m_sba = (sbyte[])(Array)J_String.m_enc.GetBytes(s);
+		byte[] b = J_String.m_enc.GetBytes(s);
+		this.m_sba = new sbyte[b.Length];
+		Buffer.BlockCopy(b, 0, this.m_sba, 0, b.Length);
 	}
 	
 	public unsafe void op_Assign(sbyte* s)

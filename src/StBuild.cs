@@ -9,21 +9,29 @@ public static class StBuild
 	
 	public static void resize(int n)
 	{
-		throw new NotImplementedException();
+		int o = size();
+		Array.Resize(ref m_st, n);
+		Array.Resize(ref m_my, n);
+		Array.Resize(ref m_mx, n);
+		Array.Resize(ref m_gym, n);
+		for (; o < n; o++)
+		{
+			m_st[o] = -1;
+		}
 	}
 	
 	public static int size()
 	{
-		throw new NotImplementedException();
+		return m_st.Length;
 	}
 	
 	public static byte isValid(int i)
 	{
-		throw new NotImplementedException();
+		return (byte)(m_st[i] >= 0 ? 1 : 0);
 	}
 	
 	public static int getCost()
 	{
-		throw new NotImplementedException();
+		return 5000;
 	}
 }
