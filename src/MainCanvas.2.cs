@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Text;
 
 public partial class MainCanvas
 {
@@ -1054,5 +1056,415 @@ public partial class MainCanvas
 			this.pos(this.m_iWndMsg, 2, H - 2 * h - 4);
 			TUWnd2.put(this.m_iWndMsg);
 		}
+	}
+	
+	public void putDiaData(sbyte[] data, int off)
+	{
+		int dx = this.m_iDiaSizeX;
+		int dy = this.m_iDiaSizeY;
+		int x0 = TUWnd.m_iaX[this.m_iWndDiaM] + dx * 3;
+		int y0 = TUWnd.m_iaY[this.m_iWndDiaM] + this.getFontSize() + dy + dy / 2;
+		int[] pal = { 16777215, 16746496, 52292, 3381759, 10066329, 16777215, 16777215, 16777215 };
+		int t;
+		for (int f = 0; f < 144; f = t + 1)
+		{
+			int v = data[off + f];
+			for (t = f; t < 143 && data[off + t + 1] == v; t++)
+			{
+			}
+			if (v != 0)
+			{
+				this.m_tug.setColor(pal[v & 7]);
+				this.putDiaData_plan(y0, x0, f, t);
+			}
+		}
+		int p = this.m_iDiaPos;
+		this.m_tug.setColor(16777215);
+		this.m_tug.m_g.drawRect(x0 + p % 144 % 72 * dx, y0 + p % 144 / 72 * 10 * dy, dx, 3 * dy);
+		this.m_tug.setColor(16776960);
+		for (int s = this.m_iDiaPF; s >= 0 && s <= p; )
+		{
+			int q = s % 144;
+			int e = Math.Min(q + p - s, q / 72 * 72 + 71);
+			this.m_tug.m_g.drawRect(x0 + q % 72 * dx, y0 + q / 72 * 10 * dy, (e - q + 1) * dx, 3 * dy);
+			s += e - q + 1;
+		}
+	}
+	
+	public J_String getStationName(int my, int mx)
+	{
+		return Station.getName(Station.searchIndex_myx(my, mx));
+	}
+	
+	public void putStationState(int iWnd)
+	{
+		int st = (iWnd == this.m_iWndStationNameS) ? (int)Form.m_st[this.m_iIdx] : this.searchStationIndex();
+		TUWnd.setString(iWnd, 0, Station.getName(st));
+		if (iWnd == this.m_iWndStationName)
+		{
+			string[] a = { "Month", "Last month", "Homes", "Offices" };
+			int[] v = (st < 0) ? new int[4] : new int[] { Station.m_PTM[st], Station.m_PLM[st], Station.m_PDH[st], Station.m_PDO[st] };
+			for (int i = 0; i < 4; i++)
+			{
+				TUWnd.setString(this.m_iWndStationState, i, new J_String(a[i] + " " + v[i]));
+			}
+		}
+	}
+	
+	static string hm(int ms)
+	{
+		return ms / 3600000 + ":" + (ms / 60000 % 60).ToString("00");
+	}
+	
+	public void putFormState(int iWnd)
+	{
+		int fo = this.m_iIdx;
+		int n = Form.m_ari[fo];
+		long a = Form.m_arp[fo];
+		TUWnd.setString(iWnd, 0, new J_String(FoBuild.getFormTotalLength(fo) / 100 + "m"));
+		TUWnd.setString(iWnd, 1, new J_String(n < 0 ? "-" : "Train " + (n + 1)));
+		TUWnd.setString(iWnd, 2, new J_String(n < 0 ? "-" : hm((int)(a >> 32)) + "-" + ((int)a == 0 ? "" : hm((int)a))));
+	}
+	
+	public int takeTrain_main(int by, int bx, int l, int t)
+	{
+		return Block.takeOut(by, bx, t, l);
+	}
+	
+	public void putTrainRS(int n)
+	{
+		this.m_tug.setColor(Train.m_Clr[n]);
+		int w = Math.Max(3, this.m_iBlockSize * 2 / 5);
+		for (int c = 0; c < Train.m_rc[n]; c++)
+		{
+			int ay = Train.getRY(n, c), ax = Train.getRX(n, c), dy = (Train.getRY(n, c + 1) - ay) / 20, dx = (Train.getRX(n, c + 1) - ax) / 20;
+			this.m_tug.drawLineD(this.getSXfromRX(ax + dx), this.getPYfromRY(ay + dy), this.getSXfromRX(ax + dx * 19), this.getPYfromRY(ay + dy * 19), w);
+		}
+		this.m_tug.setColor(16777215);
+		this.m_tug.m_g.fillRect(this.getSXfromRX(Train.getRX(n, 0)) - 1, this.getPYfromRY(Train.getRY(n, 0)) - 1, 3, 3);
+	}
+	
+	public void putTrainList()
+	{
+		for (int c = 0; TUWnd.getText(this.m_iWndTrainList, c) != -1; c++)
+		{
+			int k = this.m_iTrainS + c;
+			string s = (k + 1).ToString("D2") + " ---";
+			if (k < Train.size() && Train.m_n[k] >= 0)
+			{
+				s = s.Substring(0, 3) + "T" + Train.m_Typ[k] + " x" + Train.m_rc[k] + " " + (Train.isArrange(k) == 0 ? "not placed" : Train.m_SP[k] < 0 && Train.m_NF[k] >= 0 ? Station.getName(Form.m_st[Train.m_NF[k]]).ToString() : Train.m_SP[k] * 9 / 2500 + "km/h");
+			}
+			TUWnd.setString(this.m_iWndTrainList, c, new J_String(s));
+		}
+	}
+	
+	// n = slot (0-1 manual, 2 auto); s != 0 also uploads the save to the game server
+	public byte saveGame(int n, int s)
+	{
+		string path = TUFile.getPath("save" + n + ".dat");
+		try
+		{
+			using (FileStream fs = new FileStream(path + ".tmp", FileMode.Create))
+			{
+				DataOutputStream dos = new DataOutputStream(fs);
+				foreach (MTP m in this.getSaveAry())
+				{
+					this.SPWrite(dos, m);
+				}
+				dos.flush();
+				dos.close();
+			}
+			File.Delete(path);
+			File.Move(path + ".tmp", path);
+		}
+		catch (Exception)
+		{
+			return 0;
+		}
+		if (s != 0 && this.postNet("save", new J_String(n.ToString()), File.ReadAllBytes(path)) == 0)
+		{
+			return 0;
+		}
+		this.m_lSaveDT = this.m_la[0];
+		return 1;
+	}
+	
+	// A damaged or missing file leaves the game as it is and gives 0.
+	public byte loadGame(int n)
+	{
+		MTP[] a = this.getSaveAry();
+		foreach (MTP m in a)
+		{
+			m.sb = m.sb == null ? null : new sbyte[0];
+			m.sw = m.sw == null ? null : new short[0];
+			m.sdw = m.sdw == null ? null : new int[0];
+			m.sqw = m.sqw == null ? null : new long[0];
+		}
+		try
+		{
+			byte[] b = File.ReadAllBytes(TUFile.getPath("save" + n + ".dat"));
+			DataInputStream dis = new DataInputStream(new MemoryStream(b));
+			int total = 0;
+			foreach (MTP m in a)
+			{
+				total += this.SPRead(dis, m);
+			}
+			if (total != b.Length || a[0].sb.Length != 18 || a[1].sw.Length != 6 || a[2].sdw.Length != 18 || a[3].sqw.Length != 13 || a[4].sb.Length != a[1].sw[0] * a[1].sw[1])
+			{
+				return 0;
+			}
+		}
+		catch (Exception)
+		{
+			return 0;
+		}
+		this.setMapSize((int)a[1].sw[0], (int)a[1].sw[1]);
+		this.setSaveAry(a);
+		this.setMapIdxAll();
+		for (int i = 0; i < (int)StBuild.size(); i++)
+		{
+			if (StBuild.isValid(i) != 0)
+			{
+				this.addBlockP((int)StBuild.m_my[i] / 5, (int)StBuild.m_mx[i] / 5, 8);
+			}
+		}
+		this.m_iBeforeYear = 0;
+		this.putDT();
+		this.m_lSaveDT = this.m_la[0];
+		this.setFund();
+		this.renewBlockSize(0);
+		return 1;
+	}
+	
+	public byte login()
+	{
+		this.m_bLogin = (int)this.postNet("login", null, null);
+		return (byte)this.m_bLogin;
+	}
+	
+	// Posts the header (ID, password, cmd), a NUL and the data; 1 when the server answers 200.
+	public unsafe byte postNet(string cmd, J_String prm, byte[] data)
+	{
+		J_String h = null;
+		fixed (sbyte* apl = this.toSByteZ("rail"), c = this.toSByteZ(cmd))
+		{
+			this.getPostHed(ref h, apl, c, prm);
+		}
+		try
+		{
+			HttpConnection hc = new HttpConnection(TUFile.m_sURL);
+			hc.setRequestMethod("POST");
+			DataOutputStream dos = hc.openDataOutputStream();
+			sbyte[] b = h.getBytes();
+			dos.write(b, 0, b.Length);
+			dos.writeByte(0);
+			if (data != null)
+			{
+				dos.write((sbyte[])(Array)data, 0, data.Length);
+			}
+			dos.flush();
+			this.saveGameNet_read_close(hc);
+			return (byte)(hc.getResponseCode() == 200 ? 1 : 0);
+		}
+		catch (Exception)
+		{
+			return 0;
+		}
+	}
+	
+	public sbyte[] toSByteZ(string s)
+	{
+		return (sbyte[])(Array)Encoding.ASCII.GetBytes(s + "\0");
+	}
+	
+	// The saved records in setSaveAry's order.
+	public MTP[] getSaveAry()
+	{
+		return new MTP[]
+		{
+			new MTP("m_sba", this.m_sba),
+			new MTP("m_swa", this.m_swa),
+			new MTP("m_sdwa", this.m_sdwa),
+			new MTP("m_la", this.m_la),
+			new MTP("m_sbaMapTyp", this.m_sbaMapTyp),
+			new MTP("Block.m_sw", Block.m_sw),
+			new MTP("BuyTrainClr", this.BuyTrainClr),
+			new MTP("Bunki.m_sbaDia", Bunki.m_sbaDia),
+			new MTP("Bunki.m_z", Bunki.m_z),
+			new MTP("Bunki.m_y", Bunki.m_y),
+			new MTP("Bunki.m_x", Bunki.m_x),
+			new MTP("Bunki.m_my", Bunki.m_my),
+			new MTP("Bunki.m_mx", Bunki.m_mx),
+			new MTP("Station.m_y", Station.m_y),
+			new MTP("Station.m_x", Station.m_x),
+			new MTP("Station.m_PDH", Station.m_PDH),
+			new MTP("Station.m_PDO", Station.m_PDO),
+			new MTP("Station.m_PLM", Station.m_PLM),
+			new MTP("Station.m_PTM", Station.m_PTM),
+			new MTP("Station.m_sName", Station.m_sName),
+			new MTP("Train.m_n", Train.m_n),
+			new MTP("Train.m_rc", Train.m_rc),
+			new MTP("Train.m_rs", Train.m_rs),
+			new MTP("Train.m_re", Train.m_re),
+			new MTP("Train.m_NF", Train.m_NF),
+			new MTP("Train.m_NP", Train.m_NP),
+			new MTP("Train.m_aSS", Train.m_aSS),
+			new MTP("Train.m_aPaH", Train.m_aPaH),
+			new MTP("Train.m_aPaO", Train.m_aPaO),
+			new MTP("Train.m_aMS", Train.m_aMS),
+			new MTP("Train.m_SP", Train.m_SP),
+			new MTP("Train.m_Typ", Train.m_Typ),
+			new MTP("Train.m_Clr", Train.m_Clr),
+			new MTP("Train.m_IncomeD", Train.m_IncomeD),
+			new MTP("Train.m_IncomeM", Train.m_IncomeM),
+			new MTP("Train.m_IncomeY", Train.m_IncomeY),
+			new MTP("Train_rs.m_ac", Train_rs.m_ac),
+			new MTP("Train_rs.m_ari", Train_rs.m_ari),
+			new MTP("Train_rs.m_arp", Train_rs.m_arp),
+			new MTP("Train_rs.m_gym", Train_rs.m_gym),
+			new MTP("Train_rs.m_az", Train_rs.m_az),
+			new MTP("Train_rs.m_ay", Train_rs.m_ay),
+			new MTP("Train_rs.m_ax", Train_rs.m_ax),
+			new MTP("Rail.m_iFZ", Rail.m_iFZ),
+			new MTP("Rail.m_iFY", Rail.m_iFY),
+			new MTP("Rail.m_iFX", Rail.m_iFX),
+			new MTP("Rail.m_iTZ", Rail.m_iTZ),
+			new MTP("Rail.m_iTY", Rail.m_iTY),
+			new MTP("Rail.m_iTX", Rail.m_iTX),
+			new MTP("Rail.m_iHS", Rail.m_iHS),
+			new MTP("Rail.m_iSS", Rail.m_iSS),
+			new MTP("Rail.m_iSE", Rail.m_iSE),
+			new MTP("Form.m_st", Form.m_st),
+			new MTP("Form.m_ari", Form.m_ari),
+			new MTP("Form.m_arp", Form.m_arp),
+			new MTP("Form.m_DD", Form.m_DD),
+			new MTP("FoBuild.m_fo", FoBuild.m_fo),
+			new MTP("FoBuild.m_ri", FoBuild.m_ri),
+			new MTP("FoBuild.m_fz", FoBuild.m_fz),
+			new MTP("FoBuild.m_fy", FoBuild.m_fy),
+			new MTP("FoBuild.m_fx", FoBuild.m_fx),
+			new MTP("FoBuild.m_tz", FoBuild.m_tz),
+			new MTP("FoBuild.m_ty", FoBuild.m_ty),
+			new MTP("FoBuild.m_tx", FoBuild.m_tx),
+			new MTP("FoBuild.m_gym", FoBuild.m_gym),
+			new MTP("StBuild.m_st", StBuild.m_st),
+			new MTP("StBuild.m_my", StBuild.m_my),
+			new MTP("StBuild.m_mx", StBuild.m_mx),
+			new MTP("StBuild.m_gym", StBuild.m_gym),
+			new MTP("Building.m_type", Building.m_type),
+			new MTP("Building.m_my", Building.m_my),
+			new MTP("Building.m_mx", Building.m_mx),
+			new MTP("Building.m_id", Building.m_id),
+			new MTP("Heisoku.m_ti", Heisoku.m_ti),
+			new MTP("Heisoku.m_si0", Heisoku.m_si0),
+			new MTP("Heisoku.m_si1", Heisoku.m_si1),
+			new MTP("Antenna.m_t", Antenna.m_t),
+			new MTP("Antenna.m_z", Antenna.m_z),
+			new MTP("Antenna.m_y", Antenna.m_y),
+			new MTP("Antenna.m_x", Antenna.m_x),
+			new MTP("Signal.m_st", Signal.m_st),
+			new MTP("Road.m_sb", Road.m_sb),
+			new MTP("Road.m_my", Road.m_my),
+			new MTP("Road.m_mx", Road.m_mx),
+			new MTP("Road.m_vy", Road.m_vy),
+			new MTP("Road.m_vx", Road.m_vx)
+		};
+	}
+	
+	// a box of 5 quads (4 walls + roof) in the order and winding of type 11's first five; half-sizes a, b, height z
+	public int[] createBox(int a, int b, int z)
+	{
+		int[] g = new int[]
+		{
+			1, -1, 1, -1, -1, 1, -1, -1, 0, 1, -1, 0,
+			-1, -1, 1, -1, 1, 1, -1, 1, 0, -1, -1, 0,
+			-1, 1, 1, 1, 1, 1, 1, 1, 0, -1, 1, 0,
+			1, 1, 1, 1, -1, 1, 1, -1, 0, 1, 1, 0,
+			-1, 1, 1, -1, -1, 1, 1, -1, 1, 1, 1, 1
+		};
+		int[] ia = new int[65];
+		for (int i = 0, j = 0; i < 65; i++)
+		{
+			if (i % 13 == 0)
+			{
+				ia[i] = 4;
+				continue;
+			}
+			ia[i] = g[j] * (j % 3 == 0 ? a : (j % 3 == 1 ? b : z));
+			j++;
+		}
+		return ia;
+	}
+	
+	public Primitive createPrimitive(int t, int p)
+	{
+		int s = 45;
+		int z = 20;
+		if (t >= 9 && t <= 20)
+		{
+			s = 40;
+			z = 20 + 8 * (t - 9);
+		}
+		else if (t >= 21 && t <= 32)
+		{
+			s = 46;
+			z = 40 + 24 * (t - 21);
+		}
+		return this.createPrimitive(this.createBox(s, s, z), p);
+	}
+	
+	// the building models (types 9..32 at t - 9) and the car, made once
+	public void createModel3D()
+	{
+		if (this.m_modelBuilding != null)
+		{
+			return;
+		}
+		this.m_modelBuilding = new Model[24];
+		for (int t = 9; t <= 32; t++)
+		{
+			Model m = new Model();
+			m.m_prTN = this.createPrimitive(t, 3, 0);
+			m.m_prTP = this.createPrimitive(t, 3, 512);
+			m.m_prQN = this.createPrimitive(t, 4, 0);
+			m.m_prQP = this.createPrimitive(t, 4, 512);
+			this.m_modelBuilding[t - 9] = m;
+		}
+		this.m_prTrain1 = this.createPrimitive(this.createBox(10, 2, 4), 4);
+	}
+	
+	public unsafe void putMap3D()
+	{
+		this.createModel3D();
+		Module1.wglMakeCurrent(this.m_gl.m_hDC, Module1.g_hRC);
+		int y = (int)(this.m_la[11] / 1000L);
+		int x = (int)(this.m_la[12] / 1000L);
+		Renderer.begin(this.m_g, this.getWidth(), this.getHeight(), (int)this.m_sba[5], y + (int)this.get3DPosY(), x + (int)this.get3DPosX(), y, x);
+		int my = y / 100;
+		int mx = x / 100;
+		for (int i = my - 16; i <= my + 16; i++)
+		{
+			for (int j = mx - 16; j <= mx + 16; j++)
+			{
+				int t = this.getMapTyp(i, j);
+				if (t >= 9 && t <= 32)
+				{
+					Renderer.putModel(this.m_modelBuilding[t - 9], i * 100 + 50, j * 100 + 50);
+				}
+			}
+		}
+		for (int n = 0; n < Train.size(); n++)
+		{
+			if (Train.isArrange(n) == 0)
+			{
+				continue;
+			}
+			this.setPrimitiveTrainClr(Train.m_Clr[n]);
+			for (int c = 0; c < Train.m_rc[n]; c++)
+			{
+				Renderer.putCar(this.m_prTrain1, Train.getRCY(n, c), Train.getRCX(n, c));
+			}
+		}
+		this.m_bPutRail3D = 0;
 	}
 }

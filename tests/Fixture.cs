@@ -16,4 +16,15 @@ public static class Fixture
 		TUWnd2.m_tug = cv.m_tug;
 		return cv;
 	}
+	
+	// one drawing surface for all tests: a System.Drawing.Graphics must not outlive its Bitmap (libgdiplus crashes)
+	static readonly System.Drawing.Bitmap s_bmp = new System.Drawing.Bitmap(640, 480);
+	static readonly System.Drawing.Graphics s_gr = System.Drawing.Graphics.FromImage(s_bmp);
+	
+	public static System.Drawing.Bitmap surface(MainCanvas cv)
+	{
+		s_gr.Clear(System.Drawing.Color.Black);
+		cv.m_g = cv.m_tug.m_g = new Graphics(s_gr);
+		return s_bmp;
+	}
 }

@@ -46,8 +46,7 @@ public class PortTests
 	public void PutDrawsBarAndMouseHitsLastFrame()
 	{
 		MainCanvas cv = Fixture.canvas();
-		Bitmap bmp = new Bitmap(120, 120);
-		cv.m_tug.m_g = new Graphics(System.Drawing.Graphics.FromImage(bmp));
+		Bitmap bmp = Fixture.surface(cv);
 		cv.m_tug.setFont(cv.m_fontM);
 		int w = menu();
 		TUWnd2.setPos(w, 1);

@@ -7,7 +7,6 @@ public class StartTests
 {
 	const int L = 16, U = 17, R = 18, D = 19, OK = 20, BACK = 21;
 	MainCanvas cv;
-	System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(640, 480);
 	
 	void step()
 	{
@@ -38,7 +37,7 @@ public class StartTests
 	void boot()
 	{
 		cv = Fixture.canvas();
-		cv.m_g = cv.m_tug.m_g = new Graphics(System.Drawing.Graphics.FromImage(bmp));
+		Fixture.surface(cv);
 		cv.start();
 	}
 	

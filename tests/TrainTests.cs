@@ -127,8 +127,7 @@ public class TrainTests
 		cv.m_iTrainIdx = 0;
 		run(() => Train.getRX(0, 0) > 1500);
 		Assert.Equal(fo, cv.m_iPutTrainStC);
-		Bitmap bm = new Bitmap(640, 480);
-		cv.m_g = cv.m_tug.m_g = new Graphics(System.Drawing.Graphics.FromImage(bm));
+		Bitmap bm = Fixture.surface(cv);
 		cv.m_bTrainLock = 1;
 		cv.renewBlockSize(0);
 		cv.putMap(cv.m_g);

@@ -10,7 +10,7 @@ public class ViewTests
 		MainCanvas cv = Fixture.canvas();
 		cv.setMapSize(128, 128);
 		Block.init(Sub.m_iBY * Sub.m_iBX);
-		cv.m_g = cv.m_tug.m_g = new Graphics(System.Drawing.Graphics.FromImage(new Bitmap(640, 480)));
+		Fixture.surface(cv);
 		cv.m_swa[4] = cv.m_swa[5] = 60;
 		return cv;
 	}
