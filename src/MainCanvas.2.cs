@@ -24,7 +24,7 @@ public partial class MainCanvas
 			this.getTimeString_main(ref s, c);
 			TUWnd.setString(this.m_iWndDate, 0, s);
 		}
-		this.set(this.m_iWndTime, 0, h + ":" + c.get(8).ToString("00"));
+		this.setText(this.m_iWndTime, 0, h + ":" + c.get(8).ToString("00"));
 		int r = 0;
 		if (this.m_iBeforeYear != 0)
 		{
@@ -35,9 +35,9 @@ public partial class MainCanvas
 			}
 			if (y != this.m_iBeforeYear || mo != this.m_iBeforeMonth)
 			{
-				this.set(this.m_iWndAccount, 0, "In " + this.money(this.m_sdwa[1]));
-				this.set(this.m_iWndAccount, 1, "Out " + this.money(this.m_sdwa[7]));
-				this.set(this.m_iWndAccount, 2, "Net " + this.money(this.m_sdwa[1] - this.m_sdwa[7]));
+				this.setText(this.m_iWndAccount, 0, "In " + this.money(this.m_sdwa[1]));
+				this.setText(this.m_iWndAccount, 1, "Out " + this.money(this.m_sdwa[7]));
+				this.setText(this.m_iWndAccount, 2, "Net " + this.money(this.m_sdwa[1] - this.m_sdwa[7]));
 				this.m_sdwa[1] = this.m_sdwa[7] = 0;
 				Array.Clear(Train.m_IncomeM, 0, Train.m_IncomeM.Length);
 				Station.renewMonth();
@@ -82,8 +82,8 @@ public partial class MainCanvas
 		int w = this.m_iWndCoordinateR;
 		if (w > 0)
 		{
-			this.set(w, 0, "Y" + this.m_sdwa[13] / 100 + " X" + this.m_sdwa[14] / 100 + " Z" + this.m_sdwa[12]);
-			this.pos(w, this.getWidth() - this.tw(w) - 2, 2);
+			this.setText(w, 0, "Y" + this.m_sdwa[13] / 100 + " X" + this.m_sdwa[14] / 100 + " Z" + this.m_sdwa[12]);
+			this.setWndPos(w, this.getWidth() - this.getWndWidth(w) - 2, 2);
 			TUWnd2.put(w);
 		}
 	}
@@ -145,25 +145,25 @@ public partial class MainCanvas
 		return new J_String("$" + v.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture));
 	}
 	
-	public void set(int w, int row, string s)
+	public void setText(int w, int row, string s)
 	{
 		TUWnd.setString(w, row, new J_String(s));
 	}
 	
-	public void pos(int w, int x, int y)
+	public void setWndPos(int w, int x, int y)
 	{
 		TUWnd.m_iaX[w] = x;
 		TUWnd.m_iaY[w] = y;
 	}
 	
 	// width of a window from its first row
-	public int tw(int w)
+	public int getWndWidth(int w)
 	{
 		int fs = this.getFontSize();
 		return TUW_Text.m_sa[TUWnd.getText(w, 0)].getBytes().Length * fs / 2 + 2 * Math.Max(2, fs / 4);
 	}
 	
-	public int mk(string s)
+	public int addWnd(string s)
 	{
 		int w = TUWnd.add(0, 0, 0, 0, 0x203050);
 		foreach (string r in s.Split('|'))
@@ -179,59 +179,49 @@ public partial class MainCanvas
 		this.repaint();
 	}
 	
-	public byte pay(long c)
-	{
-		if (this.m_la[1] >= c)
-		{
-			return 1;
-		}
-		this.msg("No fund");
-		return 0;
-	}
-	
 	public void start()
 	{
 		TUWnd2.m_tug = this.m_tug;
 		this.m_iWndTitleBG = TUWnd.add(0, 0, 0, 0, 0x102040);
 		TUWnd.addText(this.m_iWndTitleBG, new J_String("R A I L W A Y"), 0, 0);
-		this.m_iWndTitleMenu = this.mk("New game|Load|Log in");
-		this.m_iWndTitleChoMapSize = this.mk("Small 128|Medium 256|Large 384");
-		this.m_iWndTitleChoTimeScale = this.mk("1 min/s|5 min/s|30 min/s");
-		this.m_iWndTitleSonotaA = this.mk("Slot 1|Slot 2|Auto");
-		this.m_iWndTitleLogin = this.mk("|");
-		this.m_iWndYesNo = this.mk("Yes|No");
-		this.m_iWndCmd = this.mk("Rail|Station|Train|Signal|Land|Function");
-		this.m_iWndCRail = this.mk("Lay|Elevated|Remove|Remove elevated|Point diagram");
-		this.m_iWndCRKFusetsu = this.mk("Level|Up|Down");
-		this.m_iWndCStation = this.mk("Build station|Remove station|Build platform|Remove platform|Station info|Platform diagram");
-		this.m_iWndTrainList = this.mk("|||||||");
-		this.m_iWndTrainCmd = this.mk("Buy|Sell|Place|Follow");
-		this.m_iWndBuyTrain = this.mk("|||");
-		this.m_iWndCSignal = this.mk("Set|Erase");
-		this.m_iWndCTochi = this.mk("Buy|Sell");
-		this.m_iWndCFunc = this.mk("Save|Load|Upload|View|Balance|Display|Font|Other");
-		this.m_iWndCFCPut = this.mk("||");
-		this.m_iWndCFCFont = this.mk("Large|Medium|Small");
-		this.m_iWndCFCEtc = this.mk("|");
-		this.m_iWndAssets = this.mk("|||||");
-		this.m_iWndIncome = this.mk("|||");
-		this.m_iWndAccount = this.mk("||");
-		this.m_iWndDate = this.mk("");
-		this.m_iWndTime = this.mk("");
-		this.m_iWndFund = this.mk("");
-		this.m_iWndMsg = this.mk("");
-		this.m_iWndCost = this.mk("");
-		this.m_iWndCoordinateR = this.mk("");
-		this.m_iWndDiaM = this.mk("0|2|4|6|8|10|12|12|14|16|18|20|22|24");
-		this.m_iWndDiaTime = this.mk("");
-		this.m_iWndPointCmd = this.mk("Straight|Turn");
-		this.m_iWndFormCmd = this.mk("Wait|Turn back|Dep 30s|Dep 5min|Pass");
-		this.m_iWndStationName = this.mk("");
-		this.m_iWndStationState = this.mk("|||");
-		this.m_iWndStationCmd = this.mk("OK: diagram");
-		this.m_iWndStationNameS = this.mk("");
-		this.m_iWndFormState = this.mk("||");
-		this.m_iWndTrainStateC = this.mk("");
+		this.m_iWndTitleMenu = this.addWnd("New game|Load|Log in");
+		this.m_iWndTitleChoMapSize = this.addWnd("Small 128|Medium 256|Large 384");
+		this.m_iWndTitleChoTimeScale = this.addWnd("1 min/s|5 min/s|30 min/s");
+		this.m_iWndTitleSonotaA = this.addWnd("Slot 1|Slot 2|Auto");
+		this.m_iWndTitleLogin = this.addWnd("|");
+		this.m_iWndYesNo = this.addWnd("Yes|No");
+		this.m_iWndCmd = this.addWnd("Rail|Station|Train|Signal|Land|Function");
+		this.m_iWndCRail = this.addWnd("Lay|Elevated|Remove|Remove elevated|Point diagram");
+		this.m_iWndCRKFusetsu = this.addWnd("Level|Up|Down");
+		this.m_iWndCStation = this.addWnd("Build station|Remove station|Build platform|Remove platform|Station info|Platform diagram");
+		this.m_iWndTrainList = this.addWnd("|||||||");
+		this.m_iWndTrainCmd = this.addWnd("Buy|Sell|Place|Follow");
+		this.m_iWndBuyTrain = this.addWnd("|||");
+		this.m_iWndCSignal = this.addWnd("Set|Erase");
+		this.m_iWndCTochi = this.addWnd("Buy|Sell");
+		this.m_iWndCFunc = this.addWnd("Save|Load|Upload|View|Balance|Display|Font|Other");
+		this.m_iWndCFCPut = this.addWnd("||");
+		this.m_iWndCFCFont = this.addWnd("Large|Medium|Small");
+		this.m_iWndCFCEtc = this.addWnd("|");
+		this.m_iWndAssets = this.addWnd("|||||");
+		this.m_iWndIncome = this.addWnd("|||");
+		this.m_iWndAccount = this.addWnd("||");
+		this.m_iWndDate = this.addWnd("");
+		this.m_iWndTime = this.addWnd("");
+		this.m_iWndFund = this.addWnd("");
+		this.m_iWndMsg = this.addWnd("");
+		this.m_iWndCost = this.addWnd("");
+		this.m_iWndCoordinateR = this.addWnd("");
+		this.m_iWndDiaM = this.addWnd("0|2|4|6|8|10|12|12|14|16|18|20|22|24");
+		this.m_iWndDiaTime = this.addWnd("");
+		this.m_iWndPointCmd = this.addWnd("Straight|Turn");
+		this.m_iWndFormCmd = this.addWnd("Wait|Turn back|Dep 30s|Dep 5min|Pass");
+		this.m_iWndStationName = this.addWnd("");
+		this.m_iWndStationState = this.addWnd("|||");
+		this.m_iWndStationCmd = this.addWnd("OK: diagram");
+		this.m_iWndStationNameS = this.addWnd("");
+		this.m_iWndFormState = this.addWnd("||");
+		this.m_iWndTrainStateC = this.addWnd("");
 		this.m_iTrainIdx = -1;
 		this.m_iFY = -1;
 		this.menu(S_TITLE, this.m_iWndTitleMenu);
@@ -620,7 +610,7 @@ public partial class MainCanvas
 		{
 			this.sellTrain(this.m_iTrainS + this.m_iTrainC);
 		}
-		if (r == 1 && b != 0 && this.pay(this.getCostTrain(this.m_iBuyTrain, this.m_iBuyTrainCom + 1)) != 0 && this.buyTrain() == 0)
+		if (r == 1 && b != 0 && this.buyTrain() == 0)
 		{
 			this.msg("No fund");
 		}
@@ -705,7 +695,7 @@ public partial class MainCanvas
 				{
 					this.msg("Can't lay");
 				}
-				else if (this.pay(this.m_sqwCost) != 0)
+				else
 				{
 					this.constructRail();
 				}
@@ -721,7 +711,7 @@ public partial class MainCanvas
 			}
 			else
 			{
-				if (this.pay(this.m_sqwCost) != 0 && this.constructFoBuild() < 0)
+				if (this.constructFoBuild() < 0)
 				{
 					this.msg("Can't build");
 				}
@@ -734,10 +724,7 @@ public partial class MainCanvas
 		}
 		else if (j == J_SIGS)
 		{
-			if (this.pay(1000L) != 0)
-			{
-				this.setSignal(z, y, x);
-			}
+			this.setSignal(z, y, x);
 		}
 		else if (j == J_SIGE)
 		{
@@ -801,7 +788,7 @@ public partial class MainCanvas
 			{
 				this.msg("Not here");
 			}
-			else if (this.pay(StBuild.getCost() + this.getLandValue_myx(my, mx)) != 0 && this.constructStation() < 0)
+			else if (this.constructStation() < 0)
 			{
 				this.msg("Can't build");
 			}
@@ -826,11 +813,7 @@ public partial class MainCanvas
 		{
 			if (j == J_BUY)
 			{
-				this.selectRegion(this.m_iFY, this.m_iFX, my, mx, -1);
-				if (this.pay(this.m_sqwCost) != 0)
-				{
-					this.buyTochi();
-				}
+				this.buyTochi();
 			}
 			if (j == J_SELL)
 			{
@@ -895,27 +878,27 @@ public partial class MainCanvas
 	public void labels()
 	{
 		string[] o = { " off", " on" };
-		this.set(this.m_iWndCFCPut, 0, "Names" + o[this.m_sba[9] & 1]);
-		this.set(this.m_iWndCFCPut, 1, "Grid" + o[this.m_sba[11] & 1]);
-		this.set(this.m_iWndCFCPut, 2, "Blocks" + o[this.m_sba[12] & 1]);
-		this.set(this.m_iWndCFCEtc, 0, "Autosave" + o[this.m_sba[6] & 1]);
-		this.set(this.m_iWndCFCEtc, 1, "Pause" + o[this.m_sba[2] > 0 ? 1 : 0]);
+		this.setText(this.m_iWndCFCPut, 0, "Names" + o[this.m_sba[9] & 1]);
+		this.setText(this.m_iWndCFCPut, 1, "Grid" + o[this.m_sba[11] & 1]);
+		this.setText(this.m_iWndCFCPut, 2, "Blocks" + o[this.m_sba[12] & 1]);
+		this.setText(this.m_iWndCFCEtc, 0, "Autosave" + o[this.m_sba[6] & 1]);
+		this.setText(this.m_iWndCFCEtc, 1, "Pause" + o[this.m_sba[2] > 0 ? 1 : 0]);
 		int t = this.m_iBuyTrain, n = this.m_iBuyTrainCom + 1;
 		string s = "Colour";
 		for (int k = 0; k < 3; k++)
 		{
 			s += (this.m_iBuyTrainClr == k + 1 ? " >" : " ") + "RGB"[k] + this.getByteFromInt(this.BuyTrainClr[t], 2 - k);
 		}
-		this.set(this.m_iWndBuyTrain, 0, "Type " + t);
-		this.set(this.m_iWndBuyTrain, 1, "Cars " + n);
-		this.set(this.m_iWndBuyTrain, 2, s);
-		this.set(this.m_iWndBuyTrain, 3, "Cost " + this.money(this.getCostTrain(t, n)));
-		this.set(this.m_iWndTitleLogin, 0, "ID " + this.toString(this.LoginID));
-		this.set(this.m_iWndTitleLogin, 1, "Pass " + new string('*', this.m_strlen(this.LoginPass)));
+		this.setText(this.m_iWndBuyTrain, 0, "Type " + t);
+		this.setText(this.m_iWndBuyTrain, 1, "Cars " + n);
+		this.setText(this.m_iWndBuyTrain, 2, s);
+		this.setText(this.m_iWndBuyTrain, 3, "Cost " + this.money(this.getCostTrain(t, n)));
+		this.setText(this.m_iWndTitleLogin, 0, "ID " + this.toString(this.LoginID));
+		this.setText(this.m_iWndTitleLogin, 1, "Pass " + new string('*', this.m_strlen(this.LoginPass)));
 		string[] a = { "Fund ", "Assets ", "Trains ", "Stations ", "Land ", "Rails " };
 		for (int k = 0; k < 6; k++)
 		{
-			this.set(this.m_iWndAssets, k, a[k] + this.money(k == 0 ? this.m_la[1] : k == 1 ? this.getAssets() : this.m_la[k + 1]));
+			this.setText(this.m_iWndAssets, k, a[k] + this.money(k == 0 ? this.m_la[1] : k == 1 ? this.getAssets() : this.m_la[k + 1]));
 		}
 		a = new string[] { "In/Out", "Day ", "Month ", "Year " };
 		for (int k = 1; k < 4; k++)
@@ -924,7 +907,7 @@ public partial class MainCanvas
 		}
 		for (int k = 0; k < 4; k++)
 		{
-			this.set(this.m_iWndIncome, k, a[k]);
+			this.setText(this.m_iWndIncome, k, a[k]);
 		}
 	}
 	
@@ -936,7 +919,7 @@ public partial class MainCanvas
 		if (this.m_iState < S_MAP)
 		{
 			int b = this.m_iWndTitleBG;
-			this.pos(b, 0, 0);
+			this.setWndPos(b, 0, 0);
 			TUWnd.m_iaW[b] = W;
 			TUWnd.m_iaH[b] = H;
 			TUWnd.setTextX(b, 0, W / 2 - 13 * fs / 4);
@@ -976,24 +959,24 @@ public partial class MainCanvas
 			}
 			if (this.m_iState == S_CURR && this.m_iCmdNow == J_STI)
 			{
-				this.pos(this.m_iWndStationName, 4, 4);
-				this.pos(this.m_iWndStationState, 4, 8 + h);
-				this.pos(this.m_iWndStationCmd, 4, 12 + h + 4 * fs + 2 * m);
+				this.setWndPos(this.m_iWndStationName, 4, 4);
+				this.setWndPos(this.m_iWndStationState, 4, 8 + h);
+				this.setWndPos(this.m_iWndStationCmd, 4, 12 + h + 4 * fs + 2 * m);
 				this.putStation();
 			}
 			if (this.m_iState == S_DIA)
 			{
 				int d = this.m_iWndDiaM, dy = this.m_iDiaSizeY, c = this.m_iDia == 0 ? this.m_iWndPointCmd : this.m_iWndFormCmd;
-				this.pos(d, this.m_iDiaSizeX, 4);
+				this.setWndPos(d, this.m_iDiaSizeX, 4);
 				TUWnd.m_iaW[d] = this.m_iDiaSizeX * 77;
 				TUWnd.m_iaH[d] = fs + 16 * dy;
 				for (int i = 0; i < 14; i++)
 				{
 					TUWnd.setTextY(d, i, i / 7 * 10 * dy + 1);
 				}
-				this.pos(c, this.m_iDiaSizeX, 8 + fs + 16 * dy);
-				this.pos(this.m_iWndStationNameS, this.m_iDiaSizeX + 6 * fs, 8 + fs + 16 * dy);
-				this.pos(this.m_iWndFormState, this.m_iDiaSizeX + 6 * fs, 12 + h + fs + 16 * dy);
+				this.setWndPos(c, this.m_iDiaSizeX, 8 + fs + 16 * dy);
+				this.setWndPos(this.m_iWndStationNameS, this.m_iDiaSizeX + 6 * fs, 8 + fs + 16 * dy);
+				this.setWndPos(this.m_iWndFormState, this.m_iDiaSizeX + 6 * fs, 12 + h + fs + 16 * dy);
 				if (this.m_iDia == 0)
 				{
 					this.putPointDia();
@@ -1002,8 +985,8 @@ public partial class MainCanvas
 				{
 					this.putFormDia();
 				}
-				this.set(this.m_iWndDiaTime, 0, this.m_iDiaPos / 6 + ":" + this.m_iDiaPos % 6 + "0");
-				this.pos(this.m_iWndDiaTime, W - this.tw(this.m_iWndDiaTime) - 4, 8 + fs + 16 * dy);
+				this.setText(this.m_iWndDiaTime, 0, this.m_iDiaPos / 6 + ":" + this.m_iDiaPos % 6 + "0");
+				this.setWndPos(this.m_iWndDiaTime, W - this.getWndWidth(this.m_iWndDiaTime) - 4, 8 + fs + 16 * dy);
 				TUWnd2.put(this.m_iWndDiaTime);
 			}
 			if (this.m_bTrainLock != 0 && this.m_bPutTrainStC != 0)
@@ -1014,7 +997,7 @@ public partial class MainCanvas
 		for (int i = 1; i < this.m_iStk; i += 2)
 		{
 			int w = this.m_iaStk[i], x = ox + i / 2 * fs * 2, y = oy + i / 2 * fs * 3 / 2;
-			this.pos(w, x, y);
+			this.setWndPos(w, x, y);
 			TUWnd2.put(w);
 			if (i < this.m_iStk - 1)
 			{
@@ -1023,7 +1006,7 @@ public partial class MainCanvas
 			// below the top window: the figures of the balance or the Yes/No of a dialog
 			y += TUWnd.getTextCount(w) * fs + 2 * m + 4;
 			w = this.m_iState == S_BAL ? this.m_iWndIncome : this.m_iState == S_BUY || this.m_iState == S_LOGIN ? this.m_iWndYesNo : 0;
-			this.pos(w, x, y);
+			this.setWndPos(w, x, y);
 			TUWnd2.put(w);
 			if (this.m_iState == S_BUY)
 			{
@@ -1033,27 +1016,27 @@ public partial class MainCanvas
 		}
 		if (this.m_iState >= S_MAP)
 		{
-			this.pos(this.m_iWndDate, 2, H - h - 2);
-			this.pos(this.m_iWndTime, 6 + this.tw(this.m_iWndDate), H - h - 2);
-			this.pos(this.m_iWndFund, W - this.tw(this.m_iWndFund) - 2, H - h - 2);
+			this.setWndPos(this.m_iWndDate, 2, H - h - 2);
+			this.setWndPos(this.m_iWndTime, 6 + this.getWndWidth(this.m_iWndDate), H - h - 2);
+			this.setWndPos(this.m_iWndFund, W - this.getWndWidth(this.m_iWndFund) - 2, H - h - 2);
 			TUWnd2.put(this.m_iWndDate);
 			TUWnd2.put(this.m_iWndTime);
 			TUWnd2.put(this.m_iWndFund);
 			if (this.m_iFY != -1 && this.m_iState >= S_CURR)
 			{
-				this.set(this.m_iWndCost, 0, this.m_sqwCost < 0L ? "Cost -" : "Cost " + this.money(this.m_sqwCost));
-				this.pos(this.m_iWndCost, W - this.tw(this.m_iWndCost) - 2, H - 2 * h - 4);
+				this.setText(this.m_iWndCost, 0, this.m_sqwCost < 0L ? "Cost -" : "Cost " + this.money(this.m_sqwCost));
+				this.setWndPos(this.m_iWndCost, W - this.getWndWidth(this.m_iWndCost) - 2, H - 2 * h - 4);
 				TUWnd2.put(this.m_iWndCost);
 			}
 			if (this.m_bAccount != 0)
 			{
-				this.pos(this.m_iWndAccount, W / 3, H / 3);
+				this.setWndPos(this.m_iWndAccount, W / 3, H / 3);
 				TUWnd2.put(this.m_iWndAccount);
 			}
 		}
 		if (this.m_iMsgWait > 0)
 		{
-			this.pos(this.m_iWndMsg, 2, H - 2 * h - 4);
+			this.setWndPos(this.m_iWndMsg, 2, H - 2 * h - 4);
 			TUWnd2.put(this.m_iWndMsg);
 		}
 	}

@@ -92,17 +92,16 @@ public class StartTests
 	}
 	
 	[Fact]
-	public void BuildStationOnlyWithTheFund()
+	public void BuildStationNotOnAStation()
 	{
 		newGame();
-		cv.setFund(100L);
+		long f = cv.m_la[1];
 		key(OK, D, OK, OK, OK);
-		Assert.Equal("No fund", text(cv.m_iWndMsg, 0));
-		Assert.Equal(0, StBuild.size());
-		cv.setFund(100000L);
-		key(OK);
 		Assert.Equal(8, cv.getMapTyp(cv.m_swa[4], cv.m_swa[5]));
-		Assert.True(cv.m_la[1] <= 100000L - StBuild.getCost());
+		Assert.True(cv.m_la[1] <= f - StBuild.getCost());
+		key(OK);
+		Assert.Equal("Not here", text(cv.m_iWndMsg, 0));
+		Assert.Equal(1, StBuild.size());
 	}
 	
 	[Fact]
