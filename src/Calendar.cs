@@ -17,11 +17,6 @@ public class Calendar
 		this.m_lT = t;
 	}
 	
-	public long getTimeInMillis()
-	{
-		return this.m_lT;
-	}
-	
 	public int get(int f)
 	{
 		DateTime d = new DateTime(1970, 1, 1).AddTicks(this.m_lT * 10000);

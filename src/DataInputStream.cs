@@ -43,12 +43,4 @@ public class DataInputStream : InputStream
 	{
 		return this.readN(8);
 	}
-	
-	public void readFully(sbyte[] b)
-	{
-		if (this.read(b, 0, b.Length) < b.Length)
-		{
-			throw new EndOfStreamException();
-		}
-	}
 }
