@@ -5536,6 +5536,7 @@ partial class MainCanvas : Canvas
 	{
 		if (Heisoku.addSignalAntennaHeisoku(z, y, x, 3) != 0)
 		{
+			Train.renewHeisoku();
 			this.addFund(-1000L);
 		}
 	}

@@ -140,9 +140,11 @@ public class TrainTests
 	public void WaitsAtRedSignalUntilSectionEmpties()
 	{
 		game(1000, 1000, 1000, 2000);
-		cv.setSignal(0, 1000, 1500);
 		train(1, 0, 1, 1000, 1600, 0, 1);
 		int t = train(0, 0, 1, 1000, 1000, 0, 1);
+		// the signal divides the rail under both trains: they stay where they are
+		cv.setSignal(0, 1000, 1500);
+		Assert.Equal(1620, Train.getRX(1, 0));
 		run(() => Train.getRX(t, 0) == 1500);
 		run(() => false, 200);
 		Assert.Equal(1500, Train.getRX(t, 0));
