@@ -650,6 +650,20 @@ public partial class MainCanvas
 		}
 	}
 	
+	// cancel drops the start point first, then leaves the job; 1 when confirmed
+	public byte confirmCursor(int r)
+	{
+		if (r < 0 && this.m_iFY != -1)
+		{
+			this.m_iFY = -1;
+		}
+		else if (r < 0)
+		{
+			this.toMap();
+		}
+		return (byte)(r > 0 ? 1 : 0);
+	}
+	
 	public void tickR(int ms)
 	{
 		int r = this.checkCursorKeyR(ms), j = this.m_iCmdNow;
@@ -662,15 +676,7 @@ public partial class MainCanvas
 		{
 			this.renewCostRForm();
 		}
-		if (r < 0 && this.m_iFY != -1)
-		{
-			this.m_iFY = -1;
-		}
-		else if (r < 0)
-		{
-			this.toMap();
-		}
-		if (r <= 0)
+		if (this.confirmCursor(r) == 0)
 		{
 			return;
 		}
@@ -759,15 +765,7 @@ public partial class MainCanvas
 		{
 			this.m_iaRailList = this.getRailListM(j == J_REM ? 0 : 1, j == J_REM ? 0 : 32767, (byte)(this.m_iFY != -1 ? 1 : 0));
 		}
-		if (r < 0 && this.m_iFY != -1)
-		{
-			this.m_iFY = -1;
-		}
-		else if (r < 0)
-		{
-			this.toMap();
-		}
-		if (r <= 0)
+		if (this.confirmCursor(r) == 0)
 		{
 			return;
 		}

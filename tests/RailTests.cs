@@ -5,32 +5,15 @@ public class RailTests
 {
 	static MainCanvas game()
 	{
-		MainCanvas cv = Fixture.canvas();
-		cv.setMapSize(128, 128);
-		Block.init(Sub.m_iBY * Sub.m_iBX);
-		cv.m_la[1] = 100000000;
-		return cv;
-	}
-	
-	// rail cursor at (ty,tx), start at (fz,fy,fx), confirm
-	static void lay(MainCanvas cv, int fz, int fy, int fx, int ty, int tx, int prm = 32767)
-	{
-		cv.m_iCmdPrm = prm;
-		cv.m_iFZ = fz;
-		cv.m_iFY = fy;
-		cv.m_iFX = fx;
-		cv.m_sdwa[12] = fz;
-		cv.m_sdwa[13] = ty;
-		cv.m_sdwa[14] = tx;
-		cv.constructRail();
+		return Fixture.map(100000000);
 	}
 	
 	// main line (1000,1000)-(1000,1600) and a branch leaving (1000,1200) toward (1200,1600)
 	static MainCanvas branch()
 	{
 		MainCanvas cv = game();
-		lay(cv, 0, 1000, 1000, 1000, 1600);
-		lay(cv, 0, 1000, 1200, 1200, 1600);
+		Fixture.lay(cv, 0, 1000, 1000, 1000, 1600);
+		Fixture.lay(cv, 0, 1000, 1200, 1200, 1600);
 		return cv;
 	}
 	
@@ -43,7 +26,7 @@ public class RailTests
 	public void LayGroundBuysLandAndTakesCost()
 	{
 		MainCanvas cv = game();
-		lay(cv, 0, 1000, 1000, 1000, 1500);
+		Fixture.lay(cv, 0, 1000, 1000, 1000, 1500);
 		Assert.Equal(250, cv.m_sqwCost);
 		Assert.Equal(100000000 - 250, cv.m_la[1]);
 		Assert.Equal(new[] { 0, 1000, 1000 }, new[] { (int)Rail.m_iFZ[0], Rail.m_iFY[0], Rail.m_iFX[0] });
@@ -62,13 +45,13 @@ public class RailTests
 	public void ElevatedClimbsThenStaysLevel()
 	{
 		MainCanvas cv = game();
-		lay(cv, 0, 1000, 1300, 1000, 1600);
-		lay(cv, 0, 1000, 1000, 1000, 1300, 5);
+		Fixture.lay(cv, 0, 1000, 1300, 1000, 1600);
+		Fixture.lay(cv, 0, 1000, 1000, 1000, 1300, 5);
 		Assert.Equal(150, cv.m_sqwCost);
 		Assert.Equal(new[] { 15, 1000, 1300 }, Rail.getEndZYX(1));
 		Assert.Equal(10, Rail.getZ(1, 1000, 1200));
 		Assert.Equal(1, Rail.isElevated(1));
-		lay(cv, 15, 1000, 1300, 1000, 1600, 0);
+		Fixture.lay(cv, 15, 1000, 1300, 1000, 1600, 0);
 		Assert.Equal(new[] { 15, 1000, 1600 }, Rail.getEndZYX(2));
 		Assert.Equal(2, Heisoku.size());
 		Assert.Equal(2, Rail.getConnect(1, 0));
@@ -109,7 +92,7 @@ public class RailTests
 	public void SignalSplitsSectionShowsOccupancyAndErases()
 	{
 		MainCanvas cv = game();
-		lay(cv, 0, 1000, 1000, 1000, 1500);
+		Fixture.lay(cv, 0, 1000, 1000, 1000, 1500);
 		long fund = cv.m_la[1];
 		cv.setSignal(0, 1000, 1200);
 		Assert.Equal(fund - 1000, cv.m_la[1]);
@@ -169,13 +152,13 @@ public class RailTests
 	public void SectionsJoinEndToEndOnlyAtEqualHeight()
 	{
 		MainCanvas cv = game();
-		lay(cv, 0, 1000, 1000, 1000, 1300);
-		lay(cv, 0, 1000, 1300, 1000, 1600);
-		lay(cv, 0, 1000, 1600, 1000, 1900);
+		Fixture.lay(cv, 0, 1000, 1000, 1000, 1300);
+		Fixture.lay(cv, 0, 1000, 1300, 1000, 1600);
+		Fixture.lay(cv, 0, 1000, 1600, 1000, 1900);
 		Assert.Equal(1, Heisoku.size());
-		lay(cv, 0, 1000, 1900, 1000, 2200, 5);
+		Fixture.lay(cv, 0, 1000, 1900, 1000, 2200, 5);
 		Assert.Equal(1, Heisoku.size());
-		lay(cv, 5, 1000, 1000, 1300, 1000, 0);
+		Fixture.lay(cv, 5, 1000, 1000, 1300, 1000, 0);
 		Assert.Equal(2, Heisoku.size());
 		cv.m_iFY = cv.m_iFX = 13;
 		cv.m_swa[4] = 10;
@@ -191,12 +174,12 @@ public class RailTests
 	public void ExtendStopsBeforeSteepCrossingButPassesShallow()
 	{
 		MainCanvas cv = game();
-		lay(cv, 0, 1000, 1000, 1000, 1600);
-		lay(cv, 0, 800, 1300, 1200, 1300);
+		Fixture.lay(cv, 0, 1000, 1000, 1000, 1600);
+		Fixture.lay(cv, 0, 800, 1300, 1200, 1300);
 		Assert.Equal(new[] { 0, 900, 1300 }, Rail.getEndZYX(1));
-		lay(cv, 0, 1300, 1600, 1000, 1600);
+		Fixture.lay(cv, 0, 1300, 1600, 1000, 1600);
 		Assert.Equal(new[] { 0, 1100, 1600 }, Rail.getEndZYX(2));
-		lay(cv, 0, 900, 1000, 1100, 1400);
+		Fixture.lay(cv, 0, 900, 1000, 1100, 1400);
 		Assert.Equal(new[] { 0, 1100, 1400 }, Rail.getEndZYX(3));
 		Assert.Equal(-1, Bunki.search(0, 1000, 1200));
 	}

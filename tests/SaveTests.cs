@@ -14,13 +14,10 @@ public class SaveTests
 	static MainCanvas game()
 	{
 		TUFile.m_sDir = Path.Combine(Path.GetTempPath(), "savetests", Guid.NewGuid().ToString("N"));
-		MainCanvas cv = Fixture.canvas();
-		cv.setMapSize(128, 128);
-		Block.init(Sub.m_iBY * Sub.m_iBX);
+		MainCanvas cv = Fixture.map(123456);
 		cv.setMapTyp(3, 4, 3);
 		cv.setMapTyp(10, 20, 4, 5);
 		cv.m_la[0] = 7776000000L;
-		cv.m_la[1] = 123456;
 		Rail.resize(1);
 		Rail.m_iFY[0] = 300;
 		Rail.m_iFX[0] = 400;

@@ -9,19 +9,10 @@ public class TrainTests
 	// a game with ground rails {fy,fx,ty,tx,...}
 	static void game(params int[] r)
 	{
-		cv = Fixture.canvas();
-		cv.setMapSize(128, 128);
-		Block.init(Sub.m_iBY * Sub.m_iBX);
-		cv.m_la[1] = 1L << 40;
-		cv.m_iCmdPrm = 32767;
+		cv = Fixture.map(1L << 40);
 		for (int i = 0; i < r.Length; i += 4)
 		{
-			cv.m_iFZ = cv.m_sdwa[12] = 0;
-			cv.m_iFY = r[i];
-			cv.m_iFX = r[i + 1];
-			cv.m_sdwa[13] = r[i + 2];
-			cv.m_sdwa[14] = r[i + 3];
-			cv.constructRail();
+			Fixture.lay(cv, 0, r[i], r[i + 1], r[i + 2], r[i + 3]);
 		}
 	}
 	

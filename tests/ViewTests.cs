@@ -7,9 +7,7 @@ public class ViewTests
 	// a new game (the canvas constructor empties the tables), cursor at mesh 60,60
 	static MainCanvas map()
 	{
-		MainCanvas cv = Fixture.canvas();
-		cv.setMapSize(128, 128);
-		Block.init(Sub.m_iBY * Sub.m_iBX);
+		MainCanvas cv = Fixture.map(0);
 		Fixture.surface(cv);
 		cv.m_swa[4] = cv.m_swa[5] = 60;
 		return cv;
