@@ -925,11 +925,11 @@ partial class MainCanvas : Canvas
 		else
 		{
 			int num = this.getCostTrain(this.m_iBuyTrain, this.m_iBuyTrainCom + 1);
-			this.m_la[3] += (long)num;
-			this.addFund((long)(-(long)num));
 			int num2 = this.m_iTrainC + this.m_iTrainS;
 			if (Train.add(num2, this.m_iBuyTrain, this.BuyTrainClr[this.m_iBuyTrain], this.m_iBuyTrainCom + 1, this.getYM()) >= 0)
 			{
+				this.m_la[3] += (long)num;
+				this.addFund((long)(-(long)num));
 				result = 1;
 			}
 			else
@@ -5007,12 +5007,21 @@ partial class MainCanvas : Canvas
 	public void saveGameNet_read_close(HttpConnection hc)
 	{
 		InputStream inputStream = null;
-		hc.connect();
-		sbyte[] buffer = new sbyte[1024];
-		inputStream = hc.openInputStream();
-		int length = inputStream.read(buffer);
-		inputStream.close();
-		hc.close();
+		try
+		{
+			hc.connect();
+			sbyte[] buffer = new sbyte[1024];
+			inputStream = hc.openInputStream();
+			int length = inputStream.read(buffer);
+		}
+		finally
+		{
+			if (inputStream != null)
+			{
+				inputStream.close();
+			}
+			hc.close();
+		}
 	}
 	
 	public int SPRead(DataInputStream dis, MTP mtp)

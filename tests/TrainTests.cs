@@ -63,6 +63,10 @@ public class TrainTests
 		train(2, 3, 2, 0, 0, 0, 1);
 		Assert.Equal(f - cost, cv.m_la[1]);
 		Assert.Equal(cost, cv.m_la[3]);
+		// a row in use takes no train and no money
+		Assert.Equal(0, cv.buyTrain());
+		Assert.Equal(f - cost, cv.m_la[1]);
+		Assert.Equal(cost, cv.m_la[3]);
 		cv.putTrainList();
 		Assert.Equal("03 T3 x2 not placed", line(2));
 		Assert.Equal("02 ---", line(1));
