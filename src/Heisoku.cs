@@ -183,7 +183,7 @@ public static class Heisoku
 			{
 				FoBuild.m_ri[f] = (short)ri;
 			}
-			else if (Rail.on(fy, fx, ty, tx, y, x))
+			else if (Rail.isOnSegment(fy, fx, ty, tx, y, x))
 			{
 				int b = FoBuild.size();
 				FoBuild.resize(b + 1);
@@ -213,7 +213,7 @@ public static class Heisoku
 		}
 		for (int f = 0; f < FoBuild.size(); f++)
 		{
-			if (FoBuild.isValid(f) != 0 && FoBuild.m_ri[f] == ri && Rail.lap(fy, fx, ty, tx, FoBuild.m_fy[f], FoBuild.m_fx[f], FoBuild.m_ty[f], FoBuild.m_tx[f], (a, b) => true))
+			if (FoBuild.isValid(f) != 0 && FoBuild.m_ri[f] == ri && Rail.isOverlap(fy, fx, ty, tx, FoBuild.m_fy[f], FoBuild.m_fx[f], FoBuild.m_ty[f], FoBuild.m_tx[f], (a, b) => true))
 			{
 				return -2;
 			}
@@ -225,7 +225,7 @@ public static class Heisoku
 	{
 		for (int f = 0; f < FoBuild.size(); f++)
 		{
-			if (FoBuild.isValid(f) != 0 && Rail.on(FoBuild.m_fy[f], FoBuild.m_fx[f], FoBuild.m_ty[f], FoBuild.m_tx[f], fy, fx) && Rail.on(FoBuild.m_fy[f], FoBuild.m_fx[f], FoBuild.m_ty[f], FoBuild.m_tx[f], ty, tx))
+			if (FoBuild.isValid(f) != 0 && Rail.isOnSegment(FoBuild.m_fy[f], FoBuild.m_fx[f], FoBuild.m_ty[f], FoBuild.m_tx[f], fy, fx) && Rail.isOnSegment(FoBuild.m_fy[f], FoBuild.m_fx[f], FoBuild.m_ty[f], FoBuild.m_tx[f], ty, tx))
 			{
 				FoBuild.erase(f);
 			}

@@ -4310,7 +4310,7 @@ partial class MainCanvas : Canvas
 					int num21 = (int)Station.searchIndex_myx(num15, num18);
 					if (num21 >= 0)
 					{
-						this.m_tug.zf(this.getStationName(num15, num18), sxfromMX, num17 - num20, 65535, 65535, 13141, 31321855);
+						this.m_tug.drawStringBox(this.getStationName(num15, num18), sxfromMX, num17 - num20, 65535, 65535, 13141, 31321855);
 					}
 				}
 			}
@@ -5563,7 +5563,7 @@ partial class MainCanvas : Canvas
 		this.m_bPutTrainStC = 1;
 		this.m_iPutTrainStC = fo;
 		J_String jstring = Station.getName((int)Form.m_st[fo]);
-		TUWnd.zg(this.m_iWndTrainStateC, 0, jstring);
+		TUWnd.setStringAutoWidth(this.m_iWndTrainStateC, 0, jstring);
 		TUWnd.m_iaX[this.m_iWndTrainStateC] = this.getWidth() - 2 - this.getFontSize() * jstring.getBytes().Length / 2;
 		TUWnd.m_iaY[this.m_iWndTrainStateC] = this.getHeight() - this.getFontSize() * (((int)this.m_sba[4] & 3) * 13 + 6) / 6;
 	}
@@ -5777,16 +5777,16 @@ partial class MainCanvas : Canvas
 		return result;
 	}
 	
-	public unsafe int division(e.an* cpp, sbyte* buf)
+	public unsafe int division(FieldBuffer* cpp, sbyte* buf)
 	{
 		int num = 0;
 		int num2 = 0;
 		int num3 = 0;
-		while (*(sbyte*)((nint)buf + num3) != 0)
+		while (buf[num3] != 0)
 		{
-			if (*(sbyte*)((nint)buf + num3) == 44)
+			if (buf[num3] == 44)
 			{
-				*(sbyte*)((nint)cpp + (nint)num2 * (nint)256 + (nint)num) = 0;
+				cpp->m_sb[num2 * 256 + num] = 0;
 				num2++;
 				num = 0;
 				if (num2 == 16)
@@ -5796,12 +5796,12 @@ partial class MainCanvas : Canvas
 			}
 			else
 			{
-				*(sbyte*)((nint)cpp + (nint)num2 * (nint)256 + (nint)num) = *(sbyte*)((nint)buf + num3);
+				cpp->m_sb[num2 * 256 + num] = buf[num3];
 				num++;
 			}
 			num3++;
 		}
-		*(sbyte*)((nint)cpp + (nint)num2 * (nint)256 + (nint)num) = 0;
+		cpp->m_sb[num2 * 256 + num] = 0;
 		return num2 + 1;
 	}
 	

@@ -185,7 +185,7 @@ class Program : System.Windows.Forms.Form
 	}
 	
 	// within 2 px of the press the mouse counts as not moved (a click needs the exact press point)
-	void at(MouseEventArgs e)
+	void setMousePos(MouseEventArgs e)
 	{
 		bool s = this.cv.m_iMouseL > 0 && Math.Abs(e.Y - this.cv.m_iMouseLY) <= 2 && Math.Abs(e.X - this.cv.m_iMouseLX) <= 2;
 		this.cv.m_iMouseY = s ? this.cv.m_iMouseLY : e.Y;
@@ -194,7 +194,7 @@ class Program : System.Windows.Forms.Form
 	
 	protected override void OnMouseMove(MouseEventArgs e)
 	{
-		this.at(e);
+		this.setMousePos(e);
 		this.cv.m_bMouseMove = 1;
 	}
 	
@@ -202,7 +202,7 @@ class Program : System.Windows.Forms.Form
 	{
 		if (e.Button == MouseButtons.Left)
 		{
-			this.at(e);
+			this.setMousePos(e);
 			this.cv.m_iMouseL = -1;
 		}
 	}

@@ -124,20 +124,20 @@ public static class Rail
 		return (r >> 14) == 0 ? m_iSS[k] : m_iSE[k];
 	}
 	
-	internal static bool on(int fy, int fx, int ty, int tx, int y, int x)
+	internal static bool isOnSegment(int fy, int fx, int ty, int tx, int y, int x)
 	{
 		return (long)(y - fy) * (tx - fx) - (long)(x - fx) * (ty - fy) == 0 && y >= Math.Min(fy, ty) && y <= Math.Max(fy, ty) && x >= Math.Min(fx, tx) && x <= Math.Max(fx, tx);
 	}
 	
 	// true when segments F..T and G..H share a piece of positive length (two distinct shared points where ok holds)
-	internal static bool lap(int fy, int fx, int ty, int tx, int gy, int gx, int hy, int hx, Func<int, int, bool> ok)
+	internal static bool isOverlap(int fy, int fx, int ty, int tx, int gy, int gx, int hy, int hx, Func<int, int, bool> ok)
 	{
 		int[] c = { fy, fx, ty, tx, gy, gx, hy, hx };
 		int n = 0, py = -1, px = -1;
 		for (int i = 0; i < 8; i += 2)
 		{
 			int y = c[i], x = c[i + 1];
-			if (on(fy, fx, ty, tx, y, x) && on(gy, gx, hy, hx, y, x) && (y != py || x != px) && ok(y, x))
+			if (isOnSegment(fy, fx, ty, tx, y, x) && isOnSegment(gy, gx, hy, hx, y, x) && (y != py || x != px) && ok(y, x))
 			{
 				n++;
 				py = y;
@@ -147,9 +147,9 @@ public static class Rail
 		return n > 1;
 	}
 	
-	private static bool at(int k, int z, int y, int x)
+	private static bool isOnRail(int k, int z, int y, int x)
 	{
-		return isValid(k) != 0 && on(m_iFY[k], m_iFX[k], m_iTY[k], m_iTX[k], y, x) && getZ(k, y, x) == z;
+		return isValid(k) != 0 && isOnSegment(m_iFY[k], m_iFX[k], m_iTY[k], m_iTX[k], y, x) && getZ(k, y, x) == z;
 	}
 	
 	public static int[] getAll_RZYX(int z, int y, int x)
@@ -157,7 +157,7 @@ public static class Rail
 		List<int> a = new List<int>();
 		for (int k = 0; k < size(); k++)
 		{
-			if (at(k, z, y, x))
+			if (isOnRail(k, z, y, x))
 			{
 				a.Add(k);
 			}
@@ -235,7 +235,7 @@ public static class Rail
 		}
 		for (int k = 0; k < size(); k++)
 		{
-			if (at(k, fz, fy, fx) && at(k, tz, ty, tx))
+			if (isOnRail(k, fz, fy, fx) && isOnRail(k, tz, ty, tx))
 			{
 				return k;
 			}
@@ -357,7 +357,7 @@ public static class Rail
 	{
 		for (int k = 0; k < size(); k++)
 		{
-			if (at(k, z, y, x) && !isEnd(k, 0, z, y, x) && !isEnd(k, 1, z, y, x))
+			if (isOnRail(k, z, y, x) && !isEnd(k, 0, z, y, x) && !isEnd(k, 1, z, y, x))
 			{
 				int k2 = newRow();
 				set(k2, z, y, x, m_iTZ[k], m_iTY[k], m_iTX[k]);
@@ -411,7 +411,7 @@ public static class Rail
 			if (isValid(j) != 0)
 			{
 				n++;
-				if (lap(fy, fx, ty, tx, m_iFY[j], m_iFX[j], m_iTY[j], m_iTX[j], (y, x) => getZ(j, y, x) == zAt(fz, fy, fx, tz, ty, tx, y, x)))
+				if (isOverlap(fy, fx, ty, tx, m_iFY[j], m_iFX[j], m_iTY[j], m_iTX[j], (y, x) => getZ(j, y, x) == zAt(fz, fy, fx, tz, ty, tx, y, x)))
 				{
 					return -1;
 				}

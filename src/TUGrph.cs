@@ -19,7 +19,7 @@ public class TUGrph
 		this.m_g.setFont(f);
 	}
 	
-	public void zf(J_String s, int x, int y, int w, int h, int fc, int bc)
+	public void drawStringBox(J_String s, int x, int y, int w, int h, int fc, int bc)
 	{
 		if (bc >= 0)
 		{

@@ -56,7 +56,7 @@ public static class TUWnd
 		TUW_Text.m_sa[TUWnd.getText(wnd, row)] = s;
 	}
 	
-	public static void zg(int wnd, int row, J_String s)
+	public static void setStringAutoWidth(int wnd, int row, J_String s)
 	{
 		TUWnd.setString(wnd, row, s);
 		if (TUWnd.isWnd(wnd))

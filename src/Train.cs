@@ -109,7 +109,7 @@ public static class Train
 		return new long[] { a, p };
 	}
 	
-	static void xyz(int i)
+	static void renewCarZYX(int i)
 	{
 		for (int c = 0; c < Train.m_rc[i]; c++)
 		{
@@ -332,7 +332,7 @@ public static class Train
 		{
 			if (Train.isArrange(i) != 0)
 			{
-				Train.xyz(i);
+				Train.renewCarZYX(i);
 			}
 		}
 	}
@@ -432,7 +432,7 @@ public static class Train
 				Train_rs.m_arp[r] += Train.lenUm(o[j]);
 			}
 		}
-		Train.xyz(i);
+		Train.renewCarZYX(i);
 		if (ch)
 		{
 			Train.occupy();
@@ -487,7 +487,7 @@ public static class Train
 		}
 		Train_rs.m_ari[h] = (short)r;
 		Train_rs.m_arp[h] = Train.lenUm(r);
-		Train.xyz(ti);
+		Train.renewCarZYX(ti);
 		Train.occupy();
 		if (Train.m_NF[ti] != -2)
 		{
@@ -508,7 +508,7 @@ public static class Train
 		short s = Train.m_rs[i];
 		Train.m_rs[i] = Train.m_re[i];
 		Train.m_re[i] = s;
-		Train.xyz(i);
+		Train.renewCarZYX(i);
 		Train.occupy();
 		if (mode == 1)
 		{
@@ -637,7 +637,7 @@ public static class Train
 			}
 			Train.m_SP[t] = 0;
 			Train.m_NP[t] = 0;
-			Train.xyz(t);
+			Train.renewCarZYX(t);
 			Train.occupy();
 			Train.searchForm(t);
 			return 1;
