@@ -51,7 +51,7 @@ public static class Form
 		int[] r = new int[0];
 		foreach (int b in FoBuild.getAll_RYX(y, x))
 		{
-			if (Array.IndexOf(r, (int)FoBuild.m_fo[b]) < 0)
+			if (Array.IndexOf(r, FoBuild.m_fo[b]) < 0)
 			{
 				r = TUJLib.arrayadd(r, FoBuild.m_fo[b]);
 			}

@@ -819,7 +819,7 @@ public partial class MainCanvas
 			}
 			if (j < J_PDIA)
 			{
-				this.removeRail((byte)(j - J_REM), (byte)1);
+				this.removeRail((byte)(j - J_REM), 1);
 				this.m_iaRailList = null;
 			}
 			this.m_iFY = -1;
@@ -1079,7 +1079,7 @@ public partial class MainCanvas
 	
 	public void putStationState(int iWnd)
 	{
-		int st = (iWnd == this.m_iWndStationNameS) ? (int)Form.m_st[this.m_iIdx] : this.searchStationIndex();
+		int st = (iWnd == this.m_iWndStationNameS) ? Form.m_st[this.m_iIdx] : this.searchStationIndex();
 		TUWnd.setString(iWnd, 0, Station.getName(st));
 		if (iWnd == this.m_iWndStationName)
 		{
@@ -1199,14 +1199,14 @@ public partial class MainCanvas
 		{
 			return 0;
 		}
-		this.setMapSize((int)a[1].sw[0], (int)a[1].sw[1]);
+		this.setMapSize(a[1].sw[0], a[1].sw[1]);
 		this.setSaveAry(a);
 		this.setMapIdxAll();
-		for (int i = 0; i < (int)StBuild.size(); i++)
+		for (int i = 0; i < StBuild.size(); i++)
 		{
 			if (StBuild.isValid(i) != 0)
 			{
-				this.addBlockP((int)StBuild.m_my[i] / 5, (int)StBuild.m_mx[i] / 5, 8);
+				this.addBlockP(StBuild.m_my[i] / 5, StBuild.m_mx[i] / 5, 8);
 			}
 		}
 		this.m_iBeforeYear = 0;
@@ -1219,7 +1219,7 @@ public partial class MainCanvas
 	
 	public byte login()
 	{
-		this.m_bLogin = (int)this.postNet("login", null, null);
+		this.m_bLogin = this.postNet("login", null, null);
 		return (byte)this.m_bLogin;
 	}
 	
@@ -1420,7 +1420,7 @@ public partial class MainCanvas
 		Module1.wglMakeCurrent(this.m_gl.m_hDC, Module1.g_hRC);
 		int y = (int)(this.m_la[11] / 1000L);
 		int x = (int)(this.m_la[12] / 1000L);
-		Renderer.begin(this.m_g, this.getWidth(), this.getHeight(), (int)this.m_sba[5], y + (int)this.get3DPosY(), x + (int)this.get3DPosX(), y, x);
+		Renderer.begin(this.m_g, this.getWidth(), this.getHeight(), this.m_sba[5], y + (int)this.get3DPosY(), x + (int)this.get3DPosX(), y, x);
 		int my = y / 100;
 		int mx = x / 100;
 		for (int i = my - 16; i <= my + 16; i++)

@@ -70,22 +70,22 @@ partial class MainCanvas : Canvas
 		{
 			if ((keypadState & MainCanvas.m_iaKA[i]) == 0)
 			{
-				if ((int)MainCanvas.m_swaKey[i] > 0)
+				if (MainCanvas.m_swaKey[i] > 0)
 				{
 					MainCanvas.m_swaKey[i] = 0;
 				}
 				else
 				{
 					int num;
-					if (ms < (int)MainCanvas.m_swaKey[i] + 32768)
+					if (ms < MainCanvas.m_swaKey[i] + 32768)
 					{
 						num = ms;
 					}
 					else
 					{
-						num = (int)MainCanvas.m_swaKey[i] + 32768;
+						num = MainCanvas.m_swaKey[i] + 32768;
 					}
-					MainCanvas.m_swaKey[i] = (short)((int)MainCanvas.m_swaKey[i] - num);
+					MainCanvas.m_swaKey[i] = (short)(MainCanvas.m_swaKey[i] - num);
 				}
 				MainCanvas.m_sbaKey[i] = 0;
 			}
@@ -96,9 +96,9 @@ partial class MainCanvas : Canvas
 			}
 			else
 			{
-				MainCanvas.m_swaKey[i] = (short)((int)MainCanvas.m_swaKey[i] + ms);
+				MainCanvas.m_swaKey[i] = (short)(MainCanvas.m_swaKey[i] + ms);
 				MainCanvas.m_sbaKey[i] = 2;
-				if ((int)MainCanvas.m_swaKey[i] >= 144)
+				if (MainCanvas.m_swaKey[i] >= 144)
 				{
 					MainCanvas.m_swaKey[i] = 128;
 					MainCanvas.m_sbaKey[i] = 3;
@@ -380,7 +380,7 @@ partial class MainCanvas : Canvas
 	{
 		sbyte[] bytes = s.getBytes();
 		int i = 0;
-		while (i < (int)a.Length && len > 0)
+		while (i < a.Length && len > 0)
 		{
 			if (i < bytes.Length)
 			{
@@ -406,7 +406,7 @@ partial class MainCanvas : Canvas
 		sbyte[] array = new sbyte[n * 8];
 		for (int j = 0; j < n; j++)
 		{
-			this.toASBFromBit(array, j * 8, (int)asb[j + i]);
+			this.toASBFromBit(array, j * 8, asb[j + i]);
 		}
 		return array;
 	}
@@ -477,11 +477,11 @@ partial class MainCanvas : Canvas
 	{
 		this.m_swa[0] = (short)y;
 		this.m_swa[1] = (short)x;
-		Sub.init((int)this.m_swa[0], (int)this.m_swa[1]);
+		Sub.init(this.m_swa[0], this.m_swa[1]);
 		Block.init_ns(Sub.m_iBY * Sub.m_iBX);
-		this.m_sbaMapTyp = new sbyte[(int)(this.m_swa[0] * this.m_swa[1])];
-		this.m_sdwaMapIdx = new int[(int)(this.m_swa[0] * this.m_swa[1])];
-		this.m_sbaSelectRegion = new sbyte[(int)(this.m_swa[0] * this.m_swa[1])];
+		this.m_sbaMapTyp = new sbyte[this.m_swa[0] * this.m_swa[1]];
+		this.m_sdwaMapIdx = new int[this.m_swa[0] * this.m_swa[1]];
+		this.m_sbaSelectRegion = new sbyte[this.m_swa[0] * this.m_swa[1]];
 	}
 	
 	public int addPoint(int z, int y, int x, int d, int s)
@@ -517,18 +517,18 @@ partial class MainCanvas : Canvas
 			}
 			int[] array = this.advanceTrain_nextCount(ms - num2);
 			num2 += array[0];
-			for (int i = 0; i < (int)Train.size(); i++)
+			for (int i = 0; i < Train.size(); i++)
 			{
-				if (Train.isArrange(i) != 0 && (int)Train.m_SP[i] >= 0 && Train.isOnTheWay(i) == 0 && (Train.m_NP[i] > 0L || (int)Train.m_SP[i] != 0 || (int)Train.m_NF[i] < 0))
+				if (Train.isArrange(i) != 0 && Train.m_SP[i] >= 0 && Train.isOnTheWay(i) == 0 && (Train.m_NP[i] > 0L || Train.m_SP[i] != 0 || Train.m_NF[i] < 0))
 				{
-					if ((int)Train.m_NF[i] == -2 && Train.m_NP[i] <= 0L)
+					if (Train.m_NF[i] == -2 && Train.m_NP[i] <= 0L)
 					{
 						Train.m_NF[i] = -1;
 						Train.searchForm(i);
 					}
 					else
 					{
-						int num3 = (int)Train.m_NF[i];
+						int num3 = Train.m_NF[i];
 						if (num3 >= 0 && Train.m_NP[i] <= 0L)
 						{
 							int diaTime = this.getDiaTime();
@@ -544,7 +544,7 @@ partial class MainCanvas : Canvas
 							else
 							{
 								Train.arrive(i, this.getDiaRecordTime(), num3);
-								this.trainGetOff(i, (int)Form.m_st[num3]);
+								this.trainGetOff(i, Form.m_st[num3]);
 								if ((num4 & 7) == 1 || Rail.isStopForm(num3) != 0)
 								{
 									Train.reverse(i, 0);
@@ -569,7 +569,7 @@ partial class MainCanvas : Canvas
 									{
 										diaTime--;
 									}
-									Train.m_SP[i] = (int)(this.m_la[0] % 86400000L - (long)(diaTime * 1000 * 60 * 10));
+									Train.m_SP[i] = (int)(this.m_la[0] % 86400000L - diaTime * 1000 * 60 * 10);
 									if (num4 == 2)
 									{
 										Train.m_SP[i] += 570000;
@@ -578,7 +578,7 @@ partial class MainCanvas : Canvas
 									{
 										Train.m_SP[i] += 300000;
 									}
-									if ((int)Train.m_SP[i] > -30000)
+									if (Train.m_SP[i] > -30000)
 									{
 										Train.m_SP[i] = -30000;
 									}
@@ -616,8 +616,8 @@ partial class MainCanvas : Canvas
 			this.m_bRepaint = 1;
 		}
 		int num7 = (int)(this.m_la[2] / 300000L);
-		this.addFund((long)(-(long)num7));
-		this.m_la[8] += (long)num7;
+		this.addFund(-(long)num7);
+		this.m_la[8] += num7;
 		this.m_la[2] %= 300000L;
 		return num2;
 	}
@@ -625,7 +625,7 @@ partial class MainCanvas : Canvas
 	public void moveRail(int ti, int rb)
 	{
 		Train.moveRail(ti, rb ^ 16384);
-		if (ti == this.m_iTrainIdx && (int)Train.m_NF[ti] != -2)
+		if (ti == this.m_iTrainIdx && Train.m_NF[ti] != -2)
 		{
 			int num = Train.getRY(ti, 0) / 100;
 			int num2 = Train.getRX(ti, 0) / 100;
@@ -646,13 +646,13 @@ partial class MainCanvas : Canvas
 		for (int i = 0; i < 16; i++)
 		{
 			int num = n * 16 + i;
-			int num2 = (int)Train.m_aPaH[num];
-			int num3 = (int)Train.m_aPaO[num];
+			int num2 = Train.m_aPaH[num];
+			int num3 = Train.m_aPaO[num];
 			if (num2 + num3 == 0)
 			{
 				return;
 			}
-			int num4 = (int)Train.m_aSS[num];
+			int num4 = Train.m_aSS[num];
 			float num5 = this.distance(num4, st);
 			if (st == num4)
 			{
@@ -675,8 +675,8 @@ partial class MainCanvas : Canvas
 				}
 				int num6 = this.trainGetOff_main(st, 0, num2);
 				int num7 = this.trainGetOff_main(st, 1, num3);
-				Train.m_aPaH[num] = (short)((int)Train.m_aPaH[num] - num6);
-				Train.m_aPaO[num] = (short)((int)Train.m_aPaO[num] - num7);
+				Train.m_aPaH[num] = (short)(Train.m_aPaH[num] - num6);
+				Train.m_aPaO[num] = (short)(Train.m_aPaO[num] - num7);
 				Station.m_PTM[num4] += num6 + num7;
 				Station.m_PTM[st] += num6 + num7;
 				Station.m_PDH[num4] += num6;
@@ -686,12 +686,12 @@ partial class MainCanvas : Canvas
 				int num8 = (int)((double)num5 * (double)((float)(num6 + num7)));
 				num8 *= this.getScheduledSpeed(num5, this.m_la[0] - Train.m_aMS[num]) + 1000;
 				num8 /= 100000;
-				this.addFund((long)num8);
-				this.m_la[7] += (long)num8;
+				this.addFund(num8);
+				this.m_la[7] += num8;
 				Train.m_IncomeD[n] += num8 * 300000;
 				Train.m_IncomeM[n] += num8 * 300000;
 				Train.m_IncomeY[n] += num8 * 300000;
-				if ((int)Train.m_aPaH[num] + (int)Train.m_aPaO[num] > 0)
+				if (Train.m_aPaH[num] + Train.m_aPaO[num] > 0)
 				{
 					continue;
 				}
@@ -713,9 +713,9 @@ partial class MainCanvas : Canvas
 	public int trainGetOff_main(int s, int t, int p)
 	{
 		int num = p;
-		int num2 = (int)Station.m_y[s] / 5;
-		int num3 = (int)Station.m_x[s] / 5;
-		for (int i = 0; i < 9 - (int)this.m_sba[16]; i++)
+		int num2 = Station.m_y[s] / 5;
+		int num3 = Station.m_x[s] / 5;
+		for (int i = 0; i < 9 - this.m_sba[16]; i++)
 		{
 			for (int j = -i; j <= i; j++)
 			{
@@ -783,7 +783,7 @@ partial class MainCanvas : Canvas
 	public int[] advanceTrain_nextCount(int ms)
 	{
 		int num = 0;
-		int[] array = new int[(int)Train.size() + 1];
+		int[] array = new int[Train.size() + 1];
 		while (ms > 0)
 		{
 			int num3;
@@ -798,23 +798,23 @@ partial class MainCanvas : Canvas
 			}
 			num2 = Train.researchNextCount(num3);
 			ms -= num2;
-			this.m_la[0] += (long)num2;
+			this.m_la[0] += num2;
 			array[0] += num2;
-			for (int i = 0; i < (int)Train.size(); i++)
+			for (int i = 0; i < Train.size(); i++)
 			{
 				if (Train.isArrange(i) != 0)
 				{
-					int num5 = (int)Train.m_SP[i];
+					int num5 = Train.m_SP[i];
 					if (num5 < 0)
 					{
 						Train.m_SP[i] += num2;
-						if ((int)Train.m_SP[i] == 0)
+						if (Train.m_SP[i] == 0)
 						{
-							if ((int)Train.m_NF[i] >= 0)
+							if (Train.m_NF[i] >= 0)
 							{
 								Train.leave(i, this.getDiaRecordTime());
 								this.takeTrain(i);
-								Train.m_NP[i] = (long)FoBuild.getFormTotalLength_um((int)Train.m_NF[i]);
+								Train.m_NP[i] = FoBuild.getFormTotalLength_um(Train.m_NF[i]);
 								Train.m_NF[i] = -2;
 								if (i == this.m_iTrainIdx)
 								{
@@ -828,29 +828,29 @@ partial class MainCanvas : Canvas
 					else
 					{
 						int num7 = 0;
-						int val = (int)Train.getMaxSP_um(i) - num5;
-						int num8 = (int)Train.getMaxSP_km(i) * ((int)Train.m_rc[i] + 2) / 512;
+						int val = Train.getMaxSP_um(i) - num5;
+						int num8 = Train.getMaxSP_km(i) * (Train.m_rc[i] + 2) / 512;
 						if (val > 0)
 						{
-							num7 = (int)Train.getAcceleration(i);
+							num7 = Train.getAcceleration(i);
 							num8 *= 4;
 							int num10;
-							if ((int)Train.getMaxSP_um(i) >= num5 + num7 * num2)
+							if (Train.getMaxSP_um(i) >= num5 + num7 * num2)
 							{
 								num10 = num5 + num7 * num2;
 							}
 							else
 							{
-								num10 = (int)Train.getMaxSP_um(i);
+								num10 = Train.getMaxSP_um(i);
 							}
 							Train.m_SP[i] = num10;
 						}
-						if (Train.advance(i, (long)num5 * (long)num2 + (long)num7 * (long)num2 * (long)num2 / 2L) != 0)
+						if (Train.advance(i, num5 * (long)num2 + num7 * (long)num2 * num2 / 2L) != 0)
 						{
 							num++;
 							array[num] = i;
 						}
-						this.m_la[2] += (long)(num8 * num2);
+						this.m_la[2] += num8 * num2;
 						Train.m_IncomeD[i] -= num8 * num2;
 						Train.m_IncomeM[i] -= num8 * num2;
 						Train.m_IncomeY[i] -= num8 * num2;
@@ -891,34 +891,34 @@ partial class MainCanvas : Canvas
 			if (price != 0)
 			{
 				int landValue_myx = this.getLandValue_myx(my, mx);
-				this.m_la[5] += (long)landValue_myx;
-				this.m_la[8] += (long)(price - landValue_myx);
-				this.addFund((long)(-(long)price));
+				this.m_la[5] += landValue_myx;
+				this.m_la[8] += price - landValue_myx;
+				this.addFund(-(long)price);
 			}
 		}
 	}
 	
 	public void buyTochi()
 	{
-		int num = this.selectRegion(this.m_iFY, this.m_iFX, (int)this.m_swa[4], (int)this.m_swa[5], 0);
-		this.m_la[5] += (long)num;
-		this.m_la[8] += this.m_sqwCost - (long)num;
+		int num = this.selectRegion(this.m_iFY, this.m_iFX, this.m_swa[4], this.m_swa[5], 0);
+		this.m_la[5] += num;
+		this.m_la[8] += this.m_sqwCost - num;
 		this.addFund(-this.m_sqwCost);
 	}
 	
 	public void sellTochi()
 	{
-		this.selectRegion(this.m_iFY, this.m_iFX, (int)this.m_swa[4], (int)this.m_swa[5], -3);
+		this.selectRegion(this.m_iFY, this.m_iFX, this.m_swa[4], this.m_swa[5], -3);
 		this.m_la[5] -= this.m_sqwCost;
 		int num = (int)(this.m_sqwCost * 95L / 100L);
-		this.m_la[8] += this.m_sqwCost - (long)num;
-		this.addFund((long)num);
+		this.m_la[8] += this.m_sqwCost - num;
+		this.addFund(num);
 	}
 	
 	public byte buyTrain()
 	{
 		byte result;
-		if (this.m_la[1] + (long)this.getAssets() < 0L)
+		if (this.m_la[1] + this.getAssets() < 0L)
 		{
 			result = 0;
 		}
@@ -928,8 +928,8 @@ partial class MainCanvas : Canvas
 			int num2 = this.m_iTrainC + this.m_iTrainS;
 			if (Train.add(num2, this.m_iBuyTrain, this.BuyTrainClr[this.m_iBuyTrain], this.m_iBuyTrainCom + 1, this.getYM()) >= 0)
 			{
-				this.m_la[3] += (long)num;
-				this.addFund((long)(-(long)num));
+				this.m_la[3] += num;
+				this.addFund(-(long)num);
 				result = 1;
 			}
 			else
@@ -942,14 +942,14 @@ partial class MainCanvas : Canvas
 	
 	public int getCostTrain(int n, int c)
 	{
-		int result = (int)(this.pow_2_16(n * 2) * 20000L / 256000L * 2500L * (long)c);
+		int result = (int)(this.pow_2_16(n * 2) * 20000L / 256000L * 2500L * c);
 		return result;
 	}
 	
 	public void buyAssetsL(int l)
 	{
-		this.m_la[5] += (long)l;
-		this.addFund((long)(-(long)l));
+		this.m_la[5] += l;
+		this.addFund(-(long)l);
 	}
 	
 	public int getYM()
@@ -961,9 +961,9 @@ partial class MainCanvas : Canvas
 	public void sellTrain(int n)
 	{
 		int value = Train.getValue(n, this.getYM());
-		this.m_la[3] -= (long)value;
-		this.addFund((long)(value * 8 / 10));
-		this.m_la[8] += (long)(value - value * 8 / 10);
+		this.m_la[3] -= value;
+		this.addFund(value * 8 / 10);
+		this.m_la[8] += value - value * 8 / 10;
 		Train.sell(n);
 	}
 	
@@ -1014,14 +1014,14 @@ partial class MainCanvas : Canvas
 	
 	public int checkCursorKeyM(int ms)
 	{
-		if ((int)this.m_sba[5] < 2)
+		if (this.m_sba[5] < 2)
 		{
 			if ((MainCanvas.m_sbaKey[0] & 1) == 1)
 			{
-				if ((int)this.m_swa[4] + 1 < (int)this.m_swa[0])
+				if (this.m_swa[4] + 1 < this.m_swa[0])
 				{
-					this.m_swa[4] = (short)((int)this.m_swa[4] + 1);
-					if (this.getCursorY((int)this.m_swa[4]) >= this.getHeight() - this.getFontSize() - this.m_iBlockSize)
+					this.m_swa[4] = (short)(this.m_swa[4] + 1);
+					if (this.getCursorY(this.m_swa[4]) >= this.getHeight() - this.getFontSize() - this.m_iBlockSize)
 					{
 						this.m_sdwa[15] += 100;
 					}
@@ -1031,11 +1031,11 @@ partial class MainCanvas : Canvas
 			}
 			if ((MainCanvas.m_sbaKey[1] & 1) == 1)
 			{
-				if ((int)this.m_swa[4] > 0)
+				if (this.m_swa[4] > 0)
 				{
-					this.m_swa[4] = (short)((int)this.m_swa[4] - 1);
-					int num = ((int)this.m_sba[4] & 3) * (this.getFontSize() * 2);
-					if (this.getCursorY((int)this.m_swa[4]) < num + this.getFontSize())
+					this.m_swa[4] = (short)(this.m_swa[4] - 1);
+					int num = (this.m_sba[4] & 3) * (this.getFontSize() * 2);
+					if (this.getCursorY(this.m_swa[4]) < num + this.getFontSize())
 					{
 						this.m_sdwa[15] -= 100;
 					}
@@ -1045,10 +1045,10 @@ partial class MainCanvas : Canvas
 			}
 			if ((MainCanvas.m_sbaKey[2] & 1) == 1)
 			{
-				if ((int)this.m_swa[5] > 0)
+				if (this.m_swa[5] > 0)
 				{
-					this.m_swa[5] = (short)((int)this.m_swa[5] - 1);
-					if (this.getCursorX((int)this.m_swa[5]) < this.m_iBlockSize)
+					this.m_swa[5] = (short)(this.m_swa[5] - 1);
+					if (this.getCursorX(this.m_swa[5]) < this.m_iBlockSize)
 					{
 						this.m_sdwa[16] -= 100;
 					}
@@ -1058,10 +1058,10 @@ partial class MainCanvas : Canvas
 			}
 			if ((MainCanvas.m_sbaKey[3] & 1) == 1)
 			{
-				if ((int)this.m_swa[5] + 1 < (int)this.m_swa[1])
+				if (this.m_swa[5] + 1 < this.m_swa[1])
 				{
-					this.m_swa[5] = (short)((int)this.m_swa[5] + 1);
-					if (this.getCursorX((int)this.m_swa[5]) > this.getWidth() - this.m_iBlockSize * 2)
+					this.m_swa[5] = (short)(this.m_swa[5] + 1);
+					if (this.getCursorX(this.m_swa[5]) > this.getWidth() - this.m_iBlockSize * 2)
 					{
 						this.m_sdwa[16] += 100;
 					}
@@ -1076,36 +1076,36 @@ partial class MainCanvas : Canvas
 				this.m_swa[5] = (short)this.getMXfromSX(this.m_iMouseX);
 				this.repaint();
 			}
-			this.m_la[11] = (long)this.m_swa[4] * 10L * 10000L;
-			this.m_la[12] = (long)this.m_swa[5] * 10L * 10000L;
+			this.m_la[11] = this.m_swa[4] * 10L * 10000L;
+			this.m_la[12] = this.m_swa[5] * 10L * 10000L;
 		}
 		else
 		{
 			if (MainCanvas.m_sbaKey[0] > 0)
 			{
-				this.m_la[11] = (long)((double)this.m_la[11] - (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVY() * 100.0);
-				this.m_la[12] = (long)((double)this.m_la[12] - (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVX() * 100.0);
+				this.m_la[11] = (long)(this.m_la[11] - (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVY() * 100.0);
+				this.m_la[12] = (long)(this.m_la[12] - (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVX() * 100.0);
 				this.m_iMsgWait = 0;
 				this.repaint();
 			}
 			if (MainCanvas.m_sbaKey[1] > 0)
 			{
-				this.m_la[11] = (long)((double)this.m_la[11] + (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVY() * 100.0);
-				this.m_la[12] = (long)((double)this.m_la[12] + (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVX() * 100.0);
+				this.m_la[11] = (long)(this.m_la[11] + (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVY() * 100.0);
+				this.m_la[12] = (long)(this.m_la[12] + (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVX() * 100.0);
 				this.m_iMsgWait = 0;
 				this.repaint();
 			}
 			if (MainCanvas.m_sbaKey[2] > 0)
 			{
-				this.m_la[11] = (long)((double)this.m_la[11] - (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVX() * 100.0);
-				this.m_la[12] = (long)((double)this.m_la[12] + (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVY() * 100.0);
+				this.m_la[11] = (long)(this.m_la[11] - (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVX() * 100.0);
+				this.m_la[12] = (long)(this.m_la[12] + (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVY() * 100.0);
 				this.m_iMsgWait = 0;
 				this.repaint();
 			}
 			if (MainCanvas.m_sbaKey[3] > 0)
 			{
-				this.m_la[11] = (long)((double)this.m_la[11] + (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVX() * 100.0);
-				this.m_la[12] = (long)((double)this.m_la[12] - (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVY() * 100.0);
+				this.m_la[11] = (long)(this.m_la[11] + (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVX() * 100.0);
+				this.m_la[12] = (long)(this.m_la[12] - (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVY() * 100.0);
 				this.m_iMsgWait = 0;
 				this.repaint();
 			}
@@ -1117,22 +1117,22 @@ partial class MainCanvas : Canvas
 			{
 				this.m_la[12] = 0L;
 			}
-			if ((long)this.m_swa[0] * 10L * 10000L - 1L < this.m_la[11])
+			if (this.m_swa[0] * 10L * 10000L - 1L < this.m_la[11])
 			{
-				this.m_la[11] = (long)this.m_swa[0] * 10L * 10000L - 1L;
+				this.m_la[11] = this.m_swa[0] * 10L * 10000L - 1L;
 			}
-			if ((long)this.m_swa[1] * 10L * 10000L - 1L < this.m_la[12])
+			if (this.m_swa[1] * 10L * 10000L - 1L < this.m_la[12])
 			{
-				this.m_la[12] = (long)this.m_swa[1] * 10L * 10000L - 1L;
+				this.m_la[12] = this.m_swa[1] * 10L * 10000L - 1L;
 			}
 			this.m_swa[4] = (short)(this.m_la[11] / 10L / 10000L);
 			this.m_swa[5] = (short)(this.m_la[12] / 10L / 10000L);
 		}
-		if ((int)this.m_iMouseL > 1 && this.m_bCursorMap != 0)
+		if (this.m_iMouseL > 1 && this.m_bCursorMap != 0)
 		{
-			int num2 = this.m_iMouseLRCY + ((int)this.m_iMouseY - (int)this.m_iMouseLY) * 100 / (int)this.m_iBlockSize;
-			int num3 = this.m_iMouseLRCX + ((int)this.m_iMouseLX - (int)this.m_iMouseX) * 100 / (int)this.m_iBlockSize;
-			if ((int)this.m_sdwa[15] != num2 || (int)this.m_sdwa[16] != num3)
+			int num2 = this.m_iMouseLRCY + (this.m_iMouseY - this.m_iMouseLY) * 100 / this.m_iBlockSize;
+			int num3 = this.m_iMouseLRCX + (this.m_iMouseLX - this.m_iMouseX) * 100 / this.m_iBlockSize;
+			if (this.m_sdwa[15] != num2 || this.m_sdwa[16] != num3)
 			{
 				this.m_sdwa[15] = num2;
 				this.m_sdwa[16] = num3;
@@ -1145,7 +1145,7 @@ partial class MainCanvas : Canvas
 			this.m_iMsgWait = 0;
 			result = 1;
 		}
-		else if (MainCanvas.m_sbaKey[5] == 1 || (int)this.m_iMouseR == 1)
+		else if (MainCanvas.m_sbaKey[5] == 1 || this.m_iMouseR == 1)
 		{
 			this.m_iMsgWait = 0;
 			result = -1;
@@ -1160,14 +1160,14 @@ partial class MainCanvas : Canvas
 	
 	public int checkCursorKeyR(int ms)
 	{
-		if ((int)this.m_sba[5] < 2)
+		if (this.m_sba[5] < 2)
 		{
 			if ((MainCanvas.m_sbaKey[0] & 1) == 1)
 			{
-				if ((int)this.m_sdwa[13] + 100 <= (int)this.m_swa[0] * 100)
+				if (this.m_sdwa[13] + 100 <= this.m_swa[0] * 100)
 				{
 					this.m_sdwa[13] += 100;
-					if (this.getSYfromRY((int)this.m_sdwa[13]) >= this.getHeight() - this.getFontSize() - this.m_iBlockSize)
+					if (this.getSYfromRY(this.m_sdwa[13]) >= this.getHeight() - this.getFontSize() - this.m_iBlockSize)
 					{
 						this.m_sdwa[15] += 100;
 					}
@@ -1177,12 +1177,12 @@ partial class MainCanvas : Canvas
 			}
 			if ((MainCanvas.m_sbaKey[1] & 1) == 1)
 			{
-				if ((int)this.m_sdwa[13] > 0)
+				if (this.m_sdwa[13] > 0)
 				{
 					this.m_sdwa[13] -= 100;
-					int num = ((int)this.m_sba[4] & 3) * (this.getFontSize() * 2 * 13);
+					int num = (this.m_sba[4] & 3) * (this.getFontSize() * 2 * 13);
 					num /= 12;
-					if (this.getSYfromRY((int)this.m_sdwa[13]) < num + this.getFontSize())
+					if (this.getSYfromRY(this.m_sdwa[13]) < num + this.getFontSize())
 					{
 						this.m_sdwa[15] -= 100;
 					}
@@ -1192,10 +1192,10 @@ partial class MainCanvas : Canvas
 			}
 			if ((MainCanvas.m_sbaKey[2] & 1) == 1)
 			{
-				if ((int)this.m_sdwa[14] > 0)
+				if (this.m_sdwa[14] > 0)
 				{
 					this.m_sdwa[14] -= 100;
-					if (this.getSXfromRX((int)this.m_sdwa[14]) < this.m_iBlockSize)
+					if (this.getSXfromRX(this.m_sdwa[14]) < this.m_iBlockSize)
 					{
 						this.m_sdwa[16] -= 100;
 					}
@@ -1205,10 +1205,10 @@ partial class MainCanvas : Canvas
 			}
 			if ((MainCanvas.m_sbaKey[3] & 1) == 1)
 			{
-				if ((int)this.m_sdwa[14] + 50 < (int)this.m_swa[1] * 100)
+				if (this.m_sdwa[14] + 50 < this.m_swa[1] * 100)
 				{
 					this.m_sdwa[14] += 100;
-					if (this.getSXfromRX((int)this.m_sdwa[14]) > this.getWidth() - this.m_iBlockSize * 2)
+					if (this.getSXfromRX(this.m_sdwa[14]) > this.getWidth() - this.m_iBlockSize * 2)
 					{
 						this.m_sdwa[16] += 100;
 					}
@@ -1225,38 +1225,38 @@ partial class MainCanvas : Canvas
 				this.m_sdwa[14] = (mx + 50) / 100 * 100;
 				this.repaint();
 			}
-			this.m_swa[4] = (short)((int)this.m_sdwa[13] / 100);
-			this.m_swa[5] = (short)((int)this.m_sdwa[14] / 100);
-			this.m_la[11] = (long)this.m_swa[4] * 10L * 10000L;
-			this.m_la[12] = (long)this.m_swa[5] * 10L * 10000L;
+			this.m_swa[4] = (short)(this.m_sdwa[13] / 100);
+			this.m_swa[5] = (short)(this.m_sdwa[14] / 100);
+			this.m_la[11] = this.m_swa[4] * 10L * 10000L;
+			this.m_la[12] = this.m_swa[5] * 10L * 10000L;
 		}
 		else
 		{
 			if (MainCanvas.m_sbaKey[0] > 0)
 			{
-				this.m_la[11] = (long)((double)this.m_la[11] - (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVY() * 200.0);
-				this.m_la[12] = (long)((double)this.m_la[12] - (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVX() * 200.0);
+				this.m_la[11] = (long)(this.m_la[11] - (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVY() * 200.0);
+				this.m_la[12] = (long)(this.m_la[12] - (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVX() * 200.0);
 				this.m_iMsgWait = 0;
 				this.repaint();
 			}
 			if (MainCanvas.m_sbaKey[1] > 0)
 			{
-				this.m_la[11] = (long)((double)this.m_la[11] + (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVY() * 200.0);
-				this.m_la[12] = (long)((double)this.m_la[12] + (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVX() * 200.0);
+				this.m_la[11] = (long)(this.m_la[11] + (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVY() * 200.0);
+				this.m_la[12] = (long)(this.m_la[12] + (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVX() * 200.0);
 				this.m_iMsgWait = 0;
 				this.repaint();
 			}
 			if (MainCanvas.m_sbaKey[2] > 0)
 			{
-				this.m_la[11] = (long)((double)this.m_la[11] - (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVX() * 200.0);
-				this.m_la[12] = (long)((double)this.m_la[12] + (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVY() * 200.0);
+				this.m_la[11] = (long)(this.m_la[11] - (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVX() * 200.0);
+				this.m_la[12] = (long)(this.m_la[12] + (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVY() * 200.0);
 				this.m_iMsgWait = 0;
 				this.repaint();
 			}
 			if (MainCanvas.m_sbaKey[3] > 0)
 			{
-				this.m_la[11] = (long)((double)this.m_la[11] + (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVX() * 200.0);
-				this.m_la[12] = (long)((double)this.m_la[12] - (double)((float)((int)this.m_swa[2] * ms)) * (double)this.get3DVY() * 200.0);
+				this.m_la[11] = (long)(this.m_la[11] + (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVX() * 200.0);
+				this.m_la[12] = (long)(this.m_la[12] - (double)((float)(this.m_swa[2] * ms)) * (double)this.get3DVY() * 200.0);
 				this.m_iMsgWait = 0;
 				this.repaint();
 			}
@@ -1268,24 +1268,24 @@ partial class MainCanvas : Canvas
 			{
 				this.m_la[12] = 0L;
 			}
-			if ((long)this.m_swa[0] * 10L * 10000L - 1L < this.m_la[11])
+			if (this.m_swa[0] * 10L * 10000L - 1L < this.m_la[11])
 			{
-				this.m_la[11] = (long)this.m_swa[0] * 10L * 10000L - 1L;
+				this.m_la[11] = this.m_swa[0] * 10L * 10000L - 1L;
 			}
-			if ((long)this.m_swa[1] * 10L * 10000L - 1L < this.m_la[12])
+			if (this.m_swa[1] * 10L * 10000L - 1L < this.m_la[12])
 			{
-				this.m_la[12] = (long)this.m_swa[1] * 10L * 10000L - 1L;
+				this.m_la[12] = this.m_swa[1] * 10L * 10000L - 1L;
 			}
 			this.m_swa[4] = (short)(this.m_la[11] / 10L / 10000L);
 			this.m_swa[5] = (short)(this.m_la[12] / 10L / 10000L);
 			this.m_sdwa[13] = (int)((this.m_la[11] / 100L / 10L + 50L) / 100L * 100L);
 			this.m_sdwa[14] = (int)((this.m_la[12] / 100L / 10L + 50L) / 100L * 100L);
 		}
-		if ((int)this.m_iMouseL > 1 && this.m_bCursorMap != 0)
+		if (this.m_iMouseL > 1 && this.m_bCursorMap != 0)
 		{
-			int num2 = this.m_iMouseLRCY + ((int)this.m_iMouseY - (int)this.m_iMouseLY) * 100 / (int)this.m_iBlockSize;
-			int num3 = this.m_iMouseLRCX + ((int)this.m_iMouseLX - (int)this.m_iMouseX) * 100 / (int)this.m_iBlockSize;
-			if ((int)this.m_sdwa[15] != num2 || (int)this.m_sdwa[16] != num3)
+			int num2 = this.m_iMouseLRCY + (this.m_iMouseY - this.m_iMouseLY) * 100 / this.m_iBlockSize;
+			int num3 = this.m_iMouseLRCX + (this.m_iMouseLX - this.m_iMouseX) * 100 / this.m_iBlockSize;
+			if (this.m_sdwa[15] != num2 || this.m_sdwa[16] != num3)
 			{
 				this.m_sdwa[15] = num2;
 				this.m_sdwa[16] = num3;
@@ -1298,7 +1298,7 @@ partial class MainCanvas : Canvas
 			this.m_iMsgWait = 0;
 			result = 1;
 		}
-		else if (MainCanvas.m_sbaKey[5] == 1 || (int)this.m_iMouseR == 1)
+		else if (MainCanvas.m_sbaKey[5] == 1 || this.m_iMouseR == 1)
 		{
 			this.m_iMsgWait = 0;
 			result = -1;
@@ -1313,7 +1313,7 @@ partial class MainCanvas : Canvas
 	
 	public int checkTrainListKey()
 	{
-		int num = (int)Train.m_max;
+		int num = Train.m_max;
 		if ((MainCanvas.m_sbaKey[0] & 1) == 1)
 		{
 			TUW_Text.swapColor(TUWnd.getText(this.m_iWndTrainList, this.m_iTrainC));
@@ -1410,7 +1410,7 @@ partial class MainCanvas : Canvas
 	public byte isMouseClickL()
 	{
 		byte result;
-		if ((int)this.m_iMouseL == -1 && this.m_bMouseClick == 0 && (int)this.m_iMouseLY == (int)this.m_iMouseY && (int)this.m_iMouseLX == (int)this.m_iMouseX)
+		if (this.m_iMouseL == -1 && this.m_bMouseClick == 0 && this.m_iMouseLY == this.m_iMouseY && this.m_iMouseLX == this.m_iMouseX)
 		{
 			result = 1;
 		}
@@ -1436,7 +1436,7 @@ partial class MainCanvas : Canvas
 		if (this.m_bMouseMove != 0)
 		{
 			this.m_bMouseMove = 0;
-			if (TUWnd2.cmdSet(iWnd, (int)this.m_iMouseY, (int)this.m_iMouseX) != 0)
+			if (TUWnd2.cmdSet(iWnd, this.m_iMouseY, this.m_iMouseX) != 0)
 			{
 				this.repaint();
 			}
@@ -1459,7 +1459,7 @@ partial class MainCanvas : Canvas
 			this.m_bMouseClick = 1;
 			result = TUWnd2.m_ia2Pos[iWnd] + 1;
 		}
-		else if (MainCanvas.m_sbaKey[5] == 1 || (int)this.m_iMouseR == 1)
+		else if (MainCanvas.m_sbaKey[5] == 1 || this.m_iMouseR == 1)
 		{
 			result = -TUWnd2.m_ia2Pos[iWnd] - 1;
 		}
@@ -1482,7 +1482,7 @@ partial class MainCanvas : Canvas
 			if (this.m_bBuyTrain != 0 && this.m_iBuyTrainClr != 0)
 			{
 				int num2 = 3 - this.m_iBuyTrainClr;
-				int byteFromInt = this.getByteFromInt((int)this.BuyTrainClr[this.m_iBuyTrain], num2);
+				int byteFromInt = this.getByteFromInt(this.BuyTrainClr[this.m_iBuyTrain], num2);
 				if ((MainCanvas.m_sbaKey[0] & 1) == 1)
 				{
 					if (byteFromInt < 255)
@@ -1590,11 +1590,11 @@ partial class MainCanvas : Canvas
 		if (this.m_bMouseMove != 0)
 		{
 			this.m_bMouseMove = 0;
-			if (iWnd != 0 && TUWnd2.cmdSet(iWnd, (int)this.m_iMouseY, (int)this.m_iMouseX) != 0)
+			if (iWnd != 0 && TUWnd2.cmdSet(iWnd, this.m_iMouseY, this.m_iMouseX) != 0)
 			{
 				this.repaint();
 			}
-			if (TUWnd2.cmdSet(this.m_iWndYesNo, (int)this.m_iMouseY, (int)this.m_iMouseX) != 0)
+			if (TUWnd2.cmdSet(this.m_iWndYesNo, this.m_iMouseY, this.m_iMouseX) != 0)
 			{
 				this.repaint();
 			}
@@ -1624,7 +1624,7 @@ partial class MainCanvas : Canvas
 			this.m_bYesNo = 0;
 			result = TUWnd2.m_ia2Pos[this.m_iWndYesNo] + 1;
 		}
-		else if (MainCanvas.m_sbaKey[5] == 1 || (int)this.m_iMouseR == 1)
+		else if (MainCanvas.m_sbaKey[5] == 1 || this.m_iMouseR == 1)
 		{
 			if (this.m_iYesNoY == 0)
 			{
@@ -1698,7 +1698,7 @@ partial class MainCanvas : Canvas
 	
 	public int constructStation()
 	{
-		int result = this.constructStation((int)this.m_swa[4], (int)this.m_swa[5]);
+		int result = this.constructStation(this.m_swa[4], this.m_swa[5]);
 		return result;
 	}
 	
@@ -1795,7 +1795,7 @@ partial class MainCanvas : Canvas
 		}
 		else
 		{
-			result = (int)(mapTyp == 4 ? Form.m_st : StBuild.m_st)[this.getMapIdx(my, mx)];
+			result = (mapTyp == 4 ? Form.m_st : StBuild.m_st)[this.getMapIdx(my, mx)];
 		}
 		return result;
 	}
@@ -1818,10 +1818,10 @@ partial class MainCanvas : Canvas
 		}
 		else
 		{
-			this.setMapIdx(Sub.getUseMeshRail(fy, fx, ty, tx), (int)FoBuild.m_fo[num]);
+			this.setMapIdx(Sub.getUseMeshRail(fy, fx, ty, tx), FoBuild.m_fo[num]);
 			int cost = FoBuild.getCost(num);
-			this.m_la[4] += (long)cost;
-			this.addFund((long)(-(long)cost));
+			this.m_la[4] += cost;
+			this.addFund(-(long)cost);
 			result = num;
 		}
 		return result;
@@ -1841,7 +1841,7 @@ partial class MainCanvas : Canvas
 	
 	public int constructFoBuild()
 	{
-		int result = this.constructFoBuild(this.m_iFZ, this.m_iFY, this.m_iFX, (int)this.m_sdwa[12], (int)this.m_sdwa[13], (int)this.m_sdwa[14]);
+		int result = this.constructFoBuild(this.m_iFZ, this.m_iFY, this.m_iFX, this.m_sdwa[12], this.m_sdwa[13], this.m_sdwa[14]);
 		return result;
 	}
 	
@@ -1855,9 +1855,9 @@ partial class MainCanvas : Canvas
 				this.setMapVal_byx(i, j, 0);
 			}
 		}
-		for (int k = 0; k < (int)this.m_swa[0]; k++)
+		for (int k = 0; k < this.m_swa[0]; k++)
 		{
-			for (int l = 0; l < (int)this.m_swa[1]; l++)
+			for (int l = 0; l < this.m_swa[1]; l++)
 			{
 				this.setMapTyp(k, l, 2);
 			}
@@ -1865,10 +1865,10 @@ partial class MainCanvas : Canvas
 		this.m_swa[4] = this.m_swa[0];
 		this.m_swa[5] = this.m_swa[1];
 		this.m_iIdx = 0;
-		Building.resize((int)(this.m_swa[0] / 128 * this.m_swa[1] / 128 * 96));
-		for (int k = 0; k < (int)this.m_swa[0]; k += 128)
+		Building.resize(this.m_swa[0] / 128 * this.m_swa[1] / 128 * 96);
+		for (int k = 0; k < this.m_swa[0]; k += 128)
 		{
-			for (int l = 0; l < (int)this.m_swa[1]; l += 128)
+			for (int l = 0; l < this.m_swa[1]; l += 128)
 			{
 				this.createMap_main(k, l);
 				this.repaint();
@@ -1984,7 +1984,7 @@ partial class MainCanvas : Canvas
 					num5++;
 				}
 			}
-			if (num5 > 5 && num3 + num4 < (int)this.m_swa[4] + (int)this.m_swa[5])
+			if (num5 > 5 && num3 + num4 < this.m_swa[4] + this.m_swa[5])
 			{
 				this.m_swa[4] = (short)num3;
 				this.m_swa[5] = (short)num4;
@@ -2254,7 +2254,7 @@ partial class MainCanvas : Canvas
 				{
 					num3++;
 				}
-				if (nor == 512 && (int)light[num4] < 0)
+				if (nor == 512 && light[num4] < 0)
 				{
 					num3++;
 				}
@@ -2278,7 +2278,7 @@ partial class MainCanvas : Canvas
 					num5 += ia[num5] * 3;
 					continue;
 				}
-				if (nor == 0 && (int)light[num6] < 0)
+				if (nor == 0 && light[num6] < 0)
 				{
 					num5 += ia[num5] * 3;
 					continue;
@@ -2440,8 +2440,8 @@ partial class MainCanvas : Canvas
 	{
 		Vector3D vector3D = null;
 		Vector3D vector3D2 = null;
-		vector3D = new Vector3D((float)(ia[idx + 3] - ia[idx]), (float)(ia[idx + 4] - ia[idx + 1]), (float)(ia[idx + 5] - ia[idx + 2]));
-		vector3D2 = new Vector3D((float)(ia[idx + 6] - ia[idx]), (float)(ia[idx + 7] - ia[idx + 1]), (float)(ia[idx + 8] - ia[idx + 2]));
+		vector3D = new Vector3D(ia[idx + 3] - ia[idx], ia[idx + 4] - ia[idx + 1], ia[idx + 5] - ia[idx + 2]);
+		vector3D2 = new Vector3D(ia[idx + 6] - ia[idx], ia[idx + 7] - ia[idx + 1], ia[idx + 8] - ia[idx + 2]);
 		vector3D.cross(vector3D2);
 		return vector3D;
 	}
@@ -2454,7 +2454,7 @@ partial class MainCanvas : Canvas
 		{
 			num = 9;
 		}
-		for (int i = 0; i < (int)pr.size(); i++)
+		for (int i = 0; i < pr.size(); i++)
 		{
 			Vector3D vector3D = this.createNormalArray(pr.getVertexArray(), i * num);
 			normalArray[i * 3] = (int)(vector3D.getX() * 4096.0);
@@ -2474,7 +2474,7 @@ partial class MainCanvas : Canvas
 		int mapVal_byx = this.getMapVal_byx(by, bx);
 		if ((mapVal_byx & 1) != 0)
 		{
-			if (this.getNeiMapValMax_byx(by, bx) <= mapVal_byx + (int)this.m_sba[16])
+			if (this.getNeiMapValMax_byx(by, bx) <= mapVal_byx + this.m_sba[16])
 			{
 				this.addMapVal_byx(by, bx, -1);
 			}
@@ -2491,15 +2491,15 @@ partial class MainCanvas : Canvas
 	
 	public void develop()
 	{
-		for (int i = 0; i < (int)Station.size(); i++)
+		for (int i = 0; i < Station.size(); i++)
 		{
 			if (Station.isValid(i) != 0)
 			{
-				int num = (int)Station.m_y[i];
-				int num2 = (int)Station.m_x[i];
+				int num = Station.m_y[i];
+				int num2 = Station.m_x[i];
 				if (this.RND_get(32) == 0)
 				{
-					if (this.getMapVal_myx(num, num2) < Math.Sqrt((double)(Station.m_PLM[i] >> 5)))
+					if (this.getMapVal_myx(num, num2) < Math.Sqrt(Station.m_PLM[i] >> 5))
 					{
 						this.addMapVal_myx(num, num2, 3);
 					}
@@ -2509,9 +2509,9 @@ partial class MainCanvas : Canvas
 					}
 				}
 				int num3 = 0;
-				int num4 = 28 - (int)this.m_sba[16] * 2;
+				int num4 = 28 - this.m_sba[16] * 2;
 				num4 *= num4;
-				int num5 = 7 - (int)this.m_sba[16];
+				int num5 = 7 - this.m_sba[16];
 				int num6 = 0;
 				int num7 = Station.m_PDH[i];
 				if (Station.m_PDH[i] < Station.m_PDO[i])
@@ -2525,8 +2525,8 @@ partial class MainCanvas : Canvas
 				{
 					int num8 = this.RND_get(num4) * this.RND_get(num4) / 4096 * (this.RND_get(2) * 2 - 1);
 					int num9 = this.RND_get(num4) * this.RND_get(num4) / 4096 * (this.RND_get(2) * 2 - 1);
-					int num10 = num8 + (int)Station.m_y[i];
-					int num11 = num9 + (int)Station.m_x[i];
+					int num10 = num8 + Station.m_y[i];
+					int num11 = num9 + Station.m_x[i];
 					this.checkMapVal_myx(num10, num11);
 					int num12 = this.eviction(num10, num11);
 					if (num3 == 1)
@@ -2570,7 +2570,7 @@ partial class MainCanvas : Canvas
 					{
 						num7 = 2386092;
 					}
-					int num14 = (int)(Math.Sqrt(Math.Sqrt((double)(this.RND_get(num7 * 500) + num7 * 400))) / (double)((this.abs(num8) + this.abs(num9)) * num13 / num5 + 5)) - num12 + num6;
+					int num14 = (int)(Math.Sqrt(Math.Sqrt(this.RND_get(num7 * 500) + num7 * 400)) / ((this.abs(num8) + this.abs(num9)) * num13 / num5 + 5)) - num12 + num6;
 					if (num14 >= 1 && (num14 >= num12 || this.getMapTyp(num10, num11) == 3))
 					{
 						if (num14 >= 12)
@@ -2591,12 +2591,12 @@ partial class MainCanvas : Canvas
 				}
 			}
 		}
-		for (int i = 0; i < (int)Road.size(); i++)
+		for (int i = 0; i < Road.size(); i++)
 		{
 			if (Road.isValid(i) != 0)
 			{
-				int num = (int)Road.m_my[i];
-				int num2 = (int)Road.m_mx[i];
+				int num = Road.m_my[i];
+				int num2 = Road.m_mx[i];
 				int mapTyp = this.getMapTyp(num, num2);
 				if (mapTyp != 8 && this.isMapRoad(mapTyp) == 0)
 				{
@@ -2604,23 +2604,23 @@ partial class MainCanvas : Canvas
 				}
 				else
 				{
-					int num15 = (int)Road.m_vy[i];
-					int num16 = (int)Road.m_vx[i];
+					int num15 = Road.m_vy[i];
+					int num16 = Road.m_vx[i];
 					int mapTyp2 = this.getMapTyp(num + num15, num2 + num16);
 					if (mapTyp2 != 8 && mapTyp2 != 4)
 					{
 						if (this.RND_get(32) <= 0)
 						{
-							int num17 = (int)Road.m_sb[i];
-							if (this.getMapVal_myx(num, num2) >= this.abs((int)StBuild.m_my[num17] - num) + this.abs((int)StBuild.m_mx[num17] - num2))
+							int num17 = Road.m_sb[i];
+							if (this.getMapVal_myx(num, num2) >= this.abs(StBuild.m_my[num17] - num) + this.abs(StBuild.m_mx[num17] - num2))
 							{
-								if (this.extendRoad(num, num2, (int)Road.m_vy[i], (int)Road.m_vx[i]) != 0)
+								if (this.extendRoad(num, num2, Road.m_vy[i], Road.m_vx[i]) != 0)
 								{
 									Road.advance(i);
 									int num18 = this.getNeiMapValMax_myx(num, num2) - this.getMapVal_myx(num, num2);
-									if (num18 > (int)this.m_sba[16])
+									if (num18 > this.m_sba[16])
 									{
-										this.addMapVal_myx(num, num2, num18 - (int)this.m_sba[16]);
+										this.addMapVal_myx(num, num2, num18 - this.m_sba[16]);
 									}
 								}
 								else
@@ -2707,7 +2707,7 @@ partial class MainCanvas : Canvas
 		int[] array = new int[1];
 		for (int i = 0; i < this.m_iMPCnt; i++)
 		{
-			if (num == (int)this.m_iMPHL[i] && num2 == (int)this.m_iMPOL[i])
+			if (num == this.m_iMPHL[i] && num2 == this.m_iMPOL[i])
 			{
 				array = TUJLib.arrayadd(array, i + 65536);
 			}
@@ -2732,21 +2732,21 @@ partial class MainCanvas : Canvas
 	
 	public float distance(int a, int b)
 	{
-		int dy = (int)Station.m_y[a] - (int)Station.m_y[b];
-		int dx = (int)Station.m_x[a] - (int)Station.m_x[b];
-		float result = TUJLib.sqrt_f((float)(dy * dy + dx * dx));
+		int dy = Station.m_y[a] - Station.m_y[b];
+		int dx = Station.m_x[a] - Station.m_x[b];
+		float result = TUJLib.sqrt_f(dy * dy + dx * dx);
 		return result;
 	}
 	
 	public int getScheduledSpeed(float l, long ms)
 	{
-		int result = (int)((double)l * (double)((float)this.pow_2((int)this.m_sba[16] - 1)) * 360000.0 / (double)((float)ms));
+		int result = (int)((double)l * (double)((float)this.pow_2(this.m_sba[16] - 1)) * 360000.0 / (double)((float)ms));
 		return result;
 	}
 	
 	public void drawArrow()
 	{
-		if ((int)this.m_sba[5] > 0)
+		if (this.m_sba[5] > 0)
 		{
 			return;
 		}
@@ -2754,8 +2754,8 @@ partial class MainCanvas : Canvas
 		int[] arrowVYX = this.getArrowVYX();
 		int num2 = arrowVYX[0] * num / 50;
 		int num3 = arrowVYX[1] * num / 50;
-		int num4 = this.getPYfromRY((int)this.m_sdwa[13]);
-		int num5 = this.getSXfromRX((int)this.m_sdwa[14]);
+		int num4 = this.getPYfromRY(this.m_sdwa[13]);
+		int num5 = this.getSXfromRX(this.m_sdwa[14]);
 		int[] ys = new int[3];
 		int[] xs = new int[3];
 		ys[0] = num4 - num2 * 2;
@@ -2827,8 +2827,8 @@ partial class MainCanvas : Canvas
 		this.m_sqwCost = 0L;
 		int num2 = this.m_iFY / 100;
 		int num3 = this.m_iFX / 100;
-		int num4 = (int)this.m_sdwa[13] / 100;
-		int num5 = (int)this.m_sdwa[14] / 100;
+		int num4 = this.m_sdwa[13] / 100;
+		int num5 = this.m_sdwa[14] / 100;
 		int num6 = num4 - num2;
 		int num7 = num5 - num3;
 		int gcd = TUJLib.getGCD(num6, num7);
@@ -2879,7 +2879,7 @@ partial class MainCanvas : Canvas
 					num3 -= num9;
 					break;
 				}
-				int[] useMeshRail_Buy = this.getUseMeshRail_Buy((int)this.m_iFY, (int)this.m_iFX, num12, num13);
+				int[] useMeshRail_Buy = this.getUseMeshRail_Buy(this.m_iFY, this.m_iFX, num12, num13);
 				int num14 = useMeshRail_Buy.Length;
 				while (num14 > 0 && this.getMapTyp(useMeshRail_Buy[num14 - 2], useMeshRail_Buy[num14 - 1]) != 8)
 				{
@@ -3080,13 +3080,13 @@ partial class MainCanvas : Canvas
 	
 	public long getUfM(int a)
 	{
-		long result = (long)a * 1152L * 1000L * 1000L * 16L + 9216000000L;
+		long result = a * 1152L * 1000L * 1000L * 16L + 9216000000L;
 		return result;
 	}
 	
 	public long getUfR(int a)
 	{
-		long result = (long)a * 1152L * 1000L * 250L;
+		long result = a * 1152L * 1000L * 250L;
 		return result;
 	}
 	
@@ -3105,8 +3105,8 @@ partial class MainCanvas : Canvas
 	public int getRYfromSY(int y)
 	{
 		y -= this.getHeight() / 2;
-		y = y * 100 / (int)this.m_iBlockSize;
-		int result = y + (int)this.m_sdwa[15];
+		y = y * 100 / this.m_iBlockSize;
+		int result = y + this.m_sdwa[15];
 		return result;
 	}
 	
@@ -3142,14 +3142,14 @@ partial class MainCanvas : Canvas
 	
 	public int getPYfromMY_AY()
 	{
-		int result = this.getPYfromMY((int)this.m_swa[4]);
+		int result = this.getPYfromMY(this.m_swa[4]);
 		return result;
 	}
 	
 	public int getSYfromRY(int y)
 	{
-		y -= (int)this.m_sdwa[15];
-		y = y * (int)this.m_iBlockSize / 100;
+		y -= this.m_sdwa[15];
+		y = y * this.m_iBlockSize / 100;
 		int result = y + this.getHeight() / 2;
 		return result;
 	}
@@ -3175,8 +3175,8 @@ partial class MainCanvas : Canvas
 	public int getRXfromSX(int x)
 	{
 		x -= this.getWidth() / 2;
-		x = x * 100 / (int)this.m_iBlockSize;
-		int result = x + (int)this.m_sdwa[16];
+		x = x * 100 / this.m_iBlockSize;
+		int result = x + this.m_sdwa[16];
 		return result;
 	}
 	
@@ -3200,14 +3200,14 @@ partial class MainCanvas : Canvas
 	
 	public int getSXfromMX_AX()
 	{
-		int result = this.getSXfromMX((int)this.m_swa[5]);
+		int result = this.getSXfromMX(this.m_swa[5]);
 		return result;
 	}
 	
 	public int getSXfromRX(int x)
 	{
-		x -= (int)this.m_sdwa[16];
-		x = x * (int)this.m_iBlockSize / 100;
+		x -= this.m_sdwa[16];
+		x = x * this.m_iBlockSize / 100;
 		int result = x + this.getWidth() / 2;
 		return result;
 	}
@@ -3215,27 +3215,27 @@ partial class MainCanvas : Canvas
 	public int getBYfromPY(int y)
 	{
 		y = this.getRYfromPY(y);
-		y = (int)this.m_swa[0] * 100 - y;
-		int result = (int)((long)this.m_iBMPHeight * (long)y / (long)((int)this.m_swa[0] * 100));
+		y = this.m_swa[0] * 100 - y;
+		int result = (int)(this.m_iBMPHeight * (long)y / (this.m_swa[0] * 100));
 		return result;
 	}
 	
 	public int getBXfromSX(int x)
 	{
 		x = this.getRXfromSX(x);
-		int result = (int)((long)this.m_iBMPWidth * (long)x / (long)((int)this.m_swa[1] * 100));
+		int result = (int)(this.m_iBMPWidth * (long)x / (this.m_swa[1] * 100));
 		return result;
 	}
 	
 	public int getBHfromSH(int h)
 	{
-		int result = this.m_iBMPHeight * h / (int)this.m_iBlockSize / (int)this.m_swa[0];
+		int result = this.m_iBMPHeight * h / this.m_iBlockSize / this.m_swa[0];
 		return result;
 	}
 	
 	public int getBWfromSW(int w)
 	{
-		int result = this.m_iBMPWidth * w / (int)this.m_iBlockSize / (int)this.m_swa[1];
+		int result = this.m_iBMPWidth * w / this.m_iBlockSize / this.m_swa[1];
 		return result;
 	}
 	
@@ -3274,11 +3274,11 @@ partial class MainCanvas : Canvas
 	public DJFont getDJFont()
 	{
 		DJFont result;
-		if ((int)this.m_sba[15] == 0 || this.m_iState < 13)
+		if (this.m_sba[15] == 0 || this.m_iState < 13)
 		{
 			result = this.m_fontM;
 		}
-		else if ((int)this.m_sba[15] == 1)
+		else if (this.m_sba[15] == 1)
 		{
 			result = this.m_fontS;
 		}
@@ -3297,7 +3297,7 @@ partial class MainCanvas : Canvas
 	
 	public int getHour(int ams)
 	{
-		int result = (int)((this.m_la[0] + (long)ams) / 1000L / 60L / 60L);
+		int result = (int)((this.m_la[0] + ams) / 1000L / 60L / 60L);
 		return result;
 	}
 	
@@ -3484,13 +3484,13 @@ partial class MainCanvas : Canvas
 	public int getMapTyp(int y, int x)
 	{
 		int result;
-		if (y < 0 || y >= (int)this.m_swa[0] || x < 0 || x >= (int)this.m_swa[1])
+		if (y < 0 || y >= this.m_swa[0] || x < 0 || x >= this.m_swa[1])
 		{
 			result = -1;
 		}
 		else
 		{
-			result = (int)this.m_sbaMapTyp[y * (int)this.m_swa[1] + x];
+			result = this.m_sbaMapTyp[y * this.m_swa[1] + x];
 		}
 		return result;
 	}
@@ -3498,20 +3498,20 @@ partial class MainCanvas : Canvas
 	public int getMapIdx(int y, int x)
 	{
 		int result;
-		if (y < 0 || y >= (int)this.m_swa[0] || x < 0 || x >= (int)this.m_swa[1])
+		if (y < 0 || y >= this.m_swa[0] || x < 0 || x >= this.m_swa[1])
 		{
 			result = -1;
 		}
 		else
 		{
-			result = this.m_sdwaMapIdx[y * (int)this.m_swa[1] + x];
+			result = this.m_sdwaMapIdx[y * this.m_swa[1] + x];
 		}
 		return result;
 	}
 	
 	public int getRoadExtends(int a)
 	{
-		int mapTyp = (int)this.m_sbaMapTyp[a];
+		int mapTyp = this.m_sbaMapTyp[a];
 		if (mapTyp == 4 || mapTyp == 8 || mapTyp == 7)
 		{
 			return -1;
@@ -3539,8 +3539,8 @@ partial class MainCanvas : Canvas
 	
 	public int getRoadExtends_main(int a, int w, int v)
 	{
-		int num = a / (int)this.m_swa[1] + w;
-		int num2 = a % (int)this.m_swa[1] + v;
+		int num = a / this.m_swa[1] + w;
+		int num2 = a % this.m_swa[1] + v;
 		int mapTyp = this.getMapTyp(num, num2);
 		if ((mapTyp == 6 || mapTyp == 7) && w != 0)
 		{
@@ -3606,15 +3606,15 @@ partial class MainCanvas : Canvas
 	
 	public byte renewBlockSize(int a)
 	{
-		if ((int)this.m_swa[0] == 0)
+		if (this.m_swa[0] == 0)
 		{
 			return 0;
 		}
 		this.m_iDiaSizeY = this.getHeight() / 80;
 		this.m_iDiaSizeX = this.getWidth() / 80;
-		int iBlockSize = (int)this.m_iBlockSize;
-		this.m_swa[2] = (short)((int)this.m_swa[2] + a);
-		if ((int)this.m_swa[2] < 1)
+		int iBlockSize = this.m_iBlockSize;
+		this.m_swa[2] = (short)(this.m_swa[2] + a);
+		if (this.m_swa[2] < 1)
 		{
 			this.m_swa[2] = 7;
 		}
@@ -3629,67 +3629,67 @@ partial class MainCanvas : Canvas
 		}
 		int num = i;
 		int num2;
-		if (1 > num / (int)this.m_swa[0])
+		if (1 > num / this.m_swa[0])
 		{
 			num2 = 1;
 		}
 		else
 		{
-			num2 = num / (int)this.m_swa[0];
+			num2 = num / this.m_swa[0];
 		}
 		int num3 = num2;
 		int num4;
-		if (num * 8 / (int)this.m_swa[2] / 20 > num3)
+		if (num * 8 / this.m_swa[2] / 20 > num3)
 		{
-			num4 = num * 8 / (int)this.m_swa[2] / 20;
+			num4 = num * 8 / this.m_swa[2] / 20;
 		}
 		else
 		{
 			num4 = num3;
 		}
 		this.m_iBlockSize = num4;
-		if ((int)this.m_sba[5] == 0)
+		if (this.m_sba[5] == 0)
 		{
 			if (this.m_bCursorR != 0)
 			{
-				while (this.getPYfromRY((int)this.m_sdwa[13]) < this.getFontSize() + (int)this.m_iBlockSize)
+				while (this.getPYfromRY(this.m_sdwa[13]) < this.getFontSize() + this.m_iBlockSize)
 				{
 					this.m_sdwa[13] -= 100;
 				}
-				while (this.getPYfromRY((int)this.m_sdwa[13]) > this.getHeight() - this.getFontSize())
+				while (this.getPYfromRY(this.m_sdwa[13]) > this.getHeight() - this.getFontSize())
 				{
 					this.m_sdwa[13] += 100;
 				}
-				while (this.getSXfromRX((int)this.m_sdwa[14]) > this.getWidth() - (int)this.m_iBlockSize * 2)
+				while (this.getSXfromRX(this.m_sdwa[14]) > this.getWidth() - this.m_iBlockSize * 2)
 				{
 					this.m_sdwa[14] -= 100;
 				}
-				while (this.getSXfromRX((int)this.m_sdwa[14]) < (int)this.m_iBlockSize)
+				while (this.getSXfromRX(this.m_sdwa[14]) < this.m_iBlockSize)
 				{
 					this.m_sdwa[14] += 100;
 				}
 			}
 			else
 			{
-				while (this.getPYfromMY_AY() < this.getFontSize() + (int)this.m_iBlockSize)
+				while (this.getPYfromMY_AY() < this.getFontSize() + this.m_iBlockSize)
 				{
-					this.m_swa[4] = (short)((int)this.m_swa[4] - 1);
+					this.m_swa[4] = (short)(this.m_swa[4] - 1);
 				}
 				while (this.getPYfromMY_AY() > this.getHeight() - this.getFontSize())
 				{
-					this.m_swa[4] = (short)((int)this.m_swa[4] + 1);
+					this.m_swa[4] = (short)(this.m_swa[4] + 1);
 				}
-				while (this.getSXfromMX_AX() > this.getWidth() - (int)this.m_iBlockSize * 2)
+				while (this.getSXfromMX_AX() > this.getWidth() - this.m_iBlockSize * 2)
 				{
-					this.m_swa[5] = (short)((int)this.m_swa[5] - 1);
+					this.m_swa[5] = (short)(this.m_swa[5] - 1);
 				}
-				while (this.getSXfromMX_AX() < (int)this.m_iBlockSize)
+				while (this.getSXfromMX_AX() < this.m_iBlockSize)
 				{
-					this.m_swa[5] = (short)((int)this.m_swa[5] + 1);
+					this.m_swa[5] = (short)(this.m_swa[5] + 1);
 				}
 			}
 		}
-		return (byte)((iBlockSize != (int)this.m_iBlockSize || (iBlockSize == num2 && a > 0)) ? 1 : 0);
+		return (byte)((iBlockSize != this.m_iBlockSize || (iBlockSize == num2 && a > 0)) ? 1 : 0);
 	}
 	
 	public void renewDiaPos()
@@ -3699,7 +3699,7 @@ partial class MainCanvas : Canvas
 	
 	public int nextFrame(int ms)
 	{
-		if (ms == 0 || (int)this.m_sba[2] > 0)
+		if (ms == 0 || this.m_sba[2] > 0)
 		{
 			return 0;
 		}
@@ -3724,14 +3724,14 @@ partial class MainCanvas : Canvas
 			}
 			int ms2 = num2;
 			long hour = this.getHour(ms2);
-			if (hour != (long)this.getHour())
+			if (hour != this.getHour())
 			{
 				ms2 = (int)(3600000L - this.m_la[0] % 3600000L);
 			}
-			hour = (long)this.getHour();
+			hour = this.getHour();
 			int num3 = this.advanceTrain(ms2);
 			num += num3;
-			if ((long)this.getHour() != hour)
+			if (this.getHour() != hour)
 			{
 				this.renewPassenger((int)(hour % 24L));
 				this.develop();
@@ -3785,22 +3785,22 @@ partial class MainCanvas : Canvas
 	
 	public int getCursorY(int y)
 	{
-		int result = (y - (int)this.m_sdwa[15] / 100) * (int)this.m_iBlockSize + this.getHeight() / 2;
+		int result = (y - this.m_sdwa[15] / 100) * this.m_iBlockSize + this.getHeight() / 2;
 		return result;
 	}
 	
 	public int getCursorX(int x)
 	{
-		int result = (x - (int)this.m_sdwa[16] / 100) * (int)this.m_iBlockSize + this.getWidth() / 2;
+		int result = (x - this.m_sdwa[16] / 100) * this.m_iBlockSize + this.getWidth() / 2;
 		return result;
 	}
 	
 	public void putCursorR(Graphics g)
 	{
-		if ((int)this.m_sba[5] == 0)
+		if (this.m_sba[5] == 0)
 		{
-			int num = this.getPYfromRY((int)this.m_sdwa[13]);
-			int num2 = this.getSXfromRX((int)this.m_sdwa[14]);
+			int num = this.getPYfromRY(this.m_sdwa[13]);
+			int num2 = this.getSXfromRX(this.m_sdwa[14]);
 			this.m_tug.setColor(0);
 			g.drawRect(num2 - 4, num - 4, 9, 9);
 			g.drawRect(num2 - 2, num - 2, 5, 5);
@@ -3815,7 +3815,7 @@ partial class MainCanvas : Canvas
 			this.putCoordinateR();
 			return;
 		}
-		if ((int)this.m_sba[5] == 0)
+		if (this.m_sba[5] == 0)
 		{
 			int num = this.getPYfromRY(this.m_iFY);
 			int num2 = this.getSXfromRX(this.m_iFX);
@@ -3832,7 +3832,7 @@ partial class MainCanvas : Canvas
 		if (this.m_iFT == 50 || this.m_iFT == 60)
 		{
 			byte b;
-			if (this.m_iFZ > 0 || (int)this.m_sdwa[12] > 0)
+			if (this.m_iFZ > 0 || this.m_sdwa[12] > 0)
 			{
 				b = 1;
 			}
@@ -3840,15 +3840,15 @@ partial class MainCanvas : Canvas
 			{
 				b = 0;
 			}
-			this.putRail(this.m_iFY, this.m_iFX, (int)this.m_sdwa[13], (int)this.m_sdwa[14], 255, b);
+			this.putRail(this.m_iFY, this.m_iFX, this.m_sdwa[13], this.m_sdwa[14], 255, b);
 		}
 		if (this.m_iFT == 100)
 		{
-			this.selectRegion(this.m_iFY, this.m_iFX, (int)this.m_swa[4], (int)this.m_swa[5], -1);
+			this.selectRegion(this.m_iFY, this.m_iFX, this.m_swa[4], this.m_swa[5], -1);
 		}
 		if (this.m_iFT == 101)
 		{
-			this.selectRegion(this.m_iFY, this.m_iFX, (int)this.m_swa[4], (int)this.m_swa[5], -2);
+			this.selectRegion(this.m_iFY, this.m_iFX, this.m_swa[4], this.m_swa[5], -2);
 		}
 		if (this.m_iFT == 300)
 		{
@@ -3857,7 +3857,7 @@ partial class MainCanvas : Canvas
 			{
 				c = 16711680;
 			}
-			this.putRail(this.m_iFY, this.m_iFX, (int)this.m_sdwa[13], (int)this.m_sdwa[14], c, 0);
+			this.putRail(this.m_iFY, this.m_iFX, this.m_sdwa[13], this.m_sdwa[14], c, 0);
 		}
 		if (this.m_iFT == 301)
 		{
@@ -3866,7 +3866,7 @@ partial class MainCanvas : Canvas
 			{
 				c2 = 16711680;
 			}
-			this.putRail(this.m_iFY, this.m_iFX, (int)this.m_sdwa[13], (int)this.m_sdwa[14], c2, 0);
+			this.putRail(this.m_iFY, this.m_iFX, this.m_sdwa[13], this.m_sdwa[14], c2, 0);
 		}
 		this.putCoordinateR();
 	}
@@ -3908,9 +3908,9 @@ partial class MainCanvas : Canvas
 	public int selectRegion(int y, int x, int w, int v, int s)
 	{
 		int num = 0;
-		if ((int)this.m_sba[5] > 0)
+		if (this.m_sba[5] > 0)
 		{
-			for (int i = 0; i < (int)this.m_swa[0] * (int)this.m_swa[1]; i++)
+			for (int i = 0; i < this.m_swa[0] * this.m_swa[1]; i++)
 			{
 				this.m_sbaSelectRegion[i] = 0;
 			}
@@ -3927,15 +3927,15 @@ partial class MainCanvas : Canvas
 				{
 					if (this.isBuyLand(num2, num3) != 0)
 					{
-						if ((int)this.m_sba[5] > 0)
+						if (this.m_sba[5] > 0)
 						{
-							this.m_sbaSelectRegion[num2 * (int)this.m_swa[1] + num3] = 1;
+							this.m_sbaSelectRegion[num2 * this.m_swa[1] + num3] = 1;
 						}
 						else
 						{
 							this.m_tug.m_g.drawRect(this.getSXfromMX(num3), this.getPYfromMY(num2) - this.m_iBlockSize, this.m_iBlockSize, this.m_iBlockSize);
 						}
-						this.m_sqwCost += (long)this.getPrice(num2, num3);
+						this.m_sqwCost += this.getPrice(num2, num3);
 						num += this.getLandValue_myx(num2, num3);
 						if (s >= 0)
 						{
@@ -3947,15 +3947,15 @@ partial class MainCanvas : Canvas
 				{
 					if (this.getMapTyp(num2, num3) == 0)
 					{
-						if ((int)this.m_sba[5] > 0)
+						if (this.m_sba[5] > 0)
 						{
-							this.m_sbaSelectRegion[num2 * (int)this.m_swa[1] + num3] = 1;
+							this.m_sbaSelectRegion[num2 * this.m_swa[1] + num3] = 1;
 						}
 						else
 						{
 							this.m_tug.m_g.drawRect(this.getSXfromMX(num3), this.getPYfromMY(num2) - this.m_iBlockSize, this.m_iBlockSize, this.m_iBlockSize);
 						}
-						this.m_sqwCost += (long)this.getLandValue_myx(num2, num3);
+						this.m_sqwCost += this.getLandValue_myx(num2, num3);
 						if (s == -3)
 						{
 							this.setMapTyp(num2, num3, 1);
@@ -3964,9 +3964,9 @@ partial class MainCanvas : Canvas
 				}
 				else if (this.getMapTyp(num2, num3) == 4)
 				{
-					if ((int)this.m_sba[5] > 0)
+					if (this.m_sba[5] > 0)
 					{
-						this.m_sbaSelectRegion[num2 * (int)this.m_swa[1] + num3] = 1;
+						this.m_sbaSelectRegion[num2 * this.m_swa[1] + num3] = 1;
 					}
 					else
 					{
@@ -4014,9 +4014,9 @@ partial class MainCanvas : Canvas
 	
 	public byte isPlugin(int n)
 	{
-		for (int i = 0; i < (int)this.Plugin.Length; i++)
+		for (int i = 0; i < this.Plugin.Length; i++)
 		{
-			if ((int)this.Plugin[i] == n)
+			if (this.Plugin[i] == n)
 			{
 				return 1;
 			}
@@ -4045,7 +4045,7 @@ partial class MainCanvas : Canvas
 		{
 			this.setCursorTrain();
 		}
-		if ((int)this.m_sba[5] > 0)
+		if (this.m_sba[5] > 0)
 		{
 			this.putMap3D();
 			return;
@@ -4055,14 +4055,14 @@ partial class MainCanvas : Canvas
 		if (this.m_bPutSketch == 1)
 		{
 			HDC__* hdcMem = Module1.CreateCompatibleDC(this.m_g.m_hDC);
-			Module1.SelectObject(hdcMem, (void*)this.m_hBMP);
+			Module1.SelectObject(hdcMem, this.m_hBMP);
 			Module1.StretchBlt(this.m_g.m_hDC, 0, 0, this.getWidth(), this.getHeight(), hdcMem, this.getBXfromSX(0), this.getBYfromPY(0), this.getBWfromSW(this.getWidth()), this.getBHfromSH(this.getHeight()), 13369376u);
 			Module1.DeleteDC(hdcMem);
 		}
-		for (int i = 0; i < (int)this.m_swa[0]; i++)
+		for (int i = 0; i < this.m_swa[0]; i++)
 		{
 			int cursorY = this.getSYfromMY(i);
-			if (cursorY <= -(int)this.m_iBlockSize)
+			if (cursorY <= -this.m_iBlockSize)
 			{
 				continue;
 			}
@@ -4071,10 +4071,10 @@ partial class MainCanvas : Canvas
 				break;
 			}
 			int num = this.getHeight() - cursorY - 1;
-			for (int j = 0; j < (int)this.m_swa[1]; j++)
+			for (int j = 0; j < this.m_swa[1]; j++)
 			{
 				int cursorX = this.getSXfromMX(j);
-				if (cursorX <= -(int)this.m_iBlockSize)
+				if (cursorX <= -this.m_iBlockSize)
 				{
 					continue;
 				}
@@ -4084,16 +4084,16 @@ partial class MainCanvas : Canvas
 				}
 				this.m_tug.setColor(12298820);
 				int num2 = 0;
-				if ((int)this.m_iBlockSize > 6 && (int)this.m_sba[11] == 1)
+				if (this.m_iBlockSize > 6 && this.m_sba[11] == 1)
 				{
 					num2 = 1;
-					g.drawLine(cursorX, num, cursorX + (int)this.m_iBlockSize - 1, num);
-					g.drawLine(cursorX, num, cursorX, num - (int)this.m_iBlockSize + 1);
+					g.drawLine(cursorX, num, cursorX + this.m_iBlockSize - 1, num);
+					g.drawLine(cursorX, num, cursorX, num - this.m_iBlockSize + 1);
 				}
 				int mapTyp = this.getMapTyp(i, j);
 				if (this.m_bPutSketch != 1 || mapTyp == 8 || mapTyp == 4)
 				{
-					int num3 = (int)this.m_iBlockSize - num2;
+					int num3 = this.m_iBlockSize - num2;
 					switch (mapTyp)
 					{
 					case 0:
@@ -4115,7 +4115,7 @@ partial class MainCanvas : Canvas
 					case 4:
 						if (this.getMapIdx(i, j) != -1)
 						{
-							int num4 = (int)Form.m_st[this.getMapIdx(i, j)];
+							int num4 = Form.m_st[this.getMapIdx(i, j)];
 							int num5;
 							if (Station.m_PDH[num4] < Station.m_PDO[num4])
 							{
@@ -4195,14 +4195,14 @@ partial class MainCanvas : Canvas
 				}
 			}
 		}
-		for (int k = 0; k < (int)Rail.size(); k++)
+		for (int k = 0; k < Rail.size(); k++)
 		{
 			if (Rail.isValid(k) != 0 && Rail.isElevated(k) == 0)
 			{
 				this.putRail2D(k, 16777215, Rail.isElevated(k));
 			}
 		}
-		for (int l = 0; l < (int)Rail.size(); l++)
+		for (int l = 0; l < Rail.size(); l++)
 		{
 			if (Rail.isValid(l) != 0 && Rail.isElevated(l) == 0)
 			{
@@ -4221,33 +4221,33 @@ partial class MainCanvas : Canvas
 			num9 = this.m_iBlockSize / 8;
 		}
 		int num10 = num9;
-		for (int m = 0; m < (int)Antenna.size(); m++)
+		for (int m = 0; m < Antenna.size(); m++)
 		{
 			if (Antenna.isValid(m) != 0 && Antenna.isElevated(m) == 0)
 			{
-				int pyfromRY = this.getPYfromRY((int)Antenna.m_y[m]);
-				int sxfromRX = this.getSXfromRX((int)Antenna.m_x[m]);
+				int pyfromRY = this.getPYfromRY(Antenna.m_y[m]);
+				int sxfromRX = this.getSXfromRX(Antenna.m_x[m]);
 				if (pyfromRY >= 0 && pyfromRY < this.getHeight() && sxfromRX >= 0 && sxfromRX < this.getWidth())
 				{
 					g.fillRect(sxfromRX - num10 / 2, pyfromRY - num10 / 2, num10, num10);
 				}
 			}
 		}
-		for (int n = 0; n < (int)Train.size(); n++)
+		for (int n = 0; n < Train.size(); n++)
 		{
 			if (Train.isArrange(n) != 0 && Train.isElevated(n) == 0)
 			{
 				this.putTrainRS(n);
 			}
 		}
-		for (int num11 = 0; num11 < (int)Rail.size(); num11++)
+		for (int num11 = 0; num11 < Rail.size(); num11++)
 		{
 			if (Rail.isValid(num11) != 0 && Rail.isElevated(num11) != 0)
 			{
 				this.putRail2D(num11, 16777215, Rail.isElevated(num11));
 			}
 		}
-		for (int num12 = 0; num12 < (int)Rail.size(); num12++)
+		for (int num12 = 0; num12 < Rail.size(); num12++)
 		{
 			if (Rail.isValid(num12) != 0 && Rail.isElevated(num12) != 0)
 			{
@@ -4256,32 +4256,32 @@ partial class MainCanvas : Canvas
 			}
 		}
 		this.m_tug.setColor(16777164);
-		for (int num13 = 0; num13 < (int)Antenna.size(); num13++)
+		for (int num13 = 0; num13 < Antenna.size(); num13++)
 		{
 			if (Antenna.isValid(num13) != 0 && Antenna.isElevated(num13) != 0)
 			{
-				int pyfromRY2 = this.getPYfromRY((int)Antenna.m_y[num13]);
-				int sxfromRX2 = this.getSXfromRX((int)Antenna.m_x[num13]);
+				int pyfromRY2 = this.getPYfromRY(Antenna.m_y[num13]);
+				int sxfromRX2 = this.getSXfromRX(Antenna.m_x[num13]);
 				if (pyfromRY2 >= 0 && pyfromRY2 < this.getHeight() && sxfromRX2 >= 0 && sxfromRX2 < this.getWidth())
 				{
 					g.fillRect(sxfromRX2 - num10 / 2, pyfromRY2 - num10 / 2, num10, num10);
 				}
 			}
 		}
-		for (int num14 = 0; num14 < (int)Train.size(); num14++)
+		for (int num14 = 0; num14 < Train.size(); num14++)
 		{
 			if (Train.isArrange(num14) != 0 && Train.isElevated(num14) != 0)
 			{
 				this.putTrainRS(num14);
 			}
 		}
-		if ((int)this.m_sba[9] == 1)
+		if (this.m_sba[9] == 1)
 		{
 			this.m_tug.setFont(this.m_fontT);
-			for (int num15 = 0; num15 < (int)this.m_swa[0]; num15++)
+			for (int num15 = 0; num15 < this.m_swa[0]; num15++)
 			{
 				int num16 = this.getSYfromMY(num15);
-				if (num16 <= -(int)this.m_iBlockSize)
+				if (num16 <= -this.m_iBlockSize)
 				{
 					continue;
 				}
@@ -4290,10 +4290,10 @@ partial class MainCanvas : Canvas
 					break;
 				}
 				int num17 = this.getHeight() - num16 - 1;
-				for (int num18 = 0; num18 < (int)this.m_swa[1]; num18++)
+				for (int num18 = 0; num18 < this.m_swa[1]; num18++)
 				{
 					int sxfromMX = this.getSXfromMX(num18);
-					if (sxfromMX <= -(int)this.m_iBlockSize)
+					if (sxfromMX <= -this.m_iBlockSize)
 					{
 						continue;
 					}
@@ -4302,12 +4302,12 @@ partial class MainCanvas : Canvas
 						break;
 					}
 					int num19 = 0;
-					if ((int)this.m_iBlockSize > 6)
+					if (this.m_iBlockSize > 6)
 					{
 						num19 = 1;
 					}
-					int num20 = (int)this.m_iBlockSize - num19;
-					int num21 = (int)Station.searchIndex_myx(num15, num18);
+					int num20 = this.m_iBlockSize - num19;
+					int num21 = Station.searchIndex_myx(num15, num18);
 					if (num21 >= 0)
 					{
 						this.m_tug.drawStringBox(this.getStationName(num15, num18), sxfromMX, num17 - num20, 65535, 65535, 13141, 31321855);
@@ -4325,25 +4325,25 @@ partial class MainCanvas : Canvas
 	
 	public float get3DPosY()
 	{
-		float result = (float)((double)FastMath.sin((int)this.m_swa[3]) * 6928.0);
+		float result = (float)((double)FastMath.sin(this.m_swa[3]) * 6928.0);
 		return result;
 	}
 	
 	public float get3DPosX()
 	{
-		float result = (float)((double)FastMath.cos((int)this.m_swa[3]) * 6928.0);
+		float result = (float)((double)FastMath.cos(this.m_swa[3]) * 6928.0);
 		return result;
 	}
 	
 	public float get3DVY()
 	{
-		float result = FastMath.sin((int)this.m_swa[3]);
+		float result = FastMath.sin(this.m_swa[3]);
 		return result;
 	}
 	
 	public float get3DVX()
 	{
-		float result = FastMath.cos((int)this.m_swa[3]);
+		float result = FastMath.cos(this.m_swa[3]);
 		return result;
 	}
 	
@@ -4383,31 +4383,31 @@ partial class MainCanvas : Canvas
 		{
 			f -= 72;
 			t -= 72;
-			y += (int)this.m_iDiaSizeY * 10;
+			y += this.m_iDiaSizeY * 10;
 		}
-		this.m_tug.m_g.fillRect(x + f * (int)this.m_iDiaSizeX + 1, y + 1, (int)this.m_iDiaSizeX * (t - f + 1) - 2, (int)this.m_iDiaSizeY * 3 - 2);
+		this.m_tug.m_g.fillRect(x + f * this.m_iDiaSizeX + 1, y + 1, this.m_iDiaSizeX * (t - f + 1) - 2, this.m_iDiaSizeY * 3 - 2);
 	}
 	
 	public void putDiaGraduation()
 	{
-		int num = TUWnd.m_iaX[this.m_iWndDiaM] + (int)this.m_iDiaSizeX * 3;
+		int num = TUWnd.m_iaX[this.m_iWndDiaM] + this.m_iDiaSizeX * 3;
 		this.m_tug.setColor(16777215);
 		for (int i = 0; i < 2; i++)
 		{
-			int num2 = TUWnd.m_iaY[this.m_iWndDiaM] + this.getFontSize() + (int)this.m_iDiaSizeY + (int)this.m_iDiaSizeY * i * 10;
-			for (int j = 0; j <= (int)this.m_iDiaSizeY * 4; j += (int)this.m_iDiaSizeY * 4)
+			int num2 = TUWnd.m_iaY[this.m_iWndDiaM] + this.getFontSize() + this.m_iDiaSizeY + this.m_iDiaSizeY * i * 10;
+			for (int j = 0; j <= this.m_iDiaSizeY * 4; j += this.m_iDiaSizeY * 4)
 			{
-				this.m_tug.m_g.drawLine(num, num2 + j, num + (int)this.m_iDiaSizeX * 72, num2 + j);
+				this.m_tug.m_g.drawLine(num, num2 + j, num + this.m_iDiaSizeX * 72, num2 + j);
 			}
 			int k = 0;
-			while (k <= (int)this.m_iDiaSizeX * 72)
+			while (k <= this.m_iDiaSizeX * 72)
 			{
-				this.m_tug.m_g.drawLine(num + k, num2, num + k, num2 + (int)this.m_iDiaSizeY * 4);
-				if (k % ((int)this.m_iDiaSizeX * 3 * 4) == 0)
+				this.m_tug.m_g.drawLine(num + k, num2, num + k, num2 + this.m_iDiaSizeY * 4);
+				if (k % (this.m_iDiaSizeX * 3 * 4) == 0)
 				{
-					this.m_tug.m_g.drawLine(num + k + 1, num2, num + k + 1, num2 + (int)this.m_iDiaSizeY * 4);
+					this.m_tug.m_g.drawLine(num + k + 1, num2, num + k + 1, num2 + this.m_iDiaSizeY * 4);
 				}
-				k += (int)this.m_iDiaSizeX * 3;
+				k += this.m_iDiaSizeX * 3;
 			}
 		}
 	}
@@ -4418,7 +4418,7 @@ partial class MainCanvas : Canvas
 		{
 			for (int j = 0; j < 2; j++)
 			{
-				int num = (int)this.m_iDiaSizeX * i * 12 + 3;
+				int num = this.m_iDiaSizeX * i * 12 + 3;
 				if (j == 0 && i < 5)
 				{
 					num += this.m_fontS.getHeight() / 4;
@@ -4493,7 +4493,7 @@ partial class MainCanvas : Canvas
 	
 	public void putRail(int fy, int fx, int ty, int tx, int c, byte el)
 	{
-		if ((int)this.m_sba[5] == 0)
+		if (this.m_sba[5] == 0)
 		{
 			this.putRail2D(fy, fx, ty, tx, c, el);
 			return;
@@ -4507,17 +4507,17 @@ partial class MainCanvas : Canvas
 	
 	public void putRail2D(int rn, int c, byte el)
 	{
-		this.putRail2D((int)Rail.m_iFY[rn], (int)Rail.m_iFX[rn], (int)Rail.m_iTY[rn], (int)Rail.m_iTX[rn], c, el);
-		if ((int)this.m_sba[12] == 0)
+		this.putRail2D(Rail.m_iFY[rn], Rail.m_iFX[rn], Rail.m_iTY[rn], Rail.m_iTX[rn], c, el);
+		if (this.m_sba[12] == 0)
 		{
 			return;
 		}
-		int ti = (int)Heisoku.m_ti[(int)Rail.m_iHS[rn]];
+		int ti = Heisoku.m_ti[Rail.m_iHS[rn]];
 		if (ti < 0)
 		{
 			return;
 		}
-		this.m_tug.setColor((int)Train.m_Clr[ti]);
+		this.m_tug.setColor(Train.m_Clr[ti]);
 		int num;
 		if (2 > this.m_iBlockSize * 3 / 10)
 		{
@@ -4527,7 +4527,7 @@ partial class MainCanvas : Canvas
 		{
 			num = this.m_iBlockSize * 3 / 10;
 		}
-		this.m_tug.drawLineD(this.getSXfromRX((int)Rail.m_iFX[rn]), this.getPYfromRY((int)Rail.m_iFY[rn]), this.getSXfromRX((int)Rail.m_iTX[rn]), this.getPYfromRY((int)Rail.m_iTY[rn]), num);
+		this.m_tug.drawLineD(this.getSXfromRX(Rail.m_iFX[rn]), this.getPYfromRY(Rail.m_iFY[rn]), this.getSXfromRX(Rail.m_iTX[rn]), this.getPYfromRY(Rail.m_iTY[rn]), num);
 	}
 	
 	public void putRail2D(int fy, int fx, int ty, int tx, int c, byte el)
@@ -4586,7 +4586,7 @@ partial class MainCanvas : Canvas
 			return;
 		}
 		int[] array = Rail.getStartRYX(rn);
-		int num2 = 360 - (int)Rail.getAngle(rn);
+		int num2 = 360 - Rail.getAngle(rn);
 		array[0] = this.getPYfromRY(array[0]) + (int)((double)FastMath.sin(num2) * (double)((float)this.m_iBlockSize) / 8.0);
 		array[1] = this.getSXfromRX(array[1]) + (int)((double)FastMath.cos(num2) * (double)((float)this.m_iBlockSize) / 8.0);
 		num2 = (num2 + 270) % 360;
@@ -4629,29 +4629,29 @@ partial class MainCanvas : Canvas
 	
 	public void setCursorTrain()
 	{
-		this.m_sdwa[15] = (int)Train.getRCY(this.m_iTrainIdx, 0);
-		this.m_sdwa[16] = (int)Train.getRCX(this.m_iTrainIdx, 0);
+		this.m_sdwa[15] = Train.getRCY(this.m_iTrainIdx, 0);
+		this.m_sdwa[16] = Train.getRCX(this.m_iTrainIdx, 0);
 		this.m_sdwa[13] = this.m_sdwa[15];
 		this.m_sdwa[14] = this.m_sdwa[16];
-		this.m_la[11] = (long)((int)this.m_sdwa[15] * 1000);
-		this.m_la[12] = (long)((int)this.m_sdwa[16] * 1000);
+		this.m_la[11] = this.m_sdwa[15] * 1000;
+		this.m_la[12] = this.m_sdwa[16] * 1000;
 		this.m_swa[4] = (short)(this.m_la[11] / 100L / 100L / 10L);
 		this.m_swa[5] = (short)(this.m_la[12] / 100L / 100L / 10L);
 	}
 	
 	public void setMapIdxAll()
 	{
-		for (int i = 0; i < (int)Building.size(); i++)
+		for (int i = 0; i < Building.size(); i++)
 		{
 			if (Building.isValid(i) != 0)
 			{
-				this.setMapIdx((int)Building.m_my[i], (int)Building.m_mx[i], i);
-				this.addBlockP((int)(Building.m_my[i] / 5), (int)(Building.m_mx[i] / 5), (int)Building.m_type[i]);
+				this.setMapIdx(Building.m_my[i], Building.m_mx[i], i);
+				this.addBlockP(Building.m_my[i] / 5, Building.m_mx[i] / 5, Building.m_type[i]);
 			}
 		}
-		for (int j = 0; j < (int)this.m_swa[0]; j++)
+		for (int j = 0; j < this.m_swa[0]; j++)
 		{
-			for (int k = 0; k < (int)this.m_swa[1]; k++)
+			for (int k = 0; k < this.m_swa[1]; k++)
 			{
 				if (this.getMapTyp(j, k) == 4)
 				{
@@ -4659,18 +4659,18 @@ partial class MainCanvas : Canvas
 				}
 			}
 		}
-		for (int l = 0; l < (int)FoBuild.size(); l++)
+		for (int l = 0; l < FoBuild.size(); l++)
 		{
 			if (FoBuild.isValid(l) != 0)
 			{
-				this.setMapIdx(Sub.getUseMeshRail((int)FoBuild.m_fy[l], (int)FoBuild.m_fx[l], (int)FoBuild.m_ty[l], (int)FoBuild.m_tx[l]), (int)FoBuild.m_fo[l]);
+				this.setMapIdx(Sub.getUseMeshRail(FoBuild.m_fy[l], FoBuild.m_fx[l], FoBuild.m_ty[l], FoBuild.m_tx[l]), FoBuild.m_fo[l]);
 			}
 		}
-		for (int m = 0; m < (int)StBuild.size(); m++)
+		for (int m = 0; m < StBuild.size(); m++)
 		{
 			if (StBuild.isValid(m) != 0)
 			{
-				this.setMapIdx((int)StBuild.m_my[m], (int)StBuild.m_mx[m], m);
+				this.setMapIdx(StBuild.m_my[m], StBuild.m_mx[m], m);
 			}
 		}
 	}
@@ -4816,10 +4816,10 @@ partial class MainCanvas : Canvas
 			int num = this.m_iaRailList[i];
 			if (Rail.isValid(num) != 0)
 			{
-				int fy = (int)Rail.m_iFY[num];
-				int fx = (int)Rail.m_iFX[num];
-				int ty = (int)Rail.m_iTY[num];
-				int tx = (int)Rail.m_iTX[num];
+				int fy = Rail.m_iFY[num];
+				int fx = Rail.m_iFX[num];
+				int ty = Rail.m_iTY[num];
+				int tx = Rail.m_iTX[num];
 				Rail.erase(num);
 				int[] useMeshRail = Sub.getUseMeshRail(fy, fx, ty, tx);
 				for (int j = 0; j < useMeshRail.Length; j += 2)
@@ -4850,33 +4850,33 @@ partial class MainCanvas : Canvas
 					{
 						this.removeRail(be, i, j);
 					}
-					if (j == (int)this.m_swa[5])
+					if (j == this.m_swa[5])
 					{
 						break;
 					}
-					j += this.getSign((int)this.m_swa[5] - this.m_iFX);
+					j += this.getSign(this.m_swa[5] - this.m_iFX);
 				}
-				if (i == (int)this.m_swa[4])
+				if (i == this.m_swa[4])
 				{
 					break;
 				}
-				i += this.getSign((int)this.m_swa[4] - this.m_iFY);
+				i += this.getSign(this.m_swa[4] - this.m_iFY);
 			}
 		}
 		else
 		{
-			this.removeRail(be, (int)this.m_swa[4], (int)this.m_swa[5]);
+			this.removeRail(be, this.m_swa[4], this.m_swa[5]);
 		}
 		this.saveAuto();
 	}
 	
 	public void removeFoBuild()
 	{
-		Heisoku.removeFoBuild(this.m_iFZ, this.m_iFY, this.m_iFX, (int)this.m_sdwa[12], (int)this.m_sdwa[13], (int)this.m_sdwa[14]);
+		Heisoku.removeFoBuild(this.m_iFZ, this.m_iFY, this.m_iFX, this.m_sdwa[12], this.m_sdwa[13], this.m_sdwa[14]);
 		int num = this.m_iFY / 100;
 		int num2 = this.m_iFX / 100;
-		int num3 = (int)this.m_sdwa[13] / 100;
-		int num4 = (int)this.m_sdwa[14] / 100;
+		int num3 = this.m_sdwa[13] / 100;
+		int num4 = this.m_sdwa[14] / 100;
 		int num5;
 		if (this.abs(num - num3) > this.abs(num2 - num4))
 		{
@@ -4916,7 +4916,7 @@ partial class MainCanvas : Canvas
 		{
 			num = my - s;
 		}
-		for (int i = num; i < ((my + s < (int)this.m_swa[0]) ? (my + s) : ((int)this.m_swa[0])); i++)
+		for (int i = num; i < ((my + s < this.m_swa[0]) ? (my + s) : this.m_swa[0]); i++)
 		{
 			int num2;
 			if (0 > mx - s)
@@ -4927,7 +4927,7 @@ partial class MainCanvas : Canvas
 			{
 				num2 = mx - s;
 			}
-			for (int j = num2; j < ((mx + s < (int)this.m_swa[1]) ? (mx + s) : ((int)this.m_swa[1])); j++)
+			for (int j = num2; j < ((mx + s < this.m_swa[1]) ? (mx + s) : this.m_swa[1]); j++)
 			{
 				this.removeFoBuild_setIdx_main(i, j);
 			}
@@ -4947,13 +4947,13 @@ partial class MainCanvas : Canvas
 			this.setMapIdx(my, mx, -1);
 			return;
 		}
-		this.setMapIdx(my, mx, (int)FoBuild.m_fo[allM_main[0]]);
+		this.setMapIdx(my, mx, FoBuild.m_fo[allM_main[0]]);
 	}
 	
 	public void removeStBuild()
 	{
-		Station.removeStBuild((int)this.m_swa[4], (int)this.m_swa[5]);
-		this.setMapTyp((int)this.m_swa[4], (int)this.m_swa[5], 0);
+		Station.removeStBuild(this.m_swa[4], this.m_swa[5]);
+		this.setMapTyp(this.m_swa[4], this.m_swa[5], 0);
 		this.addFund(-1000L);
 	}
 	
@@ -4964,8 +4964,8 @@ partial class MainCanvas : Canvas
 		{
 			return;
 		}
-		int my = this.RND_get((int)this.m_swa[0]);
-		int num = this.RND_get((int)this.m_swa[1]);
+		int my = this.RND_get(this.m_swa[0]);
+		int num = this.RND_get(this.m_swa[1]);
 		int num2 = my / 5;
 		int num3 = num / 5;
 		int hIn = Block.getHIn(num2, num3);
@@ -4992,7 +4992,7 @@ partial class MainCanvas : Canvas
 	
 	public byte saveAuto()
 	{
-		if ((int)this.m_sba[6] == 0)
+		if (this.m_sba[6] == 0)
 		{
 			return 0;
 		}
@@ -5179,14 +5179,14 @@ partial class MainCanvas : Canvas
 		{
 			return;
 		}
-		int num5 = (int)Form.m_st[num4];
-		int y = (int)Station.m_y[num5] / 5;
-		int x = (int)Station.m_x[num5] / 5;
+		int num5 = Form.m_st[num4];
+		int y = Station.m_y[num5] / 5;
+		int x = Station.m_x[num5] / 5;
 		Train.m_aSS[num] = (sbyte)num5;
 		Train.m_aMS[num] = this.m_la[0];
 		int num6 = 0;
 		int num7 = 0;
-		for (int i = 0; i < 9 - (int)this.m_sba[16]; i++)
+		for (int i = 0; i < 9 - this.m_sba[16]; i++)
 		{
 			for (int j = -i; j <= i; j++)
 			{
@@ -5265,7 +5265,7 @@ partial class MainCanvas : Canvas
 	{
 		for (int i = 0; i < dt.Length; i++)
 		{
-			dos.writeShort((int)dt[i]);
+			dos.writeShort(dt[i]);
 		}
 	}
 	
@@ -5300,7 +5300,7 @@ partial class MainCanvas : Canvas
 	
 	public int searchPointIndex()
 	{
-		int result = Bunki.searchIndex((int)this.m_sdwa[13] / 100, (int)this.m_sdwa[14] / 100);
+		int result = Bunki.searchIndex(this.m_sdwa[13] / 100, this.m_sdwa[14] / 100);
 		return result;
 	}
 	
@@ -5334,7 +5334,7 @@ partial class MainCanvas : Canvas
 	
 	public int searchFormIndex()
 	{
-		int result = this.searchFormIndex(Sub.RtoM((int)this.m_sdwa[13], (int)this.m_sdwa[14]));
+		int result = this.searchFormIndex(Sub.RtoM(this.m_sdwa[13], this.m_sdwa[14]));
 		return result;
 	}
 	
@@ -5357,14 +5357,14 @@ partial class MainCanvas : Canvas
 		int result;
 		if (num >= 0)
 		{
-			result = (int)StBuild.m_st[num];
+			result = StBuild.m_st[num];
 		}
 		else
 		{
 			num = this.searchFormIndex(myx);
 			if (num >= 0)
 			{
-				result = (int)Form.m_st[num];
+				result = Form.m_st[num];
 			}
 			else
 			{
@@ -5382,7 +5382,7 @@ partial class MainCanvas : Canvas
 	
 	public int searchStationIndex()
 	{
-		int result = this.searchStationIndex((int)this.m_sdwa[13], (int)this.m_sdwa[14]);
+		int result = this.searchStationIndex(this.m_sdwa[13], this.m_sdwa[14]);
 		return result;
 	}
 	
@@ -5390,15 +5390,15 @@ partial class MainCanvas : Canvas
 	{
 		if (l < 0L)
 		{
-			this.m_sdwa[6] = (int)((long)this.m_sdwa[6] - l);
-			this.m_sdwa[7] = (int)((long)this.m_sdwa[7] - l);
-			this.m_sdwa[8] = (int)((long)this.m_sdwa[8] - l);
+			this.m_sdwa[6] = (int)(this.m_sdwa[6] - l);
+			this.m_sdwa[7] = (int)(this.m_sdwa[7] - l);
+			this.m_sdwa[8] = (int)(this.m_sdwa[8] - l);
 		}
 		else
 		{
-			this.m_sdwa[0] = (int)((long)this.m_sdwa[0] + l);
-			this.m_sdwa[1] = (int)((long)this.m_sdwa[1] + l);
-			this.m_sdwa[2] = (int)((long)this.m_sdwa[2] + l);
+			this.m_sdwa[0] = (int)(this.m_sdwa[0] + l);
+			this.m_sdwa[1] = (int)(this.m_sdwa[1] + l);
+			this.m_sdwa[2] = (int)(this.m_sdwa[2] + l);
 		}
 		this.setFund(this.m_la[1] + l);
 	}
@@ -5411,11 +5411,11 @@ partial class MainCanvas : Canvas
 	
 	public void setMapTyp(int y, int x, int t, int p)
 	{
-		if (y < 0 || y >= (int)this.m_swa[0] || x < 0 || x >= (int)this.m_swa[1])
+		if (y < 0 || y >= this.m_swa[0] || x < 0 || x >= this.m_swa[1])
 		{
 			return;
 		}
-		int num = (int)this.m_sbaMapTyp[y * (int)this.m_swa[1] + x];
+		int num = this.m_sbaMapTyp[y * this.m_swa[1] + x];
 		if (num >= 9 && num <= 20)
 		{
 			Block.addHP(y / 5, x / 5, 9 - num - 1);
@@ -5428,8 +5428,8 @@ partial class MainCanvas : Canvas
 		{
 			Block.addOP(y / 5, x / 5, -3);
 		}
-		this.m_sbaMapTyp[y * (int)this.m_swa[1] + x] = (sbyte)t;
-		this.m_sdwaMapIdx[y * (int)this.m_swa[1] + x] = p;
+		this.m_sbaMapTyp[y * this.m_swa[1] + x] = (sbyte)t;
+		this.m_sdwaMapIdx[y * this.m_swa[1] + x] = p;
 		this.addBlockP(y / 5, x / 5, t);
 	}
 	
@@ -5464,11 +5464,11 @@ partial class MainCanvas : Canvas
 	
 	public void setMapIdx(int y, int x, int p)
 	{
-		if (y < 0 || y >= (int)this.m_swa[0] || x < 0 || x >= (int)this.m_swa[1])
+		if (y < 0 || y >= this.m_swa[0] || x < 0 || x >= this.m_swa[1])
 		{
 			return;
 		}
-		this.m_sdwaMapIdx[y * (int)this.m_swa[1] + x] = p;
+		this.m_sdwaMapIdx[y * this.m_swa[1] + x] = p;
 	}
 	
 	public void addMapVal_myx(int my, int mx, int a)
@@ -5503,8 +5503,8 @@ partial class MainCanvas : Canvas
 				int mapTyp = this.getMapTyp(i, j);
 				if (mapTyp == 0 || mapTyp == 8 || mapTyp == 4)
 				{
-					this.m_la[5] -= (long)this.getLandValue_byx(by, bx);
-					this.m_la[5] += (long)this.getLandValue(v);
+					this.m_la[5] -= this.getLandValue_byx(by, bx);
+					this.m_la[5] += this.getLandValue(v);
 				}
 			}
 		}
@@ -5532,8 +5532,8 @@ partial class MainCanvas : Canvas
 	
 	public void setRYXfromAYX()
 	{
-		this.m_sdwa[13] = this.getRYfromMY((int)this.m_swa[4]);
-		this.m_sdwa[14] = this.getRXfromMX((int)this.m_swa[5]);
+		this.m_sdwa[13] = this.getRYfromMY(this.m_swa[4]);
+		this.m_sdwa[14] = this.getRXfromMX(this.m_swa[5]);
 	}
 	
 	public void eraseSignal(int z, int y, int x)
@@ -5562,15 +5562,15 @@ partial class MainCanvas : Canvas
 		}
 		this.m_bPutTrainStC = 1;
 		this.m_iPutTrainStC = fo;
-		J_String jstring = Station.getName((int)Form.m_st[fo]);
+		J_String jstring = Station.getName(Form.m_st[fo]);
 		TUWnd.setStringAutoWidth(this.m_iWndTrainStateC, 0, jstring);
 		TUWnd.m_iaX[this.m_iWndTrainStateC] = this.getWidth() - 2 - this.getFontSize() * jstring.getBytes().Length / 2;
-		TUWnd.m_iaY[this.m_iWndTrainStateC] = this.getHeight() - this.getFontSize() * (((int)this.m_sba[4] & 3) * 13 + 6) / 6;
+		TUWnd.m_iaY[this.m_iWndTrainStateC] = this.getHeight() - this.getFontSize() * ((this.m_sba[4] & 3) * 13 + 6) / 6;
 	}
 	
 	public void renewCostForm()
 	{
-		int[] all_RZYX = Rail.getAll_RZYX(this.m_iFZ, (int)this.m_sdwa[13], (int)this.m_sdwa[14]);
+		int[] all_RZYX = Rail.getAll_RZYX(this.m_iFZ, this.m_sdwa[13], this.m_sdwa[14]);
 		if (all_RZYX == null)
 		{
 			this.m_sqwCost = -1L;
@@ -5585,8 +5585,8 @@ partial class MainCanvas : Canvas
 				{
 					this.m_iCmdPrm = all_RZYX[num];
 					this.m_iFZ = Rail.getZ(all_RZYX[num], this.m_iFY, this.m_iFX);
-					this.m_sdwa[12] = Rail.getZ(all_RZYX[num], (int)this.m_sdwa[13], (int)this.m_sdwa[14]);
-					this.m_sqwCost = TUJLib.getLength(this.m_iFZ, this.m_iFY, this.m_iFX, (int)this.m_sdwa[12], (int)this.m_sdwa[13], (int)this.m_sdwa[14]) * 100;
+					this.m_sdwa[12] = Rail.getZ(all_RZYX[num], this.m_sdwa[13], this.m_sdwa[14]);
+					this.m_sqwCost = TUJLib.getLength(this.m_iFZ, this.m_iFY, this.m_iFX, this.m_sdwa[12], this.m_sdwa[13], this.m_sdwa[14]) * 100;
 					return;
 				}
 			}
@@ -5596,12 +5596,12 @@ partial class MainCanvas : Canvas
 	
 	public void renewCostRForm()
 	{
-		if ((int)this.m_sdwa[13] == this.m_iFY && (int)this.m_sdwa[14] == this.m_iFX)
+		if (this.m_sdwa[13] == this.m_iFY && this.m_sdwa[14] == this.m_iFX)
 		{
 			this.m_sqwCost = -1L;
 			return;
 		}
-		int[] all_RYX = FoBuild.getAll_RYX((int)this.m_sdwa[13], (int)this.m_sdwa[14]);
+		int[] all_RYX = FoBuild.getAll_RYX(this.m_sdwa[13], this.m_sdwa[14]);
 		if (all_RYX == null)
 		{
 			this.m_sqwCost = -1L;
@@ -5633,13 +5633,13 @@ partial class MainCanvas : Canvas
 	
 	public void to2D()
 	{
-		if ((int)this.m_sba[5] == 0)
+		if (this.m_sba[5] == 0)
 		{
 			return;
 		}
 		this.m_sba[5] = 0;
-		this.m_sdwa[15] = (int)this.m_swa[4] * 100;
-		this.m_sdwa[16] = (int)this.m_swa[5] * 100;
+		this.m_sdwa[15] = this.m_swa[4] * 100;
+		this.m_sdwa[16] = this.m_swa[5] * 100;
 	}
 	
 	public unsafe void toTV()
@@ -5651,8 +5651,8 @@ partial class MainCanvas : Canvas
 	public unsafe void toQV()
 	{
 		this.m_sba[5] = 2;
-		this.m_la[11] = (long)this.m_swa[4] * 100L * 10L * 100L;
-		this.m_la[12] = (long)this.m_swa[5] * 100L * 10L * 100L;
+		this.m_la[11] = this.m_swa[4] * 100L * 10L * 100L;
+		this.m_la[12] = this.m_swa[5] * 100L * 10L * 100L;
 		Module1.wglMakeCurrent(this.m_gl.m_hDC, Module1.g_hRC);
 	}
 	
@@ -5664,15 +5664,15 @@ partial class MainCanvas : Canvas
 	
 	public void change3D()
 	{
-		if ((int)this.m_sba[5] == 0)
+		if (this.m_sba[5] == 0)
 		{
 			this.toTV();
 		}
-		else if ((int)this.m_sba[5] == 1)
+		else if (this.m_sba[5] == 1)
 		{
 			this.toQV();
 		}
-		else if ((int)this.m_sba[5] == 2)
+		else if (this.m_sba[5] == 2)
 		{
 			this.to3D();
 		}
@@ -5686,7 +5686,7 @@ partial class MainCanvas : Canvas
 	public int[] getAllRail_FR()
 	{
 		int[] all_StartEnd = Rail.getAll_StartEnd(this.m_iFY, this.m_iFX);
-		int[] all_StartEnd2 = Rail.getAll_StartEnd((int)this.m_sdwa[13], (int)this.m_sdwa[14]);
+		int[] all_StartEnd2 = Rail.getAll_StartEnd(this.m_sdwa[13], this.m_sdwa[14]);
 		int[] array = new int[0];
 		if (all_StartEnd2 != null)
 		{
@@ -5724,7 +5724,7 @@ partial class MainCanvas : Canvas
 	
 	public int[] getRailListM(int lo, int hi)
 	{
-		int[] railListM = this.getRailListM((int)this.m_swa[4], (int)this.m_swa[5], lo, hi);
+		int[] railListM = this.getRailListM(this.m_swa[4], this.m_swa[5], lo, hi);
 		return railListM;
 	}
 	
@@ -5745,17 +5745,17 @@ partial class MainCanvas : Canvas
 				while (true)
 				{
 					array = TUJLib.arrayadd(array, this.getRailListM(i, j, lo, hi));
-					if (j == (int)this.m_swa[5])
+					if (j == this.m_swa[5])
 					{
 						break;
 					}
-					j += this.getSign((int)this.m_swa[5] - this.m_iFX);
+					j += this.getSign(this.m_swa[5] - this.m_iFX);
 				}
-				if (i == (int)this.m_swa[4])
+				if (i == this.m_swa[4])
 				{
 					break;
 				}
-				i += this.getSign((int)this.m_swa[4] - this.m_iFY);
+				i += this.getSign(this.m_swa[4] - this.m_iFY);
 			}
 			result = TUJLib.eraseRepeatN(array, 5);
 		}

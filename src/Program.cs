@@ -24,7 +24,7 @@ class Program : System.Windows.Forms.Form
 		this.MinimumSize = new Size(240, 240);
 		this.KeyPreview = true;
 		this.cv.initKey();
-		this.cv.m_evIME = s => this.BeginInvoke((Action)(() => this.ime(s)));
+		this.cv.m_evIME = s => this.BeginInvoke(() => this.ime(s));
 		this.resize();
 		this.cv.start();
 		this.m_dwLast = Module1.timeGetTime();

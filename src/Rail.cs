@@ -301,7 +301,7 @@ public static class Rail
 			long d = (long)u[0] * v[0] + (long)u[1] * v[1];
 			if (d > 0)
 			{
-				a.Add(new KeyValuePair<double, int>(-d / Math.Sqrt((double)(v[0] * v[0] + v[1] * v[1])), c));
+				a.Add(new KeyValuePair<double, int>(-d / Math.Sqrt(v[0] * v[0] + v[1] * v[1]), c));
 			}
 		}
 		a.Sort((b, c) => b.Key != c.Key ? b.Key.CompareTo(c.Key) : b.Value.CompareTo(c.Value));

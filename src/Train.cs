@@ -58,7 +58,7 @@ public static class Train
 	
 	static long um(long dy, long dx)
 	{
-		return (long)(Math.Sqrt((double)(dy * dy + dx * dx)) * 1000000.0);
+		return (long)(Math.Sqrt(dy * dy + dx * dx) * 1000000.0);
 	}
 	
 	// {start y, start x, end y, end x} of ref r

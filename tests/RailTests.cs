@@ -29,7 +29,7 @@ public class RailTests
 		Fixture.lay(cv, 0, 1000, 1000, 1000, 1500);
 		Assert.Equal(250, cv.m_sqwCost);
 		Assert.Equal(100000000 - 250, cv.m_la[1]);
-		Assert.Equal(new[] { 0, 1000, 1000 }, new[] { (int)Rail.m_iFZ[0], Rail.m_iFY[0], Rail.m_iFX[0] });
+		Assert.Equal(new[] { 0, 1000, 1000 }, new[] { Rail.m_iFZ[0], Rail.m_iFY[0], Rail.m_iFX[0] });
 		Assert.Equal(new[] { 0, 1000, 1500 }, Rail.getEndZYX(0));
 		Assert.Equal(0, Rail.isElevated(0));
 		for (int mx = 10; mx < 15; mx++)

@@ -98,15 +98,15 @@ public class StationTests
 		int lv = cv.getLandValue_myx(p[0], p[1]);
 		int st = station(cv, p[0], p[1]);
 		Assert.Equal(8, cv.getMapTyp(p[0], p[1]));
-		Assert.Equal(st, (int)StBuild.m_st[cv.getMapIdx(p[0], p[1])]);
-		Assert.Equal(1, (int)Station.isValid(st));
+		Assert.Equal(st, StBuild.m_st[cv.getMapIdx(p[0], p[1])]);
+		Assert.Equal(1, Station.isValid(st));
 		Assert.Equal(st, Station.searchIndex_myx(p[0], p[1]));
 		Assert.Equal(f - 5000 - lv, cv.m_la[1]);
 		Assert.Equal(4, Road.size());
 		Assert.Equal("St." + (st + 1), cv.getStationName(p[0], p[1]).ToString());
 		cv.removeStBuild();
 		Assert.Equal(0, cv.getMapTyp(p[0], p[1]));
-		Assert.Equal(0, (int)Station.isValid(st));
+		Assert.Equal(0, Station.isValid(st));
 		Assert.Equal(f - 6000 - lv, cv.m_la[1]);
 	}
 	
@@ -123,7 +123,7 @@ public class StationTests
 		cv.m_swa[4] = (short)p[0];
 		cv.m_swa[5] = (short)p[1];
 		cv.removeStBuild();
-		Assert.Equal(1, (int)Station.isValid(a));
+		Assert.Equal(1, Station.isValid(a));
 		Assert.Equal(p[0] + 1, Station.m_y[a]);
 		Station.m_max = 2;
 		Assert.Equal(-1, station(cv, p[0] + 6, p[1] + 6));
@@ -150,7 +150,7 @@ public class StationTests
 		int fo = FoBuild.m_fo[b];
 		int s = Form.m_st[fo];
 		Assert.Equal(f - 30000, cv.m_la[1]);
-		Assert.Equal(1, (int)Station.isValid(s));
+		Assert.Equal(1, Station.isValid(s));
 		Assert.Equal(fo, cv.getMapIdx(p[0] + 5, p[1] + 3));
 		Assert.Equal(30000, FoBuild.getFormTotalLength(fo));
 		Assert.Equal(2, Form.getDD(fo, 143));
@@ -159,18 +159,18 @@ public class StationTests
 		cv.m_sdwa[14] = x + 700;
 		cv.renewCostForm();
 		int b2 = cv.constructFoBuild();
-		Assert.Equal(fo, (int)FoBuild.m_fo[b2]);
+		Assert.Equal(fo, FoBuild.m_fo[b2]);
 		cv.renewCostRForm();
 		Assert.Equal(1000L, cv.m_sqwCost);
 		cv.removeFoBuild();
-		Assert.Equal(0, (int)FoBuild.isValid(b2));
-		Assert.Equal(1, (int)Form.isValid(fo));
+		Assert.Equal(0, FoBuild.isValid(b2));
+		Assert.Equal(1, Form.isValid(fo));
 		Assert.Equal(-1, cv.getMapIdx(p[0] + 5, p[1] + 6));
 		cv.m_iFX = x + 200;
 		cv.m_sdwa[14] = x + 500;
 		cv.renewCostRForm();
 		cv.removeFoBuild();
-		Assert.Equal(0, (int)Form.isValid(fo));
+		Assert.Equal(0, Form.isValid(fo));
 		Assert.Equal(p[0] + 6, Station.m_y[s]);
 	}
 	
