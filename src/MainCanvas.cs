@@ -364,8 +364,7 @@ partial class MainCanvas : Canvas
 		{
 			num = 1.0442737f;
 		}
-		int result = (int)((double)((float)this.pow_2_8(n / 2)) * (double)num);
-		return result;
+		return (int)((double)((float)this.pow_2_8(n / 2)) * (double)num);
 	}
 	
 	public void setABit(sbyte[] asb, int ib, int d)
@@ -422,14 +421,12 @@ partial class MainCanvas : Canvas
 	public int toBitFromByte(int bt, int i)
 	{
 		int num = 1 << i;
-		int result = (bt & num) / num;
-		return result;
+		return (bt & num) / num;
 	}
 	
 	public J_String toString(sbyte[] a)
 	{
-		J_String result = new J_String(a, 0, this.m_strlen(a));
-		return result;
+		return new J_String(a, 0, this.m_strlen(a));
 	}
 	
 	public readonly TUGrph m_tug = new TUGrph();
@@ -776,8 +773,7 @@ partial class MainCanvas : Canvas
 		}
 		Block.addHIn(by, bx, num);
 		Block.addOIn(by, bx, num2);
-		int result = num + num2;
-		return result;
+		return num + num2;
 	}
 	
 	public int[] advanceTrain_nextCount(int ms)
@@ -862,8 +858,7 @@ partial class MainCanvas : Canvas
 				break;
 			}
 		}
-		int[] result = TUJLib.arrayresize(array, num + 1);
-		return result;
+		return TUJLib.arrayresize(array, num + 1);
 	}
 	
 	public int advanceTrain_timeRequired(int v, int s)
@@ -942,8 +937,7 @@ partial class MainCanvas : Canvas
 	
 	public int getCostTrain(int n, int c)
 	{
-		int result = (int)(this.pow_2_16(n * 2) * 20000L / 256000L * 2500L * c);
-		return result;
+		return (int)(this.pow_2_16(n * 2) * 20000L / 256000L * 2500L * c);
 	}
 	
 	public void buyAssetsL(int l)
@@ -954,8 +948,7 @@ partial class MainCanvas : Canvas
 	
 	public int getYM()
 	{
-		int result = this.m_iBeforeYear * 12 + this.m_iBeforeMonth - 1;
-		return result;
+		return this.m_iBeforeYear * 12 + this.m_iBeforeMonth - 1;
 	}
 	
 	public void sellTrain(int n)
@@ -1403,8 +1396,7 @@ partial class MainCanvas : Canvas
 			}
 			this.repaint();
 		}
-		int result = this.checkWndKey(iWnd);
-		return result;
+		return this.checkWndKey(iWnd);
 	}
 	
 	public byte isMouseClickL()
@@ -1692,14 +1684,12 @@ partial class MainCanvas : Canvas
 	
 	public int constructStation(int my, int mx)
 	{
-		int result = this.constructStation(my, mx, this.searchStIndexNeighbor(my, mx));
-		return result;
+		return this.constructStation(my, mx, this.searchStIndexNeighbor(my, mx));
 	}
 	
 	public int constructStation()
 	{
-		int result = this.constructStation(this.m_swa[4], this.m_swa[5]);
-		return result;
+		return this.constructStation(this.m_swa[4], this.m_swa[5]);
 	}
 	
 	public int searchStIndexNeighbor(int my, int mx)
@@ -1829,20 +1819,17 @@ partial class MainCanvas : Canvas
 	
 	public int constructFoBuild(int ri, int fz, int fy, int fx, int tz, int ty, int tx)
 	{
-		int result = this.constructFoBuild(ri, fz, fy, fx, tz, ty, tx, -1);
-		return result;
+		return this.constructFoBuild(ri, fz, fy, fx, tz, ty, tx, -1);
 	}
 	
 	public int constructFoBuild(int fz, int fy, int fx, int tz, int ty, int tx)
 	{
-		int result = this.constructFoBuild(-1, fz, fy, fx, tz, ty, tx);
-		return result;
+		return this.constructFoBuild(-1, fz, fy, fx, tz, ty, tx);
 	}
 	
 	public int constructFoBuild()
 	{
-		int result = this.constructFoBuild(this.m_iFZ, this.m_iFY, this.m_iFX, this.m_sdwa[12], this.m_sdwa[13], this.m_sdwa[14]);
-		return result;
+		return this.constructFoBuild(this.m_iFZ, this.m_iFY, this.m_iFX, this.m_sdwa[12], this.m_sdwa[13], this.m_sdwa[14]);
 	}
 	
 	public void createMap()
@@ -2688,8 +2675,7 @@ partial class MainCanvas : Canvas
 	public int rndID(int t)
 	{
 		int[] buildingList = this.getBuildingList(t);
-		int result = buildingList[this.RND_get(buildingList.Length)];
-		return result;
+		return buildingList[this.RND_get(buildingList.Length)];
 	}
 	
 	public int[] getBuildingList(int t)
@@ -2734,14 +2720,12 @@ partial class MainCanvas : Canvas
 	{
 		int dy = Station.m_y[a] - Station.m_y[b];
 		int dx = Station.m_x[a] - Station.m_x[b];
-		float result = TUJLib.sqrt_f(dy * dy + dx * dx);
-		return result;
+		return TUJLib.sqrt_f(dy * dy + dx * dx);
 	}
 	
 	public int getScheduledSpeed(float l, long ms)
 	{
-		int result = (int)((double)l * (double)((float)this.pow_2(this.m_sba[16] - 1)) * 360000.0 / (double)((float)ms));
-		return result;
+		return (int)((double)l * (double)((float)this.pow_2(this.m_sba[16] - 1)) * 360000.0 / (double)((float)ms));
 	}
 	
 	public void drawArrow()
@@ -3022,20 +3006,17 @@ partial class MainCanvas : Canvas
 	
 	public int getClrR(int c)
 	{
-		int byteFromInt = this.getByteFromInt(c, 2);
-		return byteFromInt;
+		return this.getByteFromInt(c, 2);
 	}
 	
 	public int getClrG(int c)
 	{
-		int byteFromInt = this.getByteFromInt(c, 1);
-		return byteFromInt;
+		return this.getByteFromInt(c, 1);
 	}
 	
 	public int getClrB(int c)
 	{
-		int byteFromInt = this.getByteFromInt(c, 0);
-		return byteFromInt;
+		return this.getByteFromInt(c, 0);
 	}
 	
 	public int getByteFromInt(int v, int n)
@@ -3068,181 +3049,153 @@ partial class MainCanvas : Canvas
 	
 	public int getMfU(long a)
 	{
-		int result = (int)((a + 626065408L) / 18432000000L);
-		return result;
+		return (int)((a + 626065408L) / 18432000000L);
 	}
 	
 	public int getRfU(long a)
 	{
-		int result = (int)((a + 144000000L) / 288000000L);
-		return result;
+		return (int)((a + 144000000L) / 288000000L);
 	}
 	
 	public long getUfM(int a)
 	{
-		long result = a * 1152L * 1000L * 1000L * 16L + 9216000000L;
-		return result;
+		return a * 1152L * 1000L * 1000L * 16L + 9216000000L;
 	}
 	
 	public long getUfR(int a)
 	{
-		long result = a * 1152L * 1000L * 250L;
-		return result;
+		return a * 1152L * 1000L * 250L;
 	}
 	
 	public int getMYfromSY(int y)
 	{
-		int result = this.getMYfromRY(this.getRYfromSY(y));
-		return result;
+		return this.getMYfromRY(this.getRYfromSY(y));
 	}
 	
 	public int getMYfromRY(int y)
 	{
-		int result = y / 100;
-		return result;
+		return y / 100;
 	}
 	
 	public int getRYfromSY(int y)
 	{
 		y -= this.getHeight() / 2;
 		y = y * 100 / this.m_iBlockSize;
-		int result = y + this.m_sdwa[15];
-		return result;
+		return y + this.m_sdwa[15];
 	}
 	
 	public int getRYfromPY(int y)
 	{
-		int result = this.getRYfromSY(this.getHeight() - y - 1);
-		return result;
+		return this.getRYfromSY(this.getHeight() - y - 1);
 	}
 	
 	public int getRYfromMY(int y)
 	{
-		int result = y * 100;
-		return result;
+		return y * 100;
 	}
 	
 	public int getRYfromMYC(int y)
 	{
-		int result = this.getRYfromMY(y) + 50;
-		return result;
+		return this.getRYfromMY(y) + 50;
 	}
 	
 	public int getSYfromMY(int y)
 	{
-		int result = this.getSYfromRY(y * 100);
-		return result;
+		return this.getSYfromRY(y * 100);
 	}
 	
 	public int getPYfromMY(int y)
 	{
-		int result = this.getHeight() - this.getSYfromMY(y) - 1;
-		return result;
+		return this.getHeight() - this.getSYfromMY(y) - 1;
 	}
 	
 	public int getPYfromMY_AY()
 	{
-		int result = this.getPYfromMY(this.m_swa[4]);
-		return result;
+		return this.getPYfromMY(this.m_swa[4]);
 	}
 	
 	public int getSYfromRY(int y)
 	{
 		y -= this.m_sdwa[15];
 		y = y * this.m_iBlockSize / 100;
-		int result = y + this.getHeight() / 2;
-		return result;
+		return y + this.getHeight() / 2;
 	}
 	
 	public int getPYfromRY(int y)
 	{
-		int result = this.getHeight() - this.getSYfromRY(y) - 1;
-		return result;
+		return this.getHeight() - this.getSYfromRY(y) - 1;
 	}
 	
 	public int getMXfromSX(int x)
 	{
-		int result = this.getMXfromRX(this.getRXfromSX(x));
-		return result;
+		return this.getMXfromRX(this.getRXfromSX(x));
 	}
 	
 	public int getMXfromRX(int x)
 	{
-		int result = x / 100;
-		return result;
+		return x / 100;
 	}
 	
 	public int getRXfromSX(int x)
 	{
 		x -= this.getWidth() / 2;
 		x = x * 100 / this.m_iBlockSize;
-		int result = x + this.m_sdwa[16];
-		return result;
+		return x + this.m_sdwa[16];
 	}
 	
 	public int getRXfromMX(int x)
 	{
-		int result = x * 100;
-		return result;
+		return x * 100;
 	}
 	
 	public int getRXfromMXC(int x)
 	{
-		int result = this.getRXfromMX(x) + 50;
-		return result;
+		return this.getRXfromMX(x) + 50;
 	}
 	
 	public int getSXfromMX(int x)
 	{
-		int result = this.getSXfromRX(x * 100);
-		return result;
+		return this.getSXfromRX(x * 100);
 	}
 	
 	public int getSXfromMX_AX()
 	{
-		int result = this.getSXfromMX(this.m_swa[5]);
-		return result;
+		return this.getSXfromMX(this.m_swa[5]);
 	}
 	
 	public int getSXfromRX(int x)
 	{
 		x -= this.m_sdwa[16];
 		x = x * this.m_iBlockSize / 100;
-		int result = x + this.getWidth() / 2;
-		return result;
+		return x + this.getWidth() / 2;
 	}
 	
 	public int getBYfromPY(int y)
 	{
 		y = this.getRYfromPY(y);
 		y = this.m_swa[0] * 100 - y;
-		int result = (int)(this.m_iBMPHeight * (long)y / (this.m_swa[0] * 100));
-		return result;
+		return (int)(this.m_iBMPHeight * (long)y / (this.m_swa[0] * 100));
 	}
 	
 	public int getBXfromSX(int x)
 	{
 		x = this.getRXfromSX(x);
-		int result = (int)(this.m_iBMPWidth * (long)x / (this.m_swa[1] * 100));
-		return result;
+		return (int)(this.m_iBMPWidth * (long)x / (this.m_swa[1] * 100));
 	}
 	
 	public int getBHfromSH(int h)
 	{
-		int result = this.m_iBMPHeight * h / this.m_iBlockSize / this.m_swa[0];
-		return result;
+		return this.m_iBMPHeight * h / this.m_iBlockSize / this.m_swa[0];
 	}
 	
 	public int getBWfromSW(int w)
 	{
-		int result = this.m_iBMPWidth * w / this.m_iBlockSize / this.m_swa[1];
-		return result;
+		return this.m_iBMPWidth * w / this.m_iBlockSize / this.m_swa[1];
 	}
 	
 	public int getDiaTime()
 	{
-		int result = (int)(this.m_la[0] / 1000L / 60L / 10L % 144L);
-		return result;
+		return (int)(this.m_la[0] / 1000L / 60L / 10L % 144L);
 	}
 	
 	public int getDirection(int p)
@@ -3291,44 +3244,37 @@ partial class MainCanvas : Canvas
 	
 	public int getFontSize()
 	{
-		int height = this.getDJFont().getHeight();
-		return height;
+		return this.getDJFont().getHeight();
 	}
 	
 	public int getHour(int ams)
 	{
-		int result = (int)((this.m_la[0] + ams) / 1000L / 60L / 60L);
-		return result;
+		return (int)((this.m_la[0] + ams) / 1000L / 60L / 60L);
 	}
 	
 	public int getHour()
 	{
-		int result = this.getHour(0);
-		return result;
+		return this.getHour(0);
 	}
 	
 	public int getLandValue(int v)
 	{
-		int result = this.pow_2_16(v / 2) / 4;
-		return result;
+		return this.pow_2_16(v / 2) / 4;
 	}
 	
 	public int getLandValue_myx(int my, int mx)
 	{
-		int result = this.getLandValue(this.getMapVal_byx(my / 5, mx / 5));
-		return result;
+		return this.getLandValue(this.getMapVal_byx(my / 5, mx / 5));
 	}
 	
 	public int getLandValue_byx(int by, int bx)
 	{
-		int result = this.getLandValue(this.getMapVal_byx(by, bx));
-		return result;
+		return this.getLandValue(this.getMapVal_byx(by, bx));
 	}
 	
 	public int getTextWidth()
 	{
-		int result = this.getWidth() * 2 / this.getFontSize();
-		return result;
+		return this.getWidth() * 2 / this.getFontSize();
 	}
 	
 	public int getVector(int d)
@@ -3380,20 +3326,17 @@ partial class MainCanvas : Canvas
 		{
 			num = 8 - num;
 		}
-		int result = num;
-		return result;
+		return num;
 	}
 	
 	public int getVectorDiffFromD(int a, int b)
 	{
-		int result = this.getVectorDiff(this.getVector(a), this.getVector(b));
-		return result;
+		return this.getVectorDiff(this.getVector(a), this.getVector(b));
 	}
 	
 	public int getMapVal_myx(int my, int mx)
 	{
-		int result = this.getMapVal_byx(my / 5, mx / 5);
-		return result;
+		return this.getMapVal_byx(my / 5, mx / 5);
 	}
 	
 	public int getMapVal_byx(int by, int bx)
@@ -3412,8 +3355,7 @@ partial class MainCanvas : Canvas
 	
 	public float getNeiMapValAvg_myx(int my, int mx)
 	{
-		float result = this.getNeiMapValAvg_byx(my / 5, mx / 5);
-		return result;
+		return this.getNeiMapValAvg_byx(my / 5, mx / 5);
 	}
 	
 	public float getNeiMapValAvg_byx(int by, int bx)
@@ -3444,8 +3386,7 @@ partial class MainCanvas : Canvas
 			num += num3;
 			num2++;
 		}
-		float result = (float)((double)((float)num) / (double)((float)num2));
-		return result;
+		return (float)((double)((float)num) / (double)((float)num2));
 	}
 	
 	public int getNeiMapValMax_byx(int by, int bx)
@@ -3471,14 +3412,12 @@ partial class MainCanvas : Canvas
 		{
 			num = mapVal_byx;
 		}
-		int result = num;
-		return result;
+		return num;
 	}
 	
 	public int getNeiMapValMax_myx(int my, int mx)
 	{
-		int result = this.getNeiMapValMax_byx(my / 5, mx / 5);
-		return result;
+		return this.getNeiMapValMax_byx(my / 5, mx / 5);
 	}
 	
 	public int getMapTyp(int y, int x)
@@ -3594,14 +3533,12 @@ partial class MainCanvas : Canvas
 		{
 			num++;
 		}
-		int result = num;
-		return result;
+		return num;
 	}
 	
 	public int[] getArrowVYX()
 	{
-		int[] result = TUJLib.getVector_Len(this.m_iArrowY, this.m_iArrowX, 100);
-		return result;
+		return TUJLib.getVector_Len(this.m_iArrowY, this.m_iArrowX, 100);
 	}
 	
 	public byte renewBlockSize(int a)
@@ -3785,14 +3722,12 @@ partial class MainCanvas : Canvas
 	
 	public int getCursorY(int y)
 	{
-		int result = (y - this.m_sdwa[15] / 100) * this.m_iBlockSize + this.getHeight() / 2;
-		return result;
+		return (y - this.m_sdwa[15] / 100) * this.m_iBlockSize + this.getHeight() / 2;
 	}
 	
 	public int getCursorX(int x)
 	{
-		int result = (x - this.m_sdwa[16] / 100) * this.m_iBlockSize + this.getWidth() / 2;
-		return result;
+		return (x - this.m_sdwa[16] / 100) * this.m_iBlockSize + this.getWidth() / 2;
 	}
 	
 	public void putCursorR(Graphics g)
@@ -4325,26 +4260,22 @@ partial class MainCanvas : Canvas
 	
 	public float get3DPosY()
 	{
-		float result = (float)((double)FastMath.sin(this.m_swa[3]) * 6928.0);
-		return result;
+		return (float)((double)FastMath.sin(this.m_swa[3]) * 6928.0);
 	}
 	
 	public float get3DPosX()
 	{
-		float result = (float)((double)FastMath.cos(this.m_swa[3]) * 6928.0);
-		return result;
+		return (float)((double)FastMath.cos(this.m_swa[3]) * 6928.0);
 	}
 	
 	public float get3DVY()
 	{
-		float result = FastMath.sin(this.m_swa[3]);
-		return result;
+		return FastMath.sin(this.m_swa[3]);
 	}
 	
 	public float get3DVX()
 	{
-		float result = FastMath.cos(this.m_swa[3]);
-		return result;
+		return FastMath.cos(this.m_swa[3]);
 	}
 	
 	public unsafe void putMsg(sbyte* s, int t)
@@ -4623,8 +4554,7 @@ partial class MainCanvas : Canvas
 	
 	public int getAssets()
 	{
-		int result = (int)(this.m_la[3] + this.m_la[4] + this.m_la[5] + this.m_la[6]);
-		return result;
+		return (int)(this.m_la[3] + this.m_la[4] + this.m_la[5] + this.m_la[6]);
 	}
 	
 	public void setCursorTrain()
@@ -5044,8 +4974,7 @@ partial class MainCanvas : Canvas
 		{
 			mtp.sqw = this.readDISAry(dis, mtp.sqw);
 		}
-		int num2 = num + mtp.size() + 4;
-		return num2;
+		return num + mtp.size() + 4;
 	}
 	
 	public void SPWrite(DataOutputStream dos, MTP mtp)
@@ -5300,20 +5229,17 @@ partial class MainCanvas : Canvas
 	
 	public int searchPointIndex()
 	{
-		int result = Bunki.searchIndex(this.m_sdwa[13] / 100, this.m_sdwa[14] / 100);
-		return result;
+		return Bunki.searchIndex(this.m_sdwa[13] / 100, this.m_sdwa[14] / 100);
 	}
 	
 	public int searchPointIndexR(int[] yx)
 	{
-		int result = Bunki.searchIndex(this.getMYfromRY(yx[0]), this.getMXfromRX(yx[1]));
-		return result;
+		return Bunki.searchIndex(this.getMYfromRY(yx[0]), this.getMXfromRX(yx[1]));
 	}
 	
 	public int[] searchFormIndex(int y, int x)
 	{
-		int[] result = Form.searchIndex(y, x);
-		return result;
+		return Form.searchIndex(y, x);
 	}
 	
 	public int searchFormIndex(int[] myx)
@@ -5334,8 +5260,7 @@ partial class MainCanvas : Canvas
 	
 	public int searchFormIndex()
 	{
-		int result = this.searchFormIndex(Sub.RtoM(this.m_sdwa[13], this.m_sdwa[14]));
-		return result;
+		return this.searchFormIndex(Sub.RtoM(this.m_sdwa[13], this.m_sdwa[14]));
 	}
 	
 	public int searchStBuildIndex(int[] myx)
@@ -5344,8 +5269,7 @@ partial class MainCanvas : Canvas
 		{
 			if (this.getMapTyp(myx[i], myx[i + 1]) == 8)
 			{
-				int mapIdx = this.getMapIdx(myx[i], myx[i + 1]);
-				return mapIdx;
+				return this.getMapIdx(myx[i], myx[i + 1]);
 			}
 		}
 		return -1;
@@ -5376,14 +5300,12 @@ partial class MainCanvas : Canvas
 	
 	public int searchStationIndex(int y, int x)
 	{
-		int result = this.searchStationIndex(Sub.RtoM(y, x));
-		return result;
+		return this.searchStationIndex(Sub.RtoM(y, x));
 	}
 	
 	public int searchStationIndex()
 	{
-		int result = this.searchStationIndex(this.m_sdwa[13], this.m_sdwa[14]);
-		return result;
+		return this.searchStationIndex(this.m_sdwa[13], this.m_sdwa[14]);
 	}
 	
 	public void addFund(long l)
@@ -5724,8 +5646,7 @@ partial class MainCanvas : Canvas
 	
 	public int[] getRailListM(int lo, int hi)
 	{
-		int[] railListM = this.getRailListM(this.m_swa[4], this.m_swa[5], lo, hi);
-		return railListM;
+		return this.getRailListM(this.m_swa[4], this.m_swa[5], lo, hi);
 	}
 	
 	public int[] getRailListM(int lo, int hi, byte re)
@@ -5773,8 +5694,7 @@ partial class MainCanvas : Canvas
 			}
 		}
 		while ((1 << v & d) == 0);
-		int result = v;
-		return result;
+		return v;
 	}
 	
 	public unsafe int division(FieldBuffer* cpp, sbyte* buf)
