@@ -42,19 +42,18 @@ partial class MainCanvas : Canvas
 		{
 			i = this.getWidth();
 		}
-		int num = i;
 		byte result;
-		if (num == 0)
+		if (i == 0)
 		{
 			result = 0;
 		}
-		else if (DJFont.m_iScr == num)
+		else if (DJFont.m_iScr == i)
 		{
 			result = 1;
 		}
 		else
 		{
-			DJFont.m_iScr = num;
+			DJFont.m_iScr = i;
 			this.m_fontM = DJFont.getFont(3);
 			this.m_fontS = DJFont.getFont(2);
 			this.m_fontT = DJFont.getFont(1);
@@ -396,8 +395,7 @@ partial class MainCanvas : Canvas
 	
 	public void setSByteA(sbyte[] a, J_String s)
 	{
-		J_String s2 = new J_String(s);
-		this.setSByteA(a, 0, 65535, s2);
+		this.setSByteA(a, 0, 65535, s);
 	}
 	
 	public sbyte[] toASBFromABit(sbyte[] asb, int i, int n)
@@ -465,9 +463,7 @@ partial class MainCanvas : Canvas
 	
 	public unsafe void getPostHed(ref J_String a, sbyte* apl, sbyte* cmd, J_String prm)
 	{
-		J_String postHed = this.toString(this.LoginID);
-		J_String postHed2 = this.toString(this.LoginPass);
-		TUFile.getPostHed(ref a, postHed, postHed2, new J_String(apl), new J_String(cmd), prm);
+		TUFile.getPostHed(ref a, this.toString(this.LoginID), this.toString(this.LoginPass), new J_String(apl), new J_String(cmd), prm);
 	}
 	
 	public void setMapSize(int y, int x)
@@ -3227,7 +3223,7 @@ partial class MainCanvas : Canvas
 	public DJFont getDJFont()
 	{
 		DJFont result;
-		if (this.m_sba[15] == 0 || this.m_iState < 13)
+		if (this.m_sba[15] == 0 || this.m_iState < S_MAP)
 		{
 			result = this.m_fontM;
 		}
@@ -4280,15 +4276,12 @@ partial class MainCanvas : Canvas
 	
 	public unsafe void putMsg(sbyte* s, int t)
 	{
-		J_String jstring = new J_String(s);
-		J_String s2 = new J_String(jstring);
-		this.putMsg(s2, t);
+		this.putMsg(new J_String(s), t);
 	}
 	
 	public void putMsg(J_String s, int t)
 	{
-		J_String str = new J_String(s);
-		TUWnd.setString(this.m_iWndMsg, 0, str);
+		TUWnd.setString(this.m_iWndMsg, 0, new J_String(s));
 		this.m_iMsgWait = t;
 	}
 	
@@ -4544,8 +4537,7 @@ partial class MainCanvas : Canvas
 		{
 			num3 = this.m_iBlockSize / 6;
 		}
-		int num4 = num3;
-		this.m_tug.m_g.fillRect(array[1] - this.m_iBlockSize / 10, array[0] - this.m_iBlockSize / 10, num4, num4);
+		this.m_tug.m_g.fillRect(array[1] - this.m_iBlockSize / 10, array[0] - this.m_iBlockSize / 10, num3, num3);
 	}
 	
 	public void putRail3D(int fy, int fx, int ty, int tx, int c)

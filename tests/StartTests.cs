@@ -159,7 +159,7 @@ public class StartTests
 		}
 		step();
 		Assert.Equal("ID bob", text(cv.m_iWndTitleLogin, 0));
-		// cancel from the password row leaves no row lit (port.md slip 1)
+		// cancel from the password row leaves no row lit
 		key(U, BACK);
 		Assert.Equal(0, TUW_Text.m_sbaSw[TUWnd.getText(cv.m_iWndTitleLogin, 1)]);
 		Assert.Equal(MainCanvas.S_TITLE, cv.m_iState);
